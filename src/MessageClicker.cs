@@ -1,0 +1,39 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MessageClicker : MonoBehaviour
+{
+    Image image;
+    Sequence s;
+
+    public float fadeInTime = 0.165f;
+    public float pulseTime = 0.33f;
+    public float minPulseAlpha = 0.45f;
+    public float maxPulseAlpha = 0.8f;
+
+    void OnEnable()
+    {
+        image = GetComponent<Image>();
+
+        Color c = image.color;
+        c.a = 0;
+        image.color = c;
+
+        // Fades in from 0 to maxPulseAlpha, then pulses down to minPulseAlpha and back. One full
+        // pulse takes pulseTime.
+        image.DOFade(maxPulseAlpha, fadeInTime).OnComplete(() =>
+        {
+            s = DOTween.Sequence();
+            s.Append(image.DOFade(minPulseAlpha, pulseTime / 2));
+            s.Append(image.DOFade(maxPulseAlpha, pulseTime / 2));
+            // -1 loops the sequence forever.
+            s.SetLoops(-1);
+        });
+    }
+
+    void OnDisable()
+    {
+        s.Complete();
+    }
+}

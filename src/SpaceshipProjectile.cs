@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class SpaceshipProjectile : MonoBehaviour {
+	Rigidbody r;
+
+	public float speed = 15f;
+
+	// Use this for initialization
+	void Start () {
+		r = GetComponent<Rigidbody> ();
+	}
+
+	void FixedUpdate() {
+		Vector3 pos = transform.position;
+		// Moves along world y each physics step, e.g. 15 × 0.02 = 0.3 units.
+		pos.y += speed * Time.fixedDeltaTime;
+		r.MovePosition (pos);
+	}
+
+	void OnCollisionEnter(Collision collision) {
+        Debug.Log("Collision: " + this.name + " with " + collision.transform.name);
+        // Any collision destroys the projectile.
+        GameObject.Destroy(gameObject);
+	}
+}
