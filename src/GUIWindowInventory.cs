@@ -46,8 +46,8 @@ public class GUIWindowInventory : GUIWindow
 
 	private void Update()
 	{
-		// The hotspot name only shows while GetCurrentCharacter() returns 0.
-		txtHotspotName.gameObject.SetActive(MonoBehaviourSingleton<MessageSystem>.Instance.GetCurrentCharacter() == 0);
+		// The hotspot name only shows while nobody is speaking.
+		txtHotspotName.gameObject.SetActive(MonoBehaviourSingleton<ChatBubbleSystem>.Instance.GetCurrentMessage() == null);
         InteractiveObjectHotspot current2 = InteractiveSystem.GetCurrentEntity();
 		txtHotspotName.text = (current2 == null)? string.Empty : Language.Get(current2.l_name, "Hotspots");
 

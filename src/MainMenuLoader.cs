@@ -277,7 +277,7 @@ public class MainMenuLoader : MonoBehaviour {
             VoicesYes.color = new Color (1f, 1f, 1f);
             VoicesNo.color = new Color (0.8392157f, 0.1764706f, 0.1764706f);
         }
-        settingDB.SetSettingQuality (SelectedVoices);
+        settingDB.SetSettingVoiceActing (SelectedVoices);
     }
     public FullScreenMode screenMode;
     public void CheckSelectedScreenMode () {

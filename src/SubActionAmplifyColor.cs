@@ -1,4 +1,4 @@
-using selveFen.Plugins;
+using SelveFen;
 using UnityEngine;
 
 [System.Serializable]

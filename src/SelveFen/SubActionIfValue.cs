@@ -1,4 +1,4 @@
-using selveFen.Plugins;
+using SelveFen;
 using System;
 using UnityEngine;
 
@@ -82,7 +82,7 @@ namespace SelveFen
 
                 if (interactiveObject != null)
                 {
-                    Value[] values = MonoBehaviourSingleton<DataStorage>.Instance.GetValues(interactiveObject);
+                    var values = MonoBehaviourSingleton<DataStorage>.Instance.GetValues(interactiveObject);
 
                     foreach (Value value in values)
                     {
@@ -98,7 +98,7 @@ namespace SelveFen
 
                                 if (interactiveObjectCompare != null)
                                 {
-                                    Value[] valuesCompare = MonoBehaviourSingleton<DataStorage>.Instance.GetValues(interactiveObjectCompare);
+                                    var valuesCompare = MonoBehaviourSingleton<DataStorage>.Instance.GetValues(interactiveObjectCompare);
 
                                     foreach (Value valueCompare in valuesCompare)
                                     {

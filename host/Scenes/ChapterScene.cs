@@ -1,0 +1,20 @@
+// Scene k+1, chapter k: its title card (ChapterNameLoader with its title Text and ChapterManager).
+using UnityEngine;
+using UnityEngine.UI;
+
+static class ChapterScene
+{
+    public static void Build(int chapter)
+    {
+        var managers = new GameObject("DatabaseManagers");
+        managers.AddComponent<SettingDatabaseManager>();
+        var chapterManager = managers.AddComponent<ChapterManager>();
+
+        var canvas = Ui.Object("ChapterCanvas").transform;
+        canvas.gameObject.AddComponent<Canvas>();
+        var title = Ui.Text("ChapterName", canvas);
+        var loader = new GameObject("ChapterNameLoader").AddComponent<ChapterNameLoader>();
+        loader.chapterName = title;
+        loader.chapterManager = chapterManager;
+    }
+}

@@ -1,0 +1,4 @@
+public enum Emotion
+{
+    Normal, Angry, Happy, HoldGift, Sad, Surprised, Disagreement, Embarassed, Excitement, Laugh, Yes, SitLegWide
+}

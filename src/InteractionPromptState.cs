@@ -1,0 +1,4 @@
+public enum InteractionPromptState
+{
+    FadeIn, Select, Deselect, FadeOut
+}

@@ -1,0 +1,15 @@
+// Stand-in for Unity UI (UnityEngine.EventSystems.UIBehaviour): base of the UI components.
+// Written from its callers in src/.
+namespace UnityEngine.EventSystems
+{
+    public abstract class UIBehaviour : MonoBehaviour
+    {
+        protected virtual void Awake() { }
+        protected virtual void OnEnable() { }
+        protected virtual void Start() { }
+        protected virtual void OnDisable() { }
+        protected virtual void OnDestroy() { }
+
+        public virtual bool IsActive() { return isActiveAndEnabled; }
+    }
+}

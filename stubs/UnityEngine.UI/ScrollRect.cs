@@ -1,0 +1,18 @@
+// Stand-in for Unity UI (UnityEngine.UI.ScrollRect): content and scroll positions as stored values.
+// Written from its callers in src/.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    [RequireComponent(typeof(RectTransform))]
+    public class ScrollRect : UIBehaviour
+    {
+        [SerializeField] RectTransform m_Content;
+        [SerializeField] RectTransform m_Viewport;
+
+        public RectTransform content { get { return m_Content; } set { m_Content = value; } }
+        public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
+        public float horizontalNormalizedPosition { get; set; }
+        public float verticalNormalizedPosition { get; set; } = 1f;
+    }
+}

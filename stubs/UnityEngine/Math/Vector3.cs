@@ -1,0 +1,267 @@
+// Stand-in for UnityEngine.Vector3: 3D vector with Unity's documented semantics (left-handed, Y up).
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+    public partial struct Vector3 : IEquatable<Vector3>, IFormattable
+    {
+        public const float kEpsilon = 0.00001F;
+        public const float kEpsilonNormalSqrt = 1e-15F;
+
+        public float x;
+        public float y;
+        public float z;
+
+        public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+        public Vector3(float x, float y) { this.x = x; this.y = y; z = 0F; }
+
+        public float this[int index]
+        {
+            get
+            {
+                switch (index)
+                {
+                    case 0: return x;
+                    case 1: return y;
+                    case 2: return z;
+                    default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
+                }
+            }
+            set
+            {
+                switch (index)
+                {
+                    case 0: x = value; break;
+                    case 1: y = value; break;
+                    case 2: z = value; break;
+                    default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
+                }
+            }
+        }
+
+        public void Set(float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
+
+        public static Vector3 zero => new Vector3(0F, 0F, 0F);
+        public static Vector3 one => new Vector3(1F, 1F, 1F);
+        public static Vector3 up => new Vector3(0F, 1F, 0F);
+        public static Vector3 down => new Vector3(0F, -1F, 0F);
+        public static Vector3 left => new Vector3(-1F, 0F, 0F);
+        public static Vector3 right => new Vector3(1F, 0F, 0F);
+        public static Vector3 forward => new Vector3(0F, 0F, 1F);
+        public static Vector3 back => new Vector3(0F, 0F, -1F);
+        public static Vector3 positiveInfinity => new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
+        public static Vector3 negativeInfinity => new Vector3(float.NegativeInfinity, float.NegativeInfinity, float.NegativeInfinity);
+
+        public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
+        public float sqrMagnitude => x * x + y * y + z * z;
+        public Vector3 normalized => Normalize(this);
+
+        public static float Magnitude(Vector3 vector) => vector.magnitude;
+        public static float SqrMagnitude(Vector3 vector) => vector.sqrMagnitude;
+
+        public static Vector3 Normalize(Vector3 value)
+        {
+            float mag = value.magnitude;
+            if (mag > kEpsilon) return value / mag;
+            return zero;
+        }
+
+        public void Normalize() { this = Normalize(this); }
+
+        public static float Dot(Vector3 lhs, Vector3 rhs) => lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z;
+
+        public static Vector3 Cross(Vector3 lhs, Vector3 rhs)
+            => new Vector3(lhs.y * rhs.z - lhs.z * rhs.y, lhs.z * rhs.x - lhs.x * rhs.z, lhs.x * rhs.y - lhs.y * rhs.x);
+
+        public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
+
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+        }
+
+        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
+            => new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+
+        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+        {
+            Vector3 to = target - current;
+            float sqdist = to.sqrMagnitude;
+            if (sqdist == 0 || (maxDistanceDelta >= 0 && sqdist <= maxDistanceDelta * maxDistanceDelta)) return target;
+            float dist = (float)Math.Sqrt(sqdist);
+            return current + to / dist * maxDistanceDelta;
+        }
+
+        public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
+            => SmoothDamp(current, target, ref currentVelocity, smoothTime, Mathf.Infinity, Time.deltaTime);
+        public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed)
+            => SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
+        public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
+        {
+            smoothTime = Mathf.Max(0.0001F, smoothTime);
+            float omega = 2F / smoothTime;
+            float x = omega * deltaTime;
+            float exp = 1F / (1F + x + 0.48F * x * x + 0.235F * x * x * x);
+            Vector3 change = current - target;
+            Vector3 originalTo = target;
+            change = ClampMagnitude(change, maxSpeed * smoothTime);
+            target = current - change;
+            Vector3 temp = (currentVelocity + omega * change) * deltaTime;
+            currentVelocity = (currentVelocity - omega * temp) * exp;
+            Vector3 output = target + (change + temp) * exp;
+            if (Dot(originalTo - current, output - originalTo) > 0)
+            {
+                output = originalTo;
+                currentVelocity = (output - originalTo) / deltaTime;
+            }
+            return output;
+        }
+
+        // Rotates current towards target (angle in radians), moving the magnitude by at most maxMagnitudeDelta.
+        public static Vector3 RotateTowards(Vector3 current, Vector3 target, float maxRadiansDelta, float maxMagnitudeDelta)
+        {
+            float lhsMag = current.magnitude;
+            float rhsMag = target.magnitude;
+            if (lhsMag > kEpsilon && rhsMag > kEpsilon)
+            {
+                Vector3 lhsNorm = current / lhsMag;
+                Vector3 rhsNorm = target / rhsMag;
+                float dot = Dot(lhsNorm, rhsNorm);
+                if (dot > 1F - kEpsilon) return MoveTowards(current, target, maxMagnitudeDelta);
+                Vector3 axis;
+                float angle;
+                if (dot < -1F + kEpsilon)
+                {
+                    axis = OrthoNormal(lhsNorm);
+                    angle = maxRadiansDelta;
+                }
+                else
+                {
+                    axis = Normalize(Cross(lhsNorm, rhsNorm));
+                    angle = Mathf.Min(maxRadiansDelta, (float)Math.Acos(dot));
+                }
+                Vector3 rotated = Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis) * lhsNorm;
+                return rotated * ClampedMove(lhsMag, rhsMag, maxMagnitudeDelta);
+            }
+            return MoveTowards(current, target, maxMagnitudeDelta);
+        }
+
+        static float ClampedMove(float lhs, float rhs, float clampedDelta)
+        {
+            float delta = rhs - lhs;
+            if (delta > 0F) return lhs + Mathf.Min(delta, clampedDelta);
+            return lhs - Mathf.Min(-delta, clampedDelta);
+        }
+
+        // A unit vector orthogonal to n.
+        internal static Vector3 OrthoNormal(Vector3 n)
+        {
+            Vector3 other = Mathf.Abs(n.x) < 0.9f ? right : up;
+            return Normalize(Cross(n, other));
+        }
+
+        public static Vector3 Slerp(Vector3 a, Vector3 b, float t) => SlerpUnclamped(a, b, Mathf.Clamp01(t));
+
+        public static Vector3 SlerpUnclamped(Vector3 a, Vector3 b, float t)
+        {
+            float aMag = a.magnitude, bMag = b.magnitude;
+            if (aMag < kEpsilon || bMag < kEpsilon) return LerpUnclamped(a, b, t);
+            Vector3 an = a / aMag, bn = b / bMag;
+            float dot = Mathf.Clamp(Dot(an, bn), -1F, 1F);
+            float mag = Mathf.LerpUnclamped(aMag, bMag, t);
+            if (dot > 1F - kEpsilon) return LerpUnclamped(an, bn, t).normalized * mag;
+            Vector3 axis = dot < -1F + kEpsilon ? OrthoNormal(an) : Normalize(Cross(an, bn));
+            float angle = (float)Math.Acos(dot) * t;
+            return (Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis) * an) * mag;
+        }
+
+        public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
+        {
+            float sqrmag = vector.sqrMagnitude;
+            if (sqrmag > maxLength * maxLength)
+            {
+                float mag = (float)Math.Sqrt(sqrmag);
+                return new Vector3(vector.x / mag * maxLength, vector.y / mag * maxLength, vector.z / mag * maxLength);
+            }
+            return vector;
+        }
+
+        public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+        public void Scale(Vector3 scale) { x *= scale.x; y *= scale.y; z *= scale.z; }
+
+        public static Vector3 Min(Vector3 lhs, Vector3 rhs) => new Vector3(Mathf.Min(lhs.x, rhs.x), Mathf.Min(lhs.y, rhs.y), Mathf.Min(lhs.z, rhs.z));
+        public static Vector3 Max(Vector3 lhs, Vector3 rhs) => new Vector3(Mathf.Max(lhs.x, rhs.x), Mathf.Max(lhs.y, rhs.y), Mathf.Max(lhs.z, rhs.z));
+
+        public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal)
+        {
+            float factor = -2F * Dot(inNormal, inDirection);
+            return new Vector3(factor * inNormal.x + inDirection.x, factor * inNormal.y + inDirection.y, factor * inNormal.z + inDirection.z);
+        }
+
+        public static Vector3 Project(Vector3 vector, Vector3 onNormal)
+        {
+            float sqrMag = Dot(onNormal, onNormal);
+            if (sqrMag < Mathf.Epsilon) return zero;
+            float dot = Dot(vector, onNormal);
+            return new Vector3(onNormal.x * dot / sqrMag, onNormal.y * dot / sqrMag, onNormal.z * dot / sqrMag);
+        }
+
+        public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal)
+        {
+            float sqrMag = Dot(planeNormal, planeNormal);
+            if (sqrMag < Mathf.Epsilon) return vector;
+            float dot = Dot(vector, planeNormal);
+            return new Vector3(vector.x - planeNormal.x * dot / sqrMag, vector.y - planeNormal.y * dot / sqrMag, vector.z - planeNormal.z * dot / sqrMag);
+        }
+
+        // Angle in degrees, 0..180.
+        public static float Angle(Vector3 from, Vector3 to)
+        {
+            float denominator = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
+            if (denominator < kEpsilonNormalSqrt) return 0F;
+            float dot = Mathf.Clamp(Dot(from, to) / denominator, -1F, 1F);
+            return (float)Math.Acos(dot) * Mathf.Rad2Deg;
+        }
+
+        // Angle in degrees, -180..180, positive when clockwise about axis (left-handed).
+        public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis)
+        {
+            float unsignedAngle = Angle(from, to);
+            float crossX = from.y * to.z - from.z * to.y;
+            float crossY = from.z * to.x - from.x * to.z;
+            float crossZ = from.x * to.y - from.y * to.x;
+            float sign = Mathf.Sign(axis.x * crossX + axis.y * crossY + axis.z * crossZ);
+            return unsignedAngle * sign;
+        }
+
+        public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+        public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+        public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
+        public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+        public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
+        public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
+
+        // Unity's approximate equality.
+        public static bool operator ==(Vector3 lhs, Vector3 rhs)
+        {
+            float dx = lhs.x - rhs.x, dy = lhs.y - rhs.y, dz = lhs.z - rhs.z;
+            return dx * dx + dy * dy + dz * dz < kEpsilon * kEpsilon;
+        }
+        public static bool operator !=(Vector3 lhs, Vector3 rhs) => !(lhs == rhs);
+
+        public override bool Equals(object other) => other is Vector3 v && Equals(v);
+        public bool Equals(Vector3 other) => x == other.x && y == other.y && z == other.z;
+        public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
+
+        public override string ToString() => ToString(null, null);
+        public string ToString(string format) => ToString(format, null);
+        public string ToString(string format, IFormatProvider formatProvider)
+        {
+            if (string.IsNullOrEmpty(format)) format = "F2";
+            if (formatProvider == null) formatProvider = CultureInfo.InvariantCulture.NumberFormat;
+            return string.Format("({0}, {1}, {2})", x.ToString(format, formatProvider), y.ToString(format, formatProvider), z.ToString(format, formatProvider));
+        }
+    }
+}
