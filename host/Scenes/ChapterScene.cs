@@ -1,4 +1,5 @@
-// Scene k+1, chapter k: its title card (ChapterNameLoader with its title Text and ChapterManager).
+// Scene k+1, chapter k: its title card (ChapterNameLoader with its title Text and ChapterManager),
+// the main camera, the player character and the in-game GUI, as a chapter scene holds them.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -16,5 +17,9 @@ static class ChapterScene
         var loader = new GameObject("ChapterNameLoader").AddComponent<ChapterNameLoader>();
         loader.chapterName = title;
         loader.chapterManager = chapterManager;
+
+        ChapterCamera.Build();
+        ChapterPlayer.Build();
+        ChapterGui.Build(managers);
     }
 }

@@ -331,7 +331,7 @@ namespace UnityEngine
                 map[v] = copy;
                 for (Type t = v.GetType(); t != null && t != typeof(object); t = t.BaseType)
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (!f.IsInitOnly) f.SetValue(copy, CloneValue(f.GetValue(v), map, depth + 1));
+                        if (!f.IsInitOnly && !f.IsNotSerialized) f.SetValue(copy, CloneValue(f.GetValue(v), map, depth + 1));
                 return copy;
             }
             return v;
