@@ -47,6 +47,7 @@ public class GUIManager : MonoBehaviourSingleton<GUIManager> {
     public GUIWindow windowMinigameKnob;
     public GUIWindow windowMinigamePipes;
     public GUIWindow windowMinigameFrogger;
+    public GUIWindow windowLeftRight;
     [SerializeField] public Slider VoiceActingSlider;
 
     [Header("GUI Panels")]
@@ -80,6 +81,7 @@ public class GUIManager : MonoBehaviourSingleton<GUIManager> {
         windowMinigameKnob.gameObject.SetActive(true);
         windowMinigamePipes.gameObject.SetActive(true);
         windowMinigameFrogger.gameObject.SetActive(true);
+        windowLeftRight.gameObject.SetActive(true);
 
         // Runs while every window is still active, because FindGameObjectsWithTag returns only
         // active objects. Icons inside hidden windows would otherwise be missed.
@@ -170,6 +172,7 @@ public class GUIManager : MonoBehaviourSingleton<GUIManager> {
         windowMinigameKnob.Initialize(this, input);
         windowMinigamePipes.Initialize(this, input);
         windowMinigameFrogger.Initialize(this, input);
+        windowLeftRight.Initialize(this, input);
 
         windowInventory.HideImmediate();
         windowDecision.HideImmediate();
@@ -182,6 +185,7 @@ public class GUIManager : MonoBehaviourSingleton<GUIManager> {
         windowMinigameKnob.HideImmediate();
         windowMinigamePipes.HideImmediate();
         windowMinigameFrogger.HideImmediate();
+        windowLeftRight.HideImmediate();
 
         // Gameplay becomes the first current window. ShowWindow calls HideImmediate on
         // currentWindow, so it must never be null.
@@ -353,9 +357,13 @@ public class GUIManager : MonoBehaviourSingleton<GUIManager> {
     }
 
     public void ShowLeftRightOptions(int numOptions, int currentOption, System.Action<int> callback) {
+        ShowWindow(windowLeftRight);
+        windowLeftRight.GetComponent<GUIWindowLeftRight>().SetOptionsSelection(numOptions, currentOption, callback);
     }
 
     public void ShowLeftRightContinous(System.Action<bool> callback) {
+        ShowWindow(windowLeftRight);
+        windowLeftRight.GetComponent<GUIWindowLeftRight>().SetContinousSelection(callback);
     }
 
 }
