@@ -164,14 +164,22 @@ namespace UnityEngine
     {
         static string Root { get { return Path.Combine(Application.dataPath, "Resources"); } }
 
-        /// <summary>Text files under the shipped Resources folder load as TextAssets; art that is not there loads as null.</summary>
+        /// <summary>Text files under the shipped Resources folder load as TextAssets, .wav files as AudioClips of
+        /// their length; art that is not there loads as null.</summary>
         public static Object Load(string path, Type systemTypeInstance)
         {
-            if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
+            bool audio = systemTypeInstance == typeof(AudioClip);
+            if (!audio && !systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
             string dir = Path.GetDirectoryName(Path.Combine(Root, path));
             if (!Directory.Exists(dir)) return null;
-            string file = Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault();
+            string file = Directory.GetFiles(dir, Path.GetFileName(path) + (audio ? ".wav" : ".*")).FirstOrDefault();
             if (file == null) return null;
+            if (audio)
+            {
+                // PCM WAV: the byte rate sits at offset 28, the samples follow the 44-byte header.
+                byte[] wav = File.ReadAllBytes(file);
+                return new AudioClip { name = Path.GetFileName(path), length = (float)(wav.Length - 44) / BitConverter.ToInt32(wav, 28) };
+            }
             return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
         }
         public static Object Load(string path) { return Load(path, typeof(Object)); }

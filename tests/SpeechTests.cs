@@ -1,0 +1,204 @@
+using System;
+using System.IO;
+using System.Linq;
+using CrazyMinnow.SALSA;
+using LivelyChatBubbles;
+using SelveFen;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class SpeechTests
+{
+    // Windows of the in-game GUI that these jobs do not open.
+    class OtherWindow : GUIWindow
+    {
+        public override void Show() { }
+        public override void Hide() { }
+    }
+
+    static void Sheet(Session s, string sheet, string key, string en)
+    {
+        File.AppendAllText(Path.Combine(s.Data, "Resources", "Languages", sheet + ".tsv"), key + "\t\t" + en + "\n");
+    }
+
+    // A PCM WAV voice clip (8000 bytes a second) under Resources/Speech/EN/.
+    static void Voice(Session s, string key, float seconds)
+    {
+        var wav = new byte[44 + (int)(seconds * 8000)];
+        BitConverter.GetBytes(8000).CopyTo(wav, 28);
+        Directory.CreateDirectory(Path.Combine(s.Data, "Resources", "Speech", "EN"));
+        File.WriteAllBytes(Path.Combine(s.Data, "Resources", "Speech", "EN", key + ".wav"), wav);
+    }
+
+    // The in-game GUIManager with its gameplay and options windows and the scene's decision windows.
+    static GUIManager Gui()
+    {
+        var gui = UnityEngine.Object.FindObjectOfType<GUIManager>();
+        if (gui != null) return gui;
+        T Window<T>(string name) where T : Component
+        {
+            return Resources.FindObjectsOfTypeAll<T>().FirstOrDefault(w => w.name == name) ?? new GameObject(name).AddComponent<T>();
+        }
+        Engine.Build(() =>
+        {
+            gui = new GameObject("GUIManager").AddComponent<GUIManager>();
+            gui.settingDB = UnityEngine.Object.FindObjectOfType<SettingDatabaseManager>();
+            gui.VoiceActingSlider = new GameObject("VoiceActingSlider").AddComponent<Slider>();
+            var gameplay = Window<GUIWindowGameplay>("WindowGameplay");
+            gameplay.btnInventory = new GameObject("BtnInventory").AddComponent<RectTransform>();
+            gameplay.imgInteractHighlight = new GameObject("InteractHighlight").AddComponent<Image>();
+            gameplay.gameDecision = Window<Transform>("GameDecision").gameObject;
+            gameplay.decisionWithEq = Window<Transform>("DecisionWithEq").gameObject;
+            gui.windowGameplay = gameplay;
+            var options = Window<GUIWindowOptions>("WindowOptions");
+            options.settingDB = gui.settingDB;
+            gui.windowOptions = options;
+            gui.windowDecision = Window<GUIWindowDecision>("WindowDecision");
+            gui.windowDecisionGameplay = Window<GUIWindowDecisionGameplay>("WindowDecisionGameplay");
+            gui.windowDecisionWithEq = Window<GUIWindowDecisionWithEq>("WindowDecisionWithEq");
+            gui.windowInventory = gui.windowGameMenu = gui.windowLanguageOptions = gui.windowExitGame =
+                gui.windowMinigameKnob = gui.windowMinigamePipes = gui.windowMinigameFrogger = Window<OtherWindow>("OtherWindow");
+        });
+        return gui;
+    }
+
+    // Talk animations of one group: animation 1 for short lines, 2 medium, 3 long.
+    static DialogueCutsceneSet Talk(int group)
+    {
+        var set = ScriptableObject.CreateInstance<DialogueCutsceneSet>();
+        CutsceneArray Array(int id)
+        {
+            var array = ScriptableObject.CreateInstance<CutsceneArray>();
+            array.values = new[] { new CutsceneReference { cutsceneGroupID = group, cutsceneAnimationID = id } };
+            return array;
+        }
+        set.shortCutscenes = Array(1);
+        set.mediumCutscenes = Array(2);
+        set.longCutscenes = Array(3);
+        return set;
+    }
+
+    // A character that speaks: voice source, face (RandomEyes3D), animator with talk behaviours,
+    // emotion manager (normal talk set group 1, happy group 2) and a mouthpiece.
+    static InteractiveObjectCharacter Speaker(string name)
+    {
+        var character = ScriptableObject.CreateInstance<InteractiveObjectCharacter>();
+        character.name = name;
+        var controller = new RuntimeAnimatorController();
+        controller.AddState("Idle");
+        controller.AddMachine("Talk", ScriptableObject.CreateInstance<CutsceneStateBehaviour>(), ScriptableObject.CreateInstance<OverlayStateBehaviour>());
+        Engine.Build(() =>
+        {
+            var go = new GameObject(name);
+            go.AddComponent<EntityCharacter>().characterObject = character;
+            go.AddComponent<AudioSource>();
+            go.AddComponent<Animator>().runtimeAnimatorController = controller;
+            go.AddComponent<RandomEyes3D>();
+            var emotions = go.AddComponent<EmotionManager>();
+            emotions.normalCutsceneSet = Talk(1);
+            emotions.happyCutsceneSet = Talk(2);
+            new GameObject("Mouth").AddComponent<ChatMouthpiece>().transform.SetParent(go.transform);
+        });
+        return character;
+    }
+
+    static T Step<T>(Action<T> set = null) where T : SubAction
+    {
+        var step = ScriptableObject.CreateInstance<T>();
+        if (set != null) set(step);
+        return step;
+    }
+
+    static SubActionSpeakEasyMessage Say(InteractiveObjectCharacter owner, string key)
+    {
+        return Step<SubActionSpeakEasyMessage>(m => { m.owner = owner; m.l_message = key; });
+    }
+
+    static ActionGlobal Act(params SubAction[] steps)
+    {
+        var action = ScriptableObject.CreateInstance<ActionGlobal>();
+        action.subActions.AddRange(steps);
+        ActionSystem.Instance.Trigger(action);
+        return action;
+    }
+
+    static bool Running(ActionGlobal action) { return ActionSystem.Instance.IsAction(action); }
+
+    [Fact]
+    public void MessageIsSaidInTheBubbleWithVoiceEmotionAndTalkAnimation()
+    {
+        using (var s = new Session())
+        {
+            Sheet(s, "Speech", "HELLO", "Hello there");
+            Sheet(s, "Speech", "BYE", "Bye");
+            Voice(s, "HELLO", 2f);
+            s.Run("click NewGame", "wait 3");
+            Gui();
+            var anna = Speaker("Anna");
+            var eyes = anna.transform.GetComponent<RandomEyes3D>();
+            eyes.SetCustomShape("Emotions.sad");
+            var mouth = anna.transform.GetComponentInChildren<ChatMouthpiece>();
+            var voice = anna.transform.GetComponent<AudioSource>();
+            var animator = anna.transform.GetComponent<Animator>();
+
+            var hello = Act(Say(anna, "HELLO"));
+            s.Run("wait 0.1");
+            Assert.Equal("Hello there", mouth.CurrentText);
+            Assert.True(voice.isPlaying);
+            Assert.Equal("HELLO", voice.clip.name);
+            Assert.Equal("None", eyes.currentCustomShape);
+            Assert.Equal((1, 1), (animator.GetInteger("cutsceneGroupID"), animator.GetInteger("cutsceneAnimationID")));
+            s.Run("wait 1.8");
+            Assert.True(Running(hello));
+            s.Run("wait 0.2");
+            Assert.False(Running(hello));
+            Assert.Null(mouth.CurrentText);
+            Assert.False(voice.isPlaying);
+
+            Act(Say(anna, "HELLO"));
+            s.Run("wait 0.5");
+            var bye = Act(Say(anna, "BYE"));
+            s.Run("wait 0.1");
+            Assert.Equal("Bye", mouth.CurrentText);
+            s.Run("wait 1.5");
+            Assert.False(Running(bye));
+        }
+    }
+
+    [Fact]
+    public void BubbleIsRestyledTalkSetOverriddenAndClickerPulses()
+    {
+        using (var s = new Session())
+        {
+            Sheet(s, "Speech", "HELLO", "Hello there");
+            s.Run("click NewGame", "wait 3");
+            Gui();
+            var anna = Speaker("Anna");
+            var mouth = anna.transform.GetComponentInChildren<ChatMouthpiece>();
+            var prefab = new GameObject("BigBubble").AddComponent<ChatBubble>();
+            var clicker = new GameObject("Clicker").AddComponent<Image>();
+            clicker.transform.SetParent(prefab.transform);
+            clicker.gameObject.AddComponent<MessageClicker>();
+
+            Act(Step<SubActionChangeBubble>(b => { b.character = anna; b.newPrefab = prefab; b.newRadius = 0.5f; b.newAngle = 45; b.posX = 10; b.posY = 20; }),
+                Step<SubActionSetTalkAnimations>(t => { t.character = anna; t.animations = Talk(7); }),
+                Say(anna, "HELLO"));
+            s.Run("wait 0.05");
+            Assert.Same(prefab, mouth.ChatBubblePrefab);
+            Assert.Equal((0.5f, 45f), (mouth.ChatAnchor.AttachedRadius, mouth.ChatAnchor.AttachedAngle));
+            Assert.Equal(new Vector3(10, 20, 0), prefab.rectTransform.position);
+            var bubble = mouth.ChatAnchor.AttachedBubble;
+            Assert.Equal(("BigBubble(Clone)", "Hello there"), (bubble.name, bubble.Text));
+            Assert.Equal(7, anna.transform.GetComponent<Animator>().GetInteger("cutsceneGroupID"));
+
+            var pulse = bubble.GetComponentInChildren<Image>();
+            s.Run("wait 0.1");
+            Assert.InRange(pulse.color.a, 0.75f, 0.8f);
+            s.Run("wait 0.15");
+            Assert.InRange(pulse.color.a, 0.45f, 0.5f);
+            s.Run("wait 0.15");
+            Assert.InRange(pulse.color.a, 0.75f, 0.8f);
+        }
+    }
+}
