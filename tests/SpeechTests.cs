@@ -201,4 +201,144 @@ public class SpeechTests
             Assert.InRange(pulse.color.a, 0.75f, 0.8f);
         }
     }
+
+    const string Talk1 = @"{ ""name"": ""talk"", ""loadTag"": ""chapter1"", ""startNode"": 0, ""nodes"": [
+        { ""id"": 0, ""tag"": ""Anna"", ""comments"": [""L1"", ""L2""], ""next"": 1, ""extraVars"": { ""emotion"": ""Happy"" } },
+        { ""id"": 1, ""isPlayer"": true, ""tag"": ""Player"", ""comments"": [ { ""text"": ""D_STAY"", ""next"": 2 }, { ""text"": ""D_GO"", ""next"": 3 } ] },
+        { ""id"": 2, ""tag"": ""Anna"", ""comments"": [""L3""], ""next"": 4, ""pause"": true },
+        { ""id"": 3, ""tag"": ""Anna"", ""comments"": [""L4""] },
+        { ""id"": 4, ""tag"": ""Anna"", ""comments"": [""L5""] } ] }";
+
+    static VIDE_Assign Dialogue(Session s, string name, string json)
+    {
+        Directory.CreateDirectory(Path.Combine(s.Data, "Resources", "Dialogues"));
+        File.WriteAllText(Path.Combine(s.Data, "Resources", "Dialogues", name + ".json"), json);
+        var assign = new GameObject("Dialogue " + name).AddComponent<VIDE_Assign>();
+        assign.assignedDialogue = name;
+        return assign;
+    }
+
+    [Fact]
+    public void DialogueRunsLinesThroughChoicePauseAndResumeToItsEnd()
+    {
+        using (var s = new Session())
+        {
+            foreach (var n in new[] { 1, 2, 3, 4, 5 }) Sheet(s, "Speech", "L" + n, "Line " + n);
+            Sheet(s, "Decisions", "D_STAY", "Stay");
+            Sheet(s, "Decisions", "D_GO", "Go");
+            Voice(s, "L1", 1f);
+            s.Run("click NewGame", "wait 3");
+            var talk = Dialogue(s, "talk", Talk1);
+            Gui();
+            var anna = Speaker("Anna");
+            var mouth = anna.transform.GetComponentInChildren<ChatMouthpiece>();
+            new GameObject("Preloader").AddComponent<DialoguePreloader>().tagToLoad = "chapter1";
+            s.Run("wait 0.1");
+            File.Delete(Path.Combine(s.Data, "Resources", "Dialogues", "talk.json"));
+
+            var start = Act(Step<SubActionSpeakEasyDialogue>(d => d.dialogue = talk));
+            s.Run("wait 0.1");
+            Assert.Equal("Line 1", mouth.CurrentText);
+            Assert.Equal("L1", anna.transform.GetComponent<AudioSource>().clip.name);
+            Assert.Equal("Emotions.happy", anna.transform.GetComponent<RandomEyes3D>().currentCustomShape);
+            Assert.Equal(2, anna.transform.GetComponent<Animator>().GetInteger("cutsceneGroupID"));
+            s.Run("wait 1");
+            Assert.Equal("Line 2", mouth.CurrentText);
+            s.Run("wait 1.6");
+            Assert.Equal(("Stay", "Go"), (s.Text("DecisionLeft"), s.Text("DecisionRight")));
+            s.Run("key A", "wait 0.1");
+            Assert.Null(GameObject.Find("WindowDecision"));
+            Assert.Equal("Line 3", mouth.CurrentText);
+            s.Run("wait 1.6");
+            Assert.False(Running(start));
+            Assert.False(DialogueSystem.Instance.IsDialogue());
+
+            var resume = Act(Step<SubActionSpeakEasyResumeDialogue>());
+            var wait = Act(Step<SubActionSpeakEasyWaitForDialogueEnd>());
+            s.Run("wait 0.1");
+            Assert.Equal("Line 5", mouth.CurrentText);
+            Assert.True(Running(resume) && Running(wait));
+            s.Run("wait 1.6");
+            Assert.False(Running(resume) || Running(wait));
+            Assert.False(VD.isActive);
+        }
+    }
+
+    [Fact]
+    public void WithVoicesOffLinesAreSaidWithoutClipsForTheirReadingTime()
+    {
+        using (var s = new Session())
+        {
+            Sheet(s, "Speech", "L1", "Line 1");
+            Voice(s, "L1", 4f);
+            Db.Query(s, "UPDATE Settings SET SettingValue = '1' WHERE SettingName = 'VoiceActing'");
+            s.Run("click NewGame", "wait 3");
+            var talk = Dialogue(s, "one", @"{ ""nodes"": [ { ""id"": 0, ""tag"": ""Anna"", ""comments"": [""L1""] } ] }");
+            Gui();
+            var anna = Speaker("Anna");
+            var voice = anna.transform.GetComponent<AudioSource>();
+
+            var say = Act(Say(anna, "L1"));
+            s.Run("wait 0.1");
+            Assert.Null(voice.clip);
+            s.Run("wait 1.5");
+            Assert.False(Running(say));
+
+            var dialogue = Act(Step<SubActionSpeakEasyDialogue>(d => d.dialogue = talk));
+            s.Run("wait 0.1");
+            Assert.Equal("Line 1", anna.transform.GetComponentInChildren<ChatMouthpiece>().CurrentText);
+            Assert.Null(voice.clip);
+            s.Run("wait 1.5");
+            Assert.False(Running(dialogue));
+        }
+    }
+
+    [Fact]
+    public void DecisionOpensItsWindowIsChosenByQTEKeysAndBranches()
+    {
+        using (var s = new Session())
+        {
+            Sheet(s, "Decisions", "D_A", "Apples");
+            Sheet(s, "Decisions", "D_B", "Pears");
+            Sheet(s, "Decisions", "D_C", "Plums");
+            s.Run("click NewGame", "wait 3");
+            var gui = Gui();
+            var gameplay = (GUIWindowGameplay)gui.windowGameplay;
+            SubAction[] Decide(params string[] options)
+            {
+                return new SubAction[] { Step<SubActionShowDecision>(d => d.options = options),
+                    Step<SubActionIfLastDecision>(i => i.resultToCheck = "D_B"),
+                    Step<SubActionShowDecisionEffect>(e => e.fateChangeSize = GUIPanelFate.ChangeSize.MinorChange),
+                    Step<SubActionEndIf>() };
+            }
+
+            var plain = Act(Decide("D_A", "D_B"));
+            s.Run("wait 0.1");
+            Assert.Equal(("Apples", "Pears", 1f), (s.Text("DecisionLeft"), s.Text("DecisionRight"), Time.timeScale));
+            s.Run("key D", "wait 0.1");
+            Assert.False(Running(plain));
+            Assert.NotNull(GameObject.Find("FateMain"));
+            s.Run("wait 2");
+            Assert.Null(GameObject.Find("FateMain"));
+
+            gameplay.gameDecision.SetActive(true);
+            var three = Act(Decide("D_A", "D_B", "D_C"));
+            s.Run("wait 0.1");
+            Assert.Equal(("Apples", "Pears", "Plums", 0f),
+                (s.Text("DecisionGameplayLeft"), s.Text("DecisionGameplayRight"), s.Text("DecisionGameplayDown"), Time.timeScale));
+            s.Run("key DownArrow", "wait 0.1");
+            Assert.False(Running(three));
+            Assert.Equal(("D_C", 1f), (DecisionSystem.Instance.GetLastDecision(), Time.timeScale));
+            Assert.Null(GameObject.Find("FateMain"));
+
+            gameplay.gameDecision.SetActive(false);
+            gameplay.decisionWithEq.SetActive(true);
+            var withEq = Act(Decide("D_A", "D_B"));
+            s.Run("wait 0.1");
+            Assert.Equal(("Apples", "Pears", 0f), (s.Text("DecisionWithEqLeft"), s.Text("DecisionWithEqRight"), Time.timeScale));
+            s.Run("key A", "wait 0.1");
+            Assert.False(Running(withEq));
+            Assert.Equal("D_A", DecisionSystem.Instance.GetLastDecision());
+        }
+    }
 }

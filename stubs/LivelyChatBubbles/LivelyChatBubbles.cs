@@ -58,16 +58,10 @@ namespace LivelyChatBubbles
                 }
                 return chatAnchor;
             }
-            set { chatAnchor = value; }
         }
 
         // The text being spoken, or null.
         public string CurrentText { get; private set; }
-
-        public bool IsSpeaking
-        {
-            get { return CurrentText != null; }
-        }
 
         // Shows text for duration seconds (scaled time; a negative duration is worked out from the
         // text's length), then hides it and calls callback. A new Speak replaces the current one

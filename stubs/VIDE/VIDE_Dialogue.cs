@@ -1,6 +1,5 @@
 // Stand-in for VIDE Dialogues' dialogue data: a dialogue read from a JSON file of this project's
 // own form, Application.dataPath + "/Resources/Dialogues/<name>.json" (see VD.cs for the form).
-using System;
 using System.Collections.Generic;
 using System.IO;
 using SimpleJSON;
@@ -22,8 +21,6 @@ public class VIDE_Node
     // Node an NPC node leads to after its last comment; -1 ends the dialogue.
     public int next = -1;
     public bool pause;
-    public string action = "";
-    public bool isEnd;
     public Dictionary<string, object> extraVars = new Dictionary<string, object>();
 }
 
@@ -68,29 +65,22 @@ public class VIDE_Dialogue
         return dialogue;
     }
 
-    // Loads every dialogue in the folder whose loadTag equals tag (all of them for an empty tag).
-    public static List<VIDE_Dialogue> LoadTagged(string tag)
+    // Reads and keeps every dialogue in the folder whose loadTag equals tag.
+    public static void LoadTagged(string tag)
     {
-        var result = new List<VIDE_Dialogue>();
         if (!Directory.Exists(Folder))
-            return result;
-        var files = Directory.GetFiles(Folder, "*.json");
-        Array.Sort(files, StringComparer.Ordinal);
-        foreach (var file in files)
+            return;
+        foreach (var file in Directory.GetFiles(Folder, "*.json"))
         {
-            var dialogue = Load(Path.GetFileNameWithoutExtension(file));
-            if (dialogue != null && (string.IsNullOrEmpty(tag) || dialogue.loadTag == tag))
-                result.Add(dialogue);
+            if (cache.ContainsKey(file))
+                continue;
+            var dialogue = FromJson(Path.GetFileNameWithoutExtension(file), File.ReadAllText(file));
+            if (dialogue.loadTag == tag)
+                cache[file] = dialogue;
         }
-        return result;
     }
 
-    public static void ClearCache()
-    {
-        cache.Clear();
-    }
-
-    public static VIDE_Dialogue FromJson(string name, string json)
+    static VIDE_Dialogue FromJson(string name, string json)
     {
         JSONNode root = JSON.Parse(json);
         var dialogue = new VIDE_Dialogue();
@@ -109,8 +99,6 @@ public class VIDE_Dialogue
             node.tag = Str(n["tag"], "");
             node.next = n["next"] != null ? n["next"].AsInt : -1;
             node.pause = n["pause"] != null && n["pause"].AsBool;
-            node.action = Str(n["action"], "");
-            node.isEnd = n["end"] != null && n["end"].AsBool;
 
             if (n["comments"] != null)
             {
