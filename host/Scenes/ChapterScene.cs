@@ -21,6 +21,7 @@ static class ChapterScene
         ChapterCamera.Build();
         ChapterPlayer.Build();
         ChapterGui.Build(managers);
+        ChapterSpeech.Build();
         ChapterMinigames.Build(managers);
     }
 }
