@@ -31,6 +31,7 @@ namespace SelveFen
 		protected override void OnStart()
 		{
             PlayFromTimelines(WhichTimeline);
+            isEnded = true;
         }
 
 		protected override void OnUpdate()

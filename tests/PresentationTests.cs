@@ -1,0 +1,169 @@
+using System;
+using SelveFen;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.Playables;
+using UnityEngine.Timeline;
+using Xunit;
+
+public class PresentationTests
+{
+    static Session Chapter()
+    {
+        var s = new Session();
+        s.Run("click NewGame", "wait 3");
+        Assert.Equal("chapter_1", s.Scene);
+        return s;
+    }
+
+    static T Step<T>(Action<T> set) where T : SubAction
+    {
+        var step = ScriptableObject.CreateInstance<T>();
+        set(step);
+        return step;
+    }
+
+    /// <summary>Triggers an action of these steps, as an ActionCaller would.</summary>
+    static void Run(params SubAction[] steps)
+    {
+        var action = ScriptableObject.CreateInstance<ActionGlobal>();
+        action.subActions.AddRange(steps);
+        ActionSystem.Instance.Trigger(action);
+    }
+
+    // A character whose Animator has a two-state cutscene machine (group 1, animation 1) on its
+    // base layer and an overlay machine on a second layer, as its controller asset would.
+    static InteractiveObjectCharacter Actor(AnimationClip clip, out RuntimeAnimatorController controller)
+    {
+        controller = new RuntimeAnimatorController();
+        controller.AddState("Idle").loop = true;
+        controller.AddMachine("Cutscene", ScriptableObject.CreateInstance<CutsceneStateBehaviour>());
+        controller.AddState("Cut_1_1", 0, 1f, "Cutscene").clip = clip;
+        controller.AddState("Cut_1_1b", 0, 1f, "Cutscene");
+        controller.AddTransition(null, "Cut_1_1", "playCutsceneAnimation", a => a.GetInteger("cutsceneGroupID") == 1 && a.GetInteger("cutsceneAnimationID") == 1);
+        controller.AddTransition("Cut_1_1", "Cut_1_1b", atEnd: true);
+        controller.AddTransition("Cut_1_1b", "Idle", atEnd: true);
+        controller.AddTransition("Cutscene", "Idle", "stopCutsceneAnimation");
+        controller.AddState("Empty", 1);
+        controller.AddMachine("Overlay", ScriptableObject.CreateInstance<OverlayStateBehaviour>());
+        controller.AddState("Wave", 1, 1f, "Overlay");
+        controller.AddTransition(null, "Wave", "playOverlayAnimation", a => a.GetInteger("cutsceneGroupID") == 2);
+        controller.AddTransition("Wave", "Empty", atEnd: true);
+
+        var go = new GameObject("Actor");
+        go.AddComponent<AnimationActionCaller>();
+        go.AddComponent<Animator>().runtimeAnimatorController = controller;
+        var actor = ScriptableObject.CreateInstance<InteractiveObjectCharacter>();
+        actor.l_name = "Actor";
+        actor.transform = go.transform;
+        return actor;
+    }
+
+    static AnimationClip Clip(float length, string action = null)
+    {
+        var clip = new AnimationClip { name = "clip", length = length };
+        if (action != null) clip.AddEvent(new AnimationEvent { time = 0.5f, functionName = "TriggerAnimationAction", stringParameter = action });
+        return clip;
+    }
+
+    static SubActionCutsceneAnimation Cutscene(InteractiveObjectCharacter actor, int endIndex = -1, bool waitForAction = false)
+    {
+        return Step<SubActionCutsceneAnimation>(x => { x.character = actor; x.cutsceneGroupID = 1; x.cutsceneAnimationID = 1; x.endAnimationIndex = endIndex; x.waitForAction = waitForAction; });
+    }
+
+    static bool In(Animator animator, string state, int layer = 0) { return animator.GetCurrentAnimatorStateInfo(layer).IsName(state); }
+
+    [Fact]
+    public void CutsceneStepEndsWithTheCutsceneAtItsIndexOrOnItsAnimationAction()
+    {
+        using (var s = Chapter())
+        {
+            var actor = Actor(Clip(1f, "1;1"), out _);
+            var animator = actor.transform.GetComponent<Animator>();
+            var behaviour = animator.GetBehaviour<CutsceneStateBehaviour>();
+
+            var byEnd = Cutscene(actor);
+            Run(byEnd);
+            s.Run("wait 1.5");
+            Assert.True(In(animator, "Cut_1_1b") && behaviour.IsCutscene());
+            Assert.False(byEnd.IsEnded());
+            s.Run("wait 0.6");
+            Assert.True(byEnd.IsEnded());
+            Assert.True(In(animator, "Idle") && !behaviour.IsCutscene());
+
+            var atIndex = Cutscene(actor, 0);
+            Run(atIndex);
+            s.Run("wait 0.9");
+            Assert.False(atIndex.IsEnded());
+            s.Run("wait 0.2");
+            Assert.True(atIndex.IsEnded() && In(animator, "Cut_1_1b"));
+            s.Run("wait 1");
+
+            var onAction = Cutscene(actor, -1, true);
+            Run(onAction);
+            s.Run("wait 0.4");
+            Assert.False(onAction.IsEnded());
+            s.Run("wait 0.2");
+            Assert.True(onAction.IsEnded() && In(animator, "Cut_1_1"));
+        }
+    }
+
+    [Fact]
+    public void StopCutsceneOverlayAndTheirWaits()
+    {
+        using (var s = Chapter())
+        {
+            var actor = Actor(Clip(1f), out _);
+            var animator = actor.transform.GetComponent<Animator>();
+
+            var cutscene = Cutscene(actor);
+            var waitCutscene = Step<SubActionWaitForCutsceneEnd>(x => x.character = actor);
+            Run(cutscene);
+            Run(waitCutscene);
+            s.Run("wait 0.3");
+            Assert.False(waitCutscene.IsEnded());
+            Run(Step<SubActionStopCutsceneAnimation>(x => x.character = actor));
+            s.Run("wait 0.05");
+            Assert.True(cutscene.IsEnded() && waitCutscene.IsEnded() && In(animator, "Idle"));
+            Assert.False(animator.GetBehaviour<CutsceneStateBehaviour>().IsCutscene());
+
+            var overlay = Step<SubActionOverlayAnimation>(x => { x.character = actor; x.overlayGroupID = 2; x.overlayAnimationID = 1; });
+            var waitOverlay = Step<SubActionWaitForOverlayEnd>(x => x.character = actor);
+            Run(overlay);
+            Run(waitOverlay);
+            s.Run("wait 0.9");
+            Assert.True(In(animator, "Wave", 1));
+            Assert.False(overlay.IsEnded() || waitOverlay.IsEnded());
+            s.Run("wait 0.2");
+            Assert.True(overlay.IsEnded() && waitOverlay.IsEnded() && In(animator, "Empty", 1));
+        }
+    }
+
+    [Fact]
+    public void SetAnimatorStateAndControllerOverride()
+    {
+        using (var s = Chapter())
+        {
+            var clip = Clip(1f);
+            var actor = Actor(clip, out var controller);
+            var animator = actor.transform.GetComponent<Animator>();
+
+            Run(Step<SubActionSetAnimatorState>(x => { x.animator = animator; x.animatorState = "Wave"; }));
+            s.Run("wait 0.05");
+            Assert.True(In(animator, "Wave", 1));
+
+            var longer = new AnimatorOverrideController(controller) { name = "Longer" };
+            longer[clip] = Clip(3f);
+            Run(Step<SubActionControllerOverride>(x => { x.character = actor; x.controller = longer; }));
+            Assert.Same(longer, animator.runtimeAnimatorController);
+            var cutscene = Cutscene(actor);
+            Run(cutscene);
+            s.Run("wait 2.5");
+            Assert.True(In(animator, "Cut_1_1"));
+            Assert.Equal(3f, animator.GetCurrentAnimatorStateInfo(0).length);
+
+            Run(Step<SubActionControllerOverride>(x => x.character = actor));
+            Assert.Same(controller, animator.runtimeAnimatorController);
+        }
+    }
+}
