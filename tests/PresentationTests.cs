@@ -166,4 +166,96 @@ public class PresentationTests
             Assert.Same(controller, animator.runtimeAnimatorController);
         }
     }
+
+    [Fact]
+    public void TimelineStepsPlayTheDirectorAndClipsCallTheirMediator()
+    {
+        using (var s = Chapter())
+        {
+            var timeline = ScriptableObject.CreateInstance<TimelineAsset>();
+            var clip = timeline.CreateTrack<PlayableTrack>(null, "Actions").CreateClip<ActionPlayableBehaviour>();
+            clip.start = 1;
+            clip.duration = 1;
+            ((ActionPlayableBehaviour)clip.asset).actionToCall.exposedName = "door";
+            var other = ScriptableObject.CreateInstance<TimelineAsset>();
+            other.CreateTrack<PlayableTrack>(null, "Empty").CreateClip<ActionPlayableBehaviour>();
+            var director = new GameObject("Director").AddComponent<PlayableDirector>();
+            var mediator = new GameObject("Door").AddComponent<ActionPlayableMediator>();
+            mediator.functionCall = new UnityEvent();
+            int calls = 0;
+            mediator.functionCall.AddListener(() => calls++);
+            director.SetReferenceValue("door", mediator);
+
+            Run(Step<SubActionSetPlayableAssetToDirector>(x => { x.playableDirector = director; x.playableAsset = timeline; }),
+                Step<SubActionSetWrapModeInDirector>(x => { x.playableDirector = director; x.wrapMode = DirectorWrapMode.Hold; }),
+                Step<SubActionTimeline>(x => x.playable = director));
+            s.Run("wait 0.9");
+            Assert.Same(timeline, director.playableAsset);
+            Assert.Equal(DirectorWrapMode.Hold, director.extrapolationMode);
+            Assert.Equal(PlayState.Playing, director.state);
+            Assert.Equal(0, calls);
+            s.Run("wait 0.2");
+            Assert.Equal(1, calls);
+            s.Run("wait 1.5");
+            Assert.Equal((PlayState.Playing, 2.0), (director.state, director.time));
+
+            var controller = Step<SubActionTimelineController>(x => { x.playableDirector = director; x.timelines = new System.Collections.Generic.List<TimelineAsset> { timeline, other }; x.WhichTimeline = 5; });
+            Run(controller);
+            Assert.True(controller.IsEnded());
+            Assert.Same(other, director.playableAsset);
+            Assert.Equal(PlayState.Playing, director.state);
+        }
+    }
+
+    static T Part<T>(string name, Material material = null, Transform parent = null) where T : Renderer
+    {
+        var go = new GameObject(name);
+        go.transform.parent = parent;
+        var renderer = go.AddComponent<T>();
+        renderer.sharedMaterial = material;
+        return renderer;
+    }
+
+    [Fact]
+    public void MaterialAndBlendShapeStepsMoveTheirValuesOverTheirTime()
+    {
+        using (var s = Chapter())
+        {
+            var shared = new Material(Shader.Find("Standard")) { name = "Glow" };
+            var a = Part<MeshRenderer>("A", shared);
+            var b = Part<MeshRenderer>("B", shared);
+            var actor = Actor(Clip(1f), out _);
+            var body = Part<MeshRenderer>("Body", new Material(shared), actor.transform);
+            body.sharedMaterial.SetFloat("_Blend", 0.5f);
+            var face = Part<SkinnedMeshRenderer>("Face", null, actor.transform);
+            var mask = Part<SkinnedMeshRenderer>("Mask");
+            var red = new Material(Shader.Find("Standard")) { name = "Red" };
+
+            var steps = new SubAction[]
+            {
+                Step<SubActionBlendMaterial>(x => { x.targets = new[] { a.gameObject }; x.blendType = SubActionBlendMaterial.BlendType.Blend; x.targetValue = 2f; }),
+                Step<SubActionBlendMaterialGlobal>(x => { x.target = shared; x.blendType = SubActionBlendMaterialGlobal.BlendType.Emission; x.targetValue = 3f; }),
+                Step<SubActionUntilStrenghMaterial>(x => { x.targets = new[] { b.gameObject }; x.targetValue = 4f; }),
+                Step<SubActionBlendMaterialByName>(x => { x.character = actor; x.targetName = "Body"; x.targetValue = 1.5f; }),
+                Step<SubActionBlendShape>(x => { x.targets = new[] { mask.gameObject }; x.targetShapeValues = new[] { 100f, 50f }; }),
+                Step<SubActionBlendShapeByName>(x => { x.character = actor; x.targetName = "Face"; x.targetShapeValues = new[] { 80f }; }),
+            };
+            foreach (var step in steps) Run(step);
+            s.Run("wait 0.5");
+            Assert.InRange(a.material.GetFloat("_Blend"), 0.5f, 1.9f);
+            Assert.Equal(1f, body.material.GetFloat("_Blend"), 1);
+            Assert.Equal(40f, face.GetBlendShapeWeight(0), 0);
+            Assert.DoesNotContain(steps, x => x.IsEnded());
+            s.Run("wait 0.6");
+            Assert.All(steps, x => Assert.True(x.IsEnded()));
+            Assert.Equal((2f, 0f), (a.material.GetFloat("_Blend"), shared.GetFloat("_Blend")));
+            Assert.Equal(3f, shared.GetFloat("_EmissionStrength"));
+            Assert.Equal((4f, 0f), (b.material.GetFloat("_UnlitStrength"), shared.GetFloat("_UnlitStrength")));
+            Assert.Equal(1.5f, body.material.GetFloat("_Blend"));
+            Assert.Equal((100f, 50f, 80f), (mask.GetBlendShapeWeight(0), mask.GetBlendShapeWeight(1), face.GetBlendShapeWeight(0)));
+
+            Run(Step<SubActionChangeMaterialOnObject>(x => { x.target = a.gameObject; x.newMaterial = red; }));
+            Assert.Same(red, a.sharedMaterial);
+        }
+    }
 }

@@ -64,6 +64,7 @@ namespace UnityEngine
             name = source.name;
             foreach (var p in source.properties) properties[p.Key] = p.Value;
         }
+        internal Renderer owner;
         public Shader shader { get; set; }
         public int renderQueue { get; set; }
         T Get<T>(string n, T fallback) { return properties.TryGetValue(n, out var v) && v is T t ? t : fallback; }
@@ -102,25 +103,22 @@ namespace UnityEngine
     public partial class Renderer : Component
     {
         Material[] shared = new Material[0];
-        bool instanced;
         public bool enabled { get; set; } = true;
         public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
         public int sortingOrder { get; set; }
-        public Material sharedMaterial { get { return shared.Length > 0 ? shared[0] : null; } set { shared = new[] { value }; instanced = false; } }
-        public Material[] sharedMaterials { get { return shared.ToArray(); } set { shared = value.ToArray(); instanced = false; } }
-        /// <summary>Unity's per-renderer instance: the first read copies the shared materials.</summary>
+        public Material sharedMaterial { get { return shared.Length > 0 ? shared[0] : null; } set { shared = new[] { value }; } }
+        public Material[] sharedMaterials { get { return shared.ToArray(); } set { shared = value.ToArray(); } }
+        /// <summary>Unity's per-renderer instance: a read copies each material this renderer has not instantiated itself.</summary>
         public Material material
         {
             get { Instance(); return shared.Length > 0 ? shared[0] : null; }
-            set { sharedMaterial = value; instanced = true; }
+            set { sharedMaterial = value; }
         }
-        public Material[] materials { get { Instance(); return shared.ToArray(); } set { shared = value.ToArray(); instanced = true; } }
+        public Material[] materials { get { Instance(); return shared.ToArray(); } set { shared = value.ToArray(); } }
         void Instance()
         {
-            if (instanced) return;
-            shared = shared.Select(m => m == null ? null : new Material(m) { name = m.name + " (Instance)" }).ToArray();
-            instanced = true;
+            shared = shared.Select(m => m == null || m.owner == this ? m : new Material(m) { name = m.name + " (Instance)", owner = this }).ToArray();
         }
     }
     public partial class MeshRenderer : Renderer { }
