@@ -258,4 +258,59 @@ public class PresentationTests
             Assert.Same(red, a.sharedMaterial);
         }
     }
+
+    [Fact]
+    public void MaterialPropsRunOnTheirObjects()
+    {
+        using (var s = Chapter())
+        {
+            var glow = new Material(Shader.Find("Standard")) { name = "Glow", color = Color.white };
+            var fadedPart = Part<MeshRenderer>("Crate", glow);
+            var fader = new GameObject("Fader").AddComponent<MaterialFader>();
+            fader.fadeOutValue = 0.2f;
+            fader.objectsToFade = new[] { fadedPart.gameObject };
+            var lamp = Part<MeshRenderer>("Lamp", glow);
+            var emission = lamp.gameObject.AddComponent<EmissionControl>();
+            emission.alternativeColor = Color.red;
+            var belt = Part<MeshRenderer>("Belt", glow);
+            var scroller = belt.gameObject.AddComponent<MeterialAnimator>();
+            scroller.speedX = 0.5f;
+            var frames = new[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
+            var projector = new GameObject("Projector").AddComponent<Projector>();
+            projector.material = new Material(glow);
+            var animated = projector.gameObject.AddComponent<AnimatedProjector>();
+            animated.fps = 10;
+            animated.frames = frames;
+            var screen = Part<MeshRenderer>("Screen", glow);
+            screen.gameObject.AddComponent<FrameAnimation>().frames = frames;
+            var face = Part<SkinnedMeshRenderer>("Face");
+            face.gameObject.AddComponent<BlinkScript>().skinnedMesh = face;
+
+            fader.FadeOut();
+            s.Run("wait 0.5");
+            Assert.Equal(0.2f, fadedPart.material.GetFloat("_Fade"), 3);
+            Assert.Equal(1f, lamp.material.GetFloat("_EmissionStrength"));
+            Assert.Equal(0f, glow.GetFloat("_EmissionStrength"));
+            Assert.Equal(0.25f, belt.material.GetTextureOffset("_MainTex").x, 0.02f);
+            Assert.Same(frames[(int)(Time.time * 10) % 4], screen.material.mainTexture);
+            int shown = Array.IndexOf(frames, projector.material.GetTexture("_ShadowTex"));
+            s.Run("wait 0.1");
+            Assert.Same(frames[(shown + 1) % 4], projector.material.GetTexture("_ShadowTex"));
+
+            fader.FadeIn();
+            emission.SetOn(false);
+            emission.ToggleColor();
+            float closed = 0;
+            for (int i = 0; i < 180; i++)
+            {
+                s.Run("wait 0.05");
+                closed = Mathf.Max(closed, face.GetBlendShapeWeight(0));
+            }
+            Assert.Equal(1f, fadedPart.material.GetFloat("_Fade"));
+            Assert.Equal(0f, lamp.material.GetFloat("_EmissionStrength"));
+            Assert.Equal(Color.red, lamp.material.color);
+            Assert.Equal(4.8f, belt.material.GetTextureOffset("_MainTex").x, 0.02f);
+            Assert.True(closed > 50f);
+        }
+    }
 }
