@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Playables;
 using UnityEngine.Timeline;
+using UnityEngine.UI;
 using Xunit;
 
 public class PresentationTests
@@ -311,6 +312,61 @@ public class PresentationTests
             Assert.Equal(Color.red, lamp.material.color);
             Assert.Equal(4.8f, belt.material.GetTextureOffset("_MainTex").x, 0.02f);
             Assert.True(closed > 50f);
+        }
+    }
+
+    [Fact]
+    public void SceneObjectStepsDoWhatTheyName()
+    {
+        using (var s = Chapter())
+        {
+            var light = new GameObject("Lamp").AddComponent<Light>();
+            var sparks = new GameObject("Sparks").AddComponent<ParticleSystem>();
+            sparks.Stop();
+            var main = sparks.main;
+            main.loop = false;
+            main.duration = 1f;
+            var door = new GameObject("Door");
+            door.AddComponent<SimpleRotator>();
+            var table = new GameObject("Table");
+            table.transform.position = new Vector3(1, 2, 3);
+            var cup = new GameObject("Cup");
+            var marker = new GameObject("Marker");
+            marker.transform.position = new Vector3(4, 0, 4);
+            var lid = new GameObject("Lid");
+            var junk = new GameObject("Junk");
+            var dust = new GameObject("Dust");
+            var score = new GameObject("Score").AddComponent<Text>();
+            score.text = "5";
+
+            Run(Step<SubActionSetEnabled>(x => x.chosenObject = table),
+                Step<SubActionSetParent>(x => { x.childTransform = cup.transform; x.newParent = table.transform; }),
+                Step<SubActionSetTransform>(x => { x.movableObject = cup; x.target = marker.transform; x.rotator = new Vector3(0, 90, 0); }),
+                Step<SubActionDeleteGameObject>(x => x.chosenObject = junk),
+                Step<SubActionDeleteGameObject>(x => { x.chosenObject = dust; x.isImmediate = true; }),
+                Step<SubActionModifyTextUI>(x => { x.text = score; x.value = 2.5f; }),
+                Step<SubActionModifyTextUI>(x => { x.text = score; x.value = 1f; x.actionType = SubActionModifyTextUI.ActionType.Substract; }),
+                Step<SubActionManageComponentsObject>(x => { x.chosenObject = door; x.enabledComponent = SubActionManageComponentsObject.EnabledComponent.Add; x.componentType = SubActionManageComponentsObject.ComponentType.ToggableTransform; }),
+                Step<SubActionManageComponentsObject>(x => { x.chosenObject = door; x.enabledComponent = SubActionManageComponentsObject.EnabledComponent.Destroy; x.componentName = "SimpleRotator"; }),
+                Step<SubActionLight>(x => { x.lights = new[] { light }; x.changeColor = true; x.targetColor = Color.red; x.targetIntensity = 3f; x.time = 0.5f; }),
+                Step<SubActionSetTransform>(x => { x.movableObject = lid; x.rotator = new Vector3(90, 0, 0); x.duration = 0.5f; }),
+                Step<SubActionParticleStart>(x => x.particleSystem = sparks));
+            s.Run("wait 0.1");
+            Assert.False(table.activeSelf);
+            Assert.Same(table.transform, cup.transform.parent);
+            Assert.Equal(new Vector3(4, 0, 4), cup.transform.position);
+            Assert.Equal(90f, cup.transform.eulerAngles.y, 2);
+            Assert.True(junk == null && dust == null);
+            Assert.Equal("6.5", score.text);
+            Assert.NotNull(door.GetComponent<ToggableTransform>());
+            Assert.Null(door.GetComponent<SimpleRotator>());
+            s.Run("wait 0.5");
+            Assert.Equal((3f, Color.red), (light.intensity, light.color));
+            Assert.Equal(90f, Quaternion.Angle(Quaternion.identity, lid.transform.localRotation), 1);
+            Assert.True(sparks.isEmitting);
+            s.Run("wait 1");
+            Assert.False(sparks.isEmitting);
+            Assert.False(ActionSystem.Instance.IsInputBlocked());
         }
     }
 }

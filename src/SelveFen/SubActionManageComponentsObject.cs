@@ -163,6 +163,7 @@ namespace SelveFen
 					}
 				}
 			}
+			isEnded = true;
 		}
 
 		protected override void OnUpdate()
