@@ -369,4 +369,66 @@ public class PresentationTests
             Assert.False(ActionSystem.Instance.IsInputBlocked());
         }
     }
+
+    static ToggableTransform Box(string name, Vector3 open)
+    {
+        var box = new GameObject(name).AddComponent<ToggableTransform>();
+        var lid = new GameObject(name + "Lid");
+        lid.transform.parent = box.transform;
+        box.parts.Add(lid.transform);
+        box.offPositions.Add(Vector3.zero);
+        box.onPositions.Add(open);
+        box.offRotations.Add(Quaternion.identity);
+        box.onRotations.Add(Quaternion.Euler(90, 0, 0));
+        box.onEasings.Add(DG.Tweening.Ease.Unset);
+        box.offEasings.Add(DG.Tweening.Ease.Unset);
+        box.onDelays.Add(-1);
+        box.offDelays.Add(-1);
+        box.onTimes.Add(-1);
+        box.offTimes.Add(-1);
+        return box;
+    }
+
+    [Fact]
+    public void PropsRespondToTheirCalls()
+    {
+        using (var s = Chapter())
+        {
+            var opener = new GameObject("Boxes").AddComponent<BoxOpener>();
+            opener.box1 = Box("Box1", Vector3.up);
+            opener.box2 = Box("Box2", Vector3.up);
+            int ends = 0;
+            opener.box2.OnEnd += () => ends++;
+            var scaler = new GameObject("Plant").AddComponent<Scaler>();
+            scaler.OnEnd += () => ends++;
+            var wall = new GameObject("Wall");
+            var switcher = new GameObject("Switch").AddComponent<SetActiveObject>();
+            switcher.objectsToActive = new[] { wall };
+            var fan = new GameObject("Fan").AddComponent<SimpleRotator>();
+            s.Run("wait 0.1");
+            Assert.Equal(Vector3.zero, scaler.transform.localScale);
+
+            opener.ToggleBox(1);
+            scaler.Scale(0.5f);
+            switcher.DoDisabled();
+            fan.RotateForward();
+            Assert.False(wall.activeSelf || switcher.isEnabled);
+            s.Run("wait 0.6");
+            Assert.Equal(Vector3.one, scaler.transform.localScale);
+            Assert.Equal(1, ends);
+            s.Run("wait 0.6");
+            Assert.Equal(Vector3.up, opener.box2.parts[0].localPosition);
+            Assert.Equal(90f, Quaternion.Angle(Quaternion.identity, opener.box2.parts[0].localRotation), 1);
+            Assert.Equal(Vector3.zero, opener.box1.parts[0].localPosition);
+            Assert.Equal(2, ends);
+            s.Run("wait 0.8");
+            Assert.Equal(135f, Quaternion.Angle(Quaternion.identity, fan.transform.localRotation), 2f);
+
+            switcher.DoEnabled();
+            fan.StopRotating();
+            s.Run("wait 2");
+            Assert.True(wall.activeSelf && switcher.isEnabled);
+            Assert.Equal(180f, Quaternion.Angle(Quaternion.identity, fan.transform.localRotation), 2f);
+        }
+    }
 }
