@@ -431,4 +431,29 @@ public class PresentationTests
             Assert.Equal(180f, Quaternion.Angle(Quaternion.identity, fan.transform.localRotation), 2f);
         }
     }
+
+    [Fact]
+    public void Grid3dLayerEntriesAreFoundByIndexAndMaxRectangleFindsTheLargest()
+    {
+        var layers = new Grid3dLayerDictionary();
+        var layer = new Grid3dLayer();
+        layers.Add(0, layer);
+        var wall = new Grid3dWallEntry { shape = Grid3dWallShape.None };
+        layer.generatedWalls.Add(new Index2D(2, 3), new Grid3dWallEntry());
+        layer.generatedWalls.Add(new Index2D(2, 3), wall);
+        layer.generatedFloors.Add(new Index2D(2, 3), new Grid3dFloorEntry());
+        Assert.Same(wall, layers.Get(0).generatedWalls.Get(new Index2D(2, 3)));
+        Assert.Single(layer.generatedWalls.keys);
+        Assert.Null(layer.generatedWalls.Get(new Index2D(3, 2)));
+        Assert.Equal(-1, layer.generatedFloors.Get(new Index2D(2, 3)).definitionIndex);
+
+        var rows = new[] { "#..##", "#####", ".####", "###.#" };
+        var grid = new bool[4, 5];
+        for (int x = 0; x < 4; x++)
+            for (int y = 0; y < 5; y++)
+                grid[x, y] = rows[x][y] == '#';
+        Assert.Equal("x: 1 y: 1 w: 2 h: 4", MaxRectangle.MaximalRectangle(grid, 0, 0, 4, 5).ToString());
+        Assert.Equal("x: 1 y: 0 w: 1 h: 5", MaxRectangle.MaximalRectangle(grid, 1, 0, 1, 5).ToString());
+        Assert.Equal("x: 0 y: 0 w: 0 h: 0", MaxRectangle.MaximalRectangle(grid, 0, 0, 0, 5).ToString());
+    }
 }
