@@ -34,9 +34,8 @@ public class CameraEffectsSystem : MonoBehaviourSingleton<CameraEffectsSystem>
 
     public void Awake()
     {
-        // Init runs again whenever SaveTest raises OnLoadScene, and once right away for the
-        // current scene.
-        MonoBehaviourSingleton<SaveTest>.Instance.OnLoadScene += Init;
+        // Init runs again for every scene that loads, and once right away for the current scene.
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => Init(null);
         Init(null);
 
     }

@@ -39,9 +39,8 @@ namespace SelveFen
 			currentIdents.Add(0);
 			if (subActions.Count > 0)
 			{
-				// The first step runs at trigger time but is not added to processedSubActions, so
-				// this system never calls its Update.
 				subActions[0].Execute();
+				processedSubActions.Add(subActions[0]);
 			}
 		}
 
