@@ -46,9 +46,12 @@ public static class Game
             case "slide":
                 {
                     int space = arg.LastIndexOf(' ');
-                    var slider = Find<Slider>(arg.Substring(0, space));
-                    if (slider == null) return "no slider " + arg;
-                    slider.value = float.Parse(arg.Substring(space + 1), CultureInfo.InvariantCulture);
+                    string name = arg.Substring(0, space);
+                    float value = float.Parse(arg.Substring(space + 1), CultureInfo.InvariantCulture);
+                    var slider = Find<Slider>(name);
+                    if (slider != null) slider.value = value;
+                    else if (GUI.Drawn.Contains("<" + name + ">")) { GUI.Slide = name; GUI.SlideValue = value; }
+                    else return "no slider " + arg;
                     Engine.Frame(Engine.FrameTime);
                     return "";
                 }

@@ -219,4 +219,37 @@ public class CameraEffectsTests
             Assert.Equal("0:01:30", counter.text);
         }
     }
+
+    [Fact]
+    public void SlowMotionAndGameSpeedChangeTheTimeScale()
+    {
+        using (var s = new Session())
+        {
+            new GameObject("SlowMotion").AddComponent<SlowMotionManager>();
+            s.Run("wait 0.1", "click On", "wait 0.5");
+            Assert.InRange(Time.timeScale, 0.3f, 0.99f);
+            s.Run("wait 1");
+            Assert.True(Time.timeScale < 0.05f);
+            s.Run("click Off");
+            Assert.InRange(Time.timeScale, 0.1f, 0.2f);
+            s.Run("wait 4");
+            Assert.Equal(1f, Time.timeScale);
+
+            Application.isEditor = true;
+            try
+            {
+                new GameObject("GameSpeed").AddComponent<GameSpeedModifier>();
+                s.Run("wait 0.1", "slide Timescale 3");
+                Assert.Equal(4f, Time.timeScale);
+                s.Run("slide Timescale -3");
+                Assert.Equal(0.25f, Time.timeScale);
+                s.Run("click Reset");
+                Assert.Equal(1f, Time.timeScale);
+            }
+            finally
+            {
+                Application.isEditor = false;
+            }
+        }
+    }
 }

@@ -241,12 +241,20 @@ namespace UnityEngine
 
     public static class GUI
     {
-        /// <summary>Host side: the IMGUI button label clicked this frame, and what OnGUI drew last frame.</summary>
-        public static string Click;
+        /// <summary>Host side: the IMGUI button label clicked this frame, the IMGUI slider (named by the label drawn
+        /// just before it) set this frame and its value, and what OnGUI drew last frame.</summary>
+        public static string Click, Slide;
+        public static float SlideValue;
         public static readonly List<string> Drawn = new List<string>();
         internal static readonly List<string> drawing = new List<string>();
-        internal static void EndFrame() { Drawn.Clear(); Drawn.AddRange(drawing); drawing.Clear(); Click = null; }
+        internal static void EndFrame() { Drawn.Clear(); Drawn.AddRange(drawing); drawing.Clear(); Click = null; Slide = null; }
         internal static bool Button(string text) { drawing.Add("[" + text + "]"); return text == Click; }
+        internal static float Slider(float value, float leftValue, float rightValue)
+        {
+            string label = drawing.Count > 0 ? drawing[drawing.Count - 1] : "";
+            drawing.Add("<" + label + ">");
+            return label == Slide ? Mathf.Clamp(SlideValue, Mathf.Min(leftValue, rightValue), Mathf.Max(leftValue, rightValue)) : value;
+        }
 
         public static int depth { get; set; }
         public static Color color { get; set; } = Color.white;
@@ -264,7 +272,7 @@ namespace UnityEngine
         public static void Label(string text, params GUILayoutOption[] options) { GUI.drawing.Add(text); }
         public static void Space(float pixels) { }
         public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return GUI.Button(text) ? !value : value; }
-        public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) { return value; }
+        public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) { return GUI.Slider(value, leftValue, rightValue); }
         public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
         public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
         public static void BeginHorizontal(params GUILayoutOption[] options) { }

@@ -83,7 +83,7 @@ namespace UnityEngine
         public static string persistentDataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Persistent");
         public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
+        public static bool isEditor { get; set; }
         public static bool isFocused { get { return true; } }
         public static bool runInBackground { get; set; }
         public static int targetFrameRate { get; set; } = -1;
