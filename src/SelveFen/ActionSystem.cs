@@ -57,6 +57,7 @@ namespace SelveFen
 				if (subActions.Count > 0)
 				{
 					subActions[0].Execute();
+					processedSubActions.Add(subActions[0]);
 				}
 				return true;
 			}
@@ -76,6 +77,7 @@ namespace SelveFen
 				if (subActions.Count > 0)
 				{
 					subActions[0].Execute();
+					processedSubActions.Add(subActions[0]);
 				}
 				return true;
 			}
@@ -111,6 +113,7 @@ namespace SelveFen
 					if (subActions.Count > 0)
 					{
 						subActions[0].Execute();
+						processedSubActions.Add(subActions[0]);
 					}
 					return true;
 				}
