@@ -47,6 +47,9 @@ public class GUIManager : MonoBehaviourSingleton<GUIManager> {
     public GUIWindow windowMinigameKnob;
     public GUIWindow windowMinigamePipes;
     public GUIWindow windowMinigameFrogger;
+    public GUIWindow windowJournal;
+    public GUIWindow windowVideoOptions;
+    public GUIWindow windowAudioOptions;
     [SerializeField] public Slider VoiceActingSlider;
 
     [Header("GUI Panels")]
@@ -80,6 +83,9 @@ public class GUIManager : MonoBehaviourSingleton<GUIManager> {
         windowMinigameKnob.gameObject.SetActive(true);
         windowMinigamePipes.gameObject.SetActive(true);
         windowMinigameFrogger.gameObject.SetActive(true);
+        windowJournal.gameObject.SetActive(true);
+        windowVideoOptions.gameObject.SetActive(true);
+        windowAudioOptions.gameObject.SetActive(true);
 
         // Runs while every window is still active, because FindGameObjectsWithTag returns only
         // active objects. Icons inside hidden windows would otherwise be missed.
@@ -170,6 +176,9 @@ public class GUIManager : MonoBehaviourSingleton<GUIManager> {
         windowMinigameKnob.Initialize(this, input);
         windowMinigamePipes.Initialize(this, input);
         windowMinigameFrogger.Initialize(this, input);
+        windowJournal.Initialize(this, input);
+        windowVideoOptions.Initialize(this, input);
+        windowAudioOptions.Initialize(this, input);
 
         windowInventory.HideImmediate();
         windowDecision.HideImmediate();
@@ -182,10 +191,15 @@ public class GUIManager : MonoBehaviourSingleton<GUIManager> {
         windowMinigameKnob.HideImmediate();
         windowMinigamePipes.HideImmediate();
         windowMinigameFrogger.HideImmediate();
+        windowJournal.HideImmediate();
+        windowVideoOptions.HideImmediate();
+        windowAudioOptions.HideImmediate();
 
-        // Gameplay becomes the first current window. ShowWindow calls HideImmediate on
-        // currentWindow, so it must never be null.
+        // Gameplay becomes the first current window, with the player free to move again (the
+        // static flag outlives the scene a window was left open in). ShowWindow calls
+        // HideImmediate on currentWindow, so it must never be null.
         currentWindow = windowGameplay;
+        canPlayerMove = true;
         windowGameplay.ShowImmediate();
     }
 
@@ -212,6 +226,21 @@ public class GUIManager : MonoBehaviourSingleton<GUIManager> {
     public void ShowLanguageOptions() {
         Time.timeScale = 0;
         ShowWindow(windowLanguageOptions);
+    }
+
+    public void ShowJournal() {
+        Time.timeScale = 0;
+        ShowWindow(windowJournal);
+    }
+
+    public void ShowVideoOptions() {
+        Time.timeScale = 0;
+        ShowWindow(windowVideoOptions);
+    }
+
+    public void ShowAudioOptions() {
+        Time.timeScale = 0;
+        ShowWindow(windowAudioOptions);
     }
 
     public void ShowDecisionGameplay() {

@@ -283,7 +283,7 @@ public class GUIWindowInventory : GUIWindow
 		// Strips stop 94 units either side of the selected slot's anchored x. Example: x = 200
 		// ends the left strip at 106 and starts the right one at 294.
 		stripLeft.offsetMax = new Vector2(pos.x - 94, stripLeft.offsetMax.y);
-		stripRight.offsetMin = new Vector2(pos.x + 94, stripLeft.offsetMin.y);
+		stripRight.offsetMin = new Vector2(pos.x + 94, stripRight.offsetMin.y);
 
 		// These use world position, while the strips above use anchored position.
 		stripSelected.position = new Vector2(items[placeholder].position.x, stripSelected.position.y);

@@ -44,7 +44,8 @@ public class GUIWindowJournal : GUIWindow
 
     public int changeViewChapter;
 
-    void Start()
+    // Awake, so the chapters exist before the first show (GUIManager enables each window once).
+    void Awake()
     {
         countJournal = 6;
 

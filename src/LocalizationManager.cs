@@ -47,7 +47,7 @@ public class LocalizationManager : MonoBehaviour {
         TextBtnReturnToGameMenu.text = Language.Get ("BTN_RETURN", "GUI");
         TextBtnLanguageOptions.text = Language.Get ("LANGUAGE_OPTIONS", "GUI");
         TextOptionsPanel.text = Language.Get ("MAIN_OPTIONS", "GUI");
-        TextBtnReturnAudioToGameMenu.text = Language.Get ("BTN_RETURN", "GUI");
+        TextBtnVideoReturnToGameMenu.text = Language.Get ("BTN_RETURN", "GUI");
         TextVideoOptionsPanel.text = Language.Get ("VIDEO_OPTIONS", "GUI");
         TextContrastLabel.text = Language.Get ("CONTRAST_OPTIONS", "GUI");
         TextBrightnessLabel.text = Language.Get ("HIGHLIGHT_OPTIONS", "GUI");

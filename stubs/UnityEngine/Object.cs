@@ -48,7 +48,8 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.SetSceneDeep(Engine.DontDestroyScene);
+            // As in Unity, only a root object (or a component on one) is kept; a child stays in its scene.
+            if (go != null && go.transform.parent == null) go.SetSceneDeep(Engine.DontDestroyScene);
         }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
