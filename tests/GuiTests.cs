@@ -227,6 +227,8 @@ public class GuiTests
                 Step<SubActionAddToDBInfoQuest>(a => { a.infoQuestText = "INFO_QUEST_3"; a.infoQuestManager = quests; }),
                 hint);
             Assert.Equal("Quest 3", s.Text("InfoQuest"));
+            Run(s, Step<SubActionAddToDBInfoQuest>(a => { a.infoQuestText = "INFO_QUEST_3"; a.infoQuestManager = quests; }));
+            Assert.Equal("1", Db.Query(s, "SELECT COUNT(*) FROM InfoQuests WHERE InfoQuestText = 'INFO_QUEST_3'"));
 
             Player(s);
             s.Run("key Escape", "click BtnExitGame", "click BtnExitYes", "wait 0.1", "click Continue", "wait 3");
@@ -293,6 +295,7 @@ public class GuiTests
             s.Run("key Escape", "click BtnOptions", "click BtnVideo", "slide VideoBrightnessSlider 0.256", "slide ContrastSlider 0.5", "wait 0.05");
             Assert.Equal(new Color(0.26f, 0.26f, 0.26f, 0.5f), RenderSettings.ambientLight);
             Assert.Equal("26%", s.Text("VideoBrightnessSliderValue"));
+            Assert.Equal("Back", s.Text("BtnVideoReturnText"));
             s.Run("click BtnVideoReturn", "click BtnAudio", "slide AudioVolumeSlider 0.4", "wait 0.05");
             Assert.Equal(0.4f, AudioListener.volume, 3);
             s.Run("click BtnAudioReturn");
