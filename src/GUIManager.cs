@@ -48,6 +48,9 @@ public class GUIManager : MonoBehaviourSingleton<GUIManager> {
     public GUIWindow windowMinigamePipes;
     public GUIWindow windowMinigameFrogger;
     public GUIWindow windowLeftRight;
+    public GUIWindow windowJournal;
+    public GUIWindow windowVideoOptions;
+    public GUIWindow windowAudioOptions;
     [SerializeField] public Slider VoiceActingSlider;
 
     [Header("GUI Panels")]
@@ -82,6 +85,9 @@ public class GUIManager : MonoBehaviourSingleton<GUIManager> {
         windowMinigamePipes.gameObject.SetActive(true);
         windowMinigameFrogger.gameObject.SetActive(true);
         windowLeftRight.gameObject.SetActive(true);
+        windowJournal.gameObject.SetActive(true);
+        windowVideoOptions.gameObject.SetActive(true);
+        windowAudioOptions.gameObject.SetActive(true);
 
         // Runs while every window is still active, because FindGameObjectsWithTag returns only
         // active objects. Icons inside hidden windows would otherwise be missed.
@@ -173,6 +179,9 @@ public class GUIManager : MonoBehaviourSingleton<GUIManager> {
         windowMinigamePipes.Initialize(this, input);
         windowMinigameFrogger.Initialize(this, input);
         windowLeftRight.Initialize(this, input);
+        windowJournal.Initialize(this, input);
+        windowVideoOptions.Initialize(this, input);
+        windowAudioOptions.Initialize(this, input);
 
         windowInventory.HideImmediate();
         windowDecision.HideImmediate();
@@ -186,10 +195,15 @@ public class GUIManager : MonoBehaviourSingleton<GUIManager> {
         windowMinigamePipes.HideImmediate();
         windowMinigameFrogger.HideImmediate();
         windowLeftRight.HideImmediate();
+        windowJournal.HideImmediate();
+        windowVideoOptions.HideImmediate();
+        windowAudioOptions.HideImmediate();
 
-        // Gameplay becomes the first current window. ShowWindow calls HideImmediate on
-        // currentWindow, so it must never be null.
+        // Gameplay becomes the first current window, with the player free to move again (the
+        // static flag outlives the scene a window was left open in). ShowWindow calls
+        // HideImmediate on currentWindow, so it must never be null.
         currentWindow = windowGameplay;
+        canPlayerMove = true;
         windowGameplay.ShowImmediate();
     }
 
@@ -216,6 +230,21 @@ public class GUIManager : MonoBehaviourSingleton<GUIManager> {
     public void ShowLanguageOptions() {
         Time.timeScale = 0;
         ShowWindow(windowLanguageOptions);
+    }
+
+    public void ShowJournal() {
+        Time.timeScale = 0;
+        ShowWindow(windowJournal);
+    }
+
+    public void ShowVideoOptions() {
+        Time.timeScale = 0;
+        ShowWindow(windowVideoOptions);
+    }
+
+    public void ShowAudioOptions() {
+        Time.timeScale = 0;
+        ShowWindow(windowAudioOptions);
     }
 
     public void ShowDecisionGameplay() {
