@@ -10,13 +10,6 @@ using Xunit;
 
 public class SpeechTests
 {
-    // Windows of the in-game GUI that these jobs do not open.
-    class OtherWindow : GUIWindow
-    {
-        public override void Show() { }
-        public override void Hide() { }
-    }
-
     static void Sheet(Session s, string sheet, string key, string en)
     {
         File.AppendAllText(Path.Combine(s.Data, "Resources", "Languages", sheet + ".tsv"), key + "\t\t" + en + "\n");
@@ -31,36 +24,10 @@ public class SpeechTests
         File.WriteAllBytes(Path.Combine(s.Data, "Resources", "Speech", "EN", key + ".wav"), wav);
     }
 
-    // The in-game GUIManager with its gameplay and options windows and the scene's decision windows.
+    // The chapter's in-game GUIManager.
     static GUIManager Gui()
     {
-        var gui = UnityEngine.Object.FindObjectOfType<GUIManager>();
-        if (gui != null) return gui;
-        T Window<T>(string name) where T : Component
-        {
-            return Resources.FindObjectsOfTypeAll<T>().FirstOrDefault(w => w.name == name) ?? new GameObject(name).AddComponent<T>();
-        }
-        Engine.Build(() =>
-        {
-            gui = new GameObject("GUIManager").AddComponent<GUIManager>();
-            gui.settingDB = UnityEngine.Object.FindObjectOfType<SettingDatabaseManager>();
-            gui.VoiceActingSlider = new GameObject("VoiceActingSlider").AddComponent<Slider>();
-            var gameplay = Window<GUIWindowGameplay>("WindowGameplay");
-            gameplay.btnInventory = new GameObject("BtnInventory").AddComponent<RectTransform>();
-            gameplay.imgInteractHighlight = new GameObject("InteractHighlight").AddComponent<Image>();
-            gameplay.gameDecision = Window<Transform>("GameDecision").gameObject;
-            gameplay.decisionWithEq = Window<Transform>("DecisionWithEq").gameObject;
-            gui.windowGameplay = gameplay;
-            var options = Window<GUIWindowOptions>("WindowOptions");
-            options.settingDB = gui.settingDB;
-            gui.windowOptions = options;
-            gui.windowDecision = Window<GUIWindowDecision>("WindowDecision");
-            gui.windowDecisionGameplay = Window<GUIWindowDecisionGameplay>("WindowDecisionGameplay");
-            gui.windowDecisionWithEq = Window<GUIWindowDecisionWithEq>("WindowDecisionWithEq");
-            gui.windowInventory = gui.windowGameMenu = gui.windowLanguageOptions = gui.windowExitGame =
-                gui.windowMinigameKnob = gui.windowMinigamePipes = gui.windowMinigameFrogger = Window<OtherWindow>("OtherWindow");
-        });
-        return gui;
+        return UnityEngine.Object.FindObjectOfType<GUIManager>();
     }
 
     // Talk animations of one group: animation 1 for short lines, 2 medium, 3 long.

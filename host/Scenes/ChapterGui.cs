@@ -49,8 +49,6 @@ static class ChapterGui
         gameplay.imgInventoryHighlight = imgInventoryHighlight;
         gameplay.imgJournalHighlight = imgJournalHighlight;
         gameplay.infoQuestManager = infoQuestManager;
-        gameplay.gameDecision = Ui.Object("GameDecision", gameplay.transform, false);
-        gameplay.decisionWithEq = Ui.Object("DecisionWithEq", gameplay.transform, false);
 
         // Inventory
         var inventory = Window<GUIWindowInventory>("WindowInventory", canvas);
@@ -189,14 +187,6 @@ static class ChapterGui
         journal.descChapterManager = descChapterManager;
         var btnJournalReturn = Ui.Button("BtnJournalReturn", journal.transform, () => GUIManager.Instance.BackToGameplay());
 
-        // Windows of the decisions and the minigames
-        var decision = Window<GUIWindowDecision>("WindowDecision", canvas);
-        var decisionGameplay = Window<GUIWindowDecisionGameplay>("WindowDecisionGameplay", canvas);
-        var decisionWithEq = Window<GUIWindowDecisionWithEq>("WindowDecisionWithEq", canvas);
-        var minigameKnob = Window<GUI_Window_Minigame_Knob>("WindowMinigameKnob", canvas);
-        var minigamePipes = Window<GUI_Window_Minigame_Pipes>("WindowMinigamePipes", canvas);
-        var minigameFrogger = Window<GUI_Window_Minigame_Frogger>("WindowMinigameFrogger", canvas);
-
         // Shutdown menu
         var shutdown = Ui.Object("Shutdown", canvas, false).AddComponent<GUIWindowShutdown>();
         var btnShutdownMenu = Ui.Button("BtnShutdownMenu", shutdown.transform, shutdown.LoadSceneMenu);
@@ -214,16 +204,10 @@ static class ChapterGui
         manager.audioSource = managerObject.AddComponent<AudioSource>();
         manager.windowInventory = inventory;
         manager.windowGameplay = gameplay;
-        manager.windowDecision = decision;
         manager.windowGameMenu = gameMenu;
         manager.windowOptions = options;
         manager.windowLanguageOptions = language;
-        manager.windowDecisionGameplay = decisionGameplay;
-        manager.windowDecisionWithEq = decisionWithEq;
         manager.windowExitGame = exit;
-        manager.windowMinigameKnob = minigameKnob;
-        manager.windowMinigamePipes = minigamePipes;
-        manager.windowMinigameFrogger = minigameFrogger;
         manager.windowJournal = journal;
         manager.windowVideoOptions = video;
         manager.windowAudioOptions = audio;

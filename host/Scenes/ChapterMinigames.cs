@@ -6,9 +6,9 @@ using UnityEngine.UI;
 
 static class ChapterMinigames
 {
-    public static void Build(GameObject managers)
+    public static void Build()
     {
-        var gui = Object.FindObjectOfType<GUIManager>() ?? BareGui(managers);
+        var gui = Object.FindObjectOfType<GUIManager>();
         var canvas = gui.transform;
 
         // Prefabs: templates under an inactive root, so only their copies wake.
@@ -153,33 +153,5 @@ static class ChapterMinigames
     static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
-    }
-
-    // The in-game GUI is built by ChapterGui; until it holds a GUIManager, a bare one with plain
-    // windows stands in so the minigame windows have their manager.
-    class PlainWindow : GUIWindow
-    {
-        public override void Show() { }
-        public override void Hide() { }
-    }
-
-    static GUIManager BareGui(GameObject managers)
-    {
-        var canvas = Ui.Object("GUI");
-        canvas.AddComponent<Canvas>();
-        var gui = canvas.AddComponent<GUIManager>();
-        gui.settingDB = managers.GetComponent<SettingDatabaseManager>();
-        gui.VoiceActingSlider = Ui.Slider("VoiceActingSlider", canvas.transform, 0, 1, null);
-        gui.chatBubbleCanvas = Ui.Add<Canvas>("ChatBubbleCanvas", canvas.transform);
-        gui.windowInventory = Ui.Add<PlainWindow>("Inventory", canvas.transform);
-        gui.windowGameplay = Ui.Add<PlainWindow>("Gameplay", canvas.transform);
-        gui.windowDecision = Ui.Add<PlainWindow>("Decision", canvas.transform);
-        gui.windowGameMenu = Ui.Add<PlainWindow>("GameMenu", canvas.transform);
-        gui.windowOptions = Ui.Add<PlainWindow>("Options", canvas.transform);
-        gui.windowLanguageOptions = Ui.Add<PlainWindow>("LanguageOptions", canvas.transform);
-        gui.windowDecisionGameplay = Ui.Add<PlainWindow>("DecisionGameplay", canvas.transform);
-        gui.windowDecisionWithEq = Ui.Add<PlainWindow>("DecisionWithEq", canvas.transform);
-        gui.windowExitGame = Ui.Add<PlainWindow>("ExitGame", canvas.transform);
-        return gui;
     }
 }

@@ -22,6 +22,6 @@ static class ChapterScene
         ChapterPlayer.Build();
         ChapterGui.Build(managers);
         ChapterSpeech.Build();
-        ChapterMinigames.Build(managers);
+        ChapterMinigames.Build();
     }
 }

@@ -39,16 +39,12 @@ static class ChapterSpeech
         fate.magenta = Ui.Add<Image>("FateMagenta", fate.transform);
 
         var gui = Object.FindObjectOfType<GUIManager>();
-        if (gui == null) return;
         gui.windowDecision = decision;
         gui.windowDecisionGameplay = decisionGameplay;
         gui.windowDecisionWithEq = decisionWithEq;
         gui.fatePanel = fate;
-        var gameplay = gui.windowGameplay as GUIWindowGameplay;
-        if (gameplay != null)
-        {
-            gameplay.gameDecision = gameDecision;
-            gameplay.decisionWithEq = decisionWithEqMarker;
-        }
+        var gameplay = (GUIWindowGameplay)gui.windowGameplay;
+        gameplay.gameDecision = gameDecision;
+        gameplay.decisionWithEq = decisionWithEqMarker;
     }
 }
