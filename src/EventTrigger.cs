@@ -13,7 +13,7 @@ public class EventTrigger : MonoBehaviour
         var entity = other.gameObject.GetComponentInChildren<EntityCharacter>();
         // With a character assigned only that one fires; with none, only the main character does.
         // The entity is searched on the collider's object and its children.
-        if (entity != null && entity == character)
+        if (entity != null && entity.characterObject == character)
         {
             Debug.Log("simple trigger enter");
             onEnter.Invoke();
@@ -28,7 +28,7 @@ public class EventTrigger : MonoBehaviour
     public void OnTriggerExit(Collider other)
     {
         var entity = other.gameObject.GetComponentInChildren<EntityCharacter>();
-        if (entity != null && entity == character) onLeave.Invoke();
+        if (entity != null && entity.characterObject == character) onLeave.Invoke();
         else if (character == null && entity != null && entity.isMain) onLeave.Invoke();
     }
 }

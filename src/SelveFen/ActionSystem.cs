@@ -39,9 +39,8 @@ namespace SelveFen
 			currentIdents.Add(0);
 			if (subActions.Count > 0)
 			{
-				// The first step runs at trigger time but is not added to processedSubActions, so
-				// this system never calls its Update.
 				subActions[0].Execute();
+				processedSubActions.Add(subActions[0]);
 			}
 		}
 
@@ -58,6 +57,7 @@ namespace SelveFen
 				if (subActions.Count > 0)
 				{
 					subActions[0].Execute();
+					processedSubActions.Add(subActions[0]);
 				}
 				return true;
 			}
@@ -77,6 +77,7 @@ namespace SelveFen
 				if (subActions.Count > 0)
 				{
 					subActions[0].Execute();
+					processedSubActions.Add(subActions[0]);
 				}
 				return true;
 			}
@@ -112,6 +113,7 @@ namespace SelveFen
 					if (subActions.Count > 0)
 					{
 						subActions[0].Execute();
+						processedSubActions.Add(subActions[0]);
 					}
 					return true;
 				}

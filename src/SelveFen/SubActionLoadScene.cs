@@ -18,6 +18,7 @@ namespace SelveFen
 
 		protected override void OnStart()
 		{
+			MonoBehaviourSingleton<InteractiveSystem>.Instance.OnSceneExit();
 			// Single-mode load replaces every loaded scene; the name must be in the build
 			// settings. The step ends before the load completes.
 			SceneManager.LoadScene(sceneToLoad);

@@ -1,0 +1,129 @@
+// Action scripts authored in code as the editor would (assets and steps created, fields set), run
+// frame by frame in a chapter scene.
+using System;
+using System.Collections.Generic;
+using SelveFen;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class ActionTests
+{
+    internal static Session Chapter(Action<Scene> onLoad = null)
+    {
+        var s = new Session();
+        // Objects added when the scene becomes active are there before sceneLoaded, as a scene file's are.
+        if (onLoad != null) SceneManager.activeSceneChanged += (old, scene) => { if (scene.name == "chapter_1") Engine.Build(() => onLoad(scene)); };
+        s.Run("click NewGame");
+        for (int i = 0; i < 600 && s.Scene != "chapter_1"; i++) s.Run("wait 0.01");
+        Assert.Equal("chapter_1", s.Scene);
+        return s;
+    }
+
+    internal static T Asset<T>(string name) where T : ScriptableObject
+    {
+        var asset = ScriptableObject.CreateInstance<T>();
+        asset.name = name;
+        return asset;
+    }
+
+    internal static T Action<T>(params SubAction[] steps) where T : ActionMain
+    {
+        var action = Asset<T>(typeof(T).Name);
+        action.subActions.AddRange(steps);
+        return action;
+    }
+
+    internal static T Step<T>(Action<T> set = null) where T : SubAction
+    {
+        var step = ScriptableObject.CreateInstance<T>();
+        set?.Invoke(step);
+        return step;
+    }
+
+    internal static InteractiveObjectGlobal Global(params string[] conditions)
+    {
+        var global = Asset<InteractiveObjectGlobal>("Global");
+        foreach (var c in conditions) global.initialConditions.Add(new Condition(c, false));
+        return global;
+    }
+
+    internal static SubActionSetCondition Set(InteractiveObject o, string condition, SubActionSetCondition.SetConditionOption to = SubActionSetCondition.SetConditionOption.True)
+    {
+        return Step<SubActionSetCondition>(x => { x.objectToSet = o; x.conditionToSet = new Condition(condition, false); x.equalsToSet = to; });
+    }
+
+    internal static bool Get(InteractiveObject o, string condition) { return DataStorage.Instance.GetCondition(o, condition); }
+
+    /// <summary>A character as a scene holds it: EntityCharacter with its character object, Rigidbody, CapsuleCollider.</summary>
+    internal static EntityCharacter Character(string name, bool main, Vector3 position)
+    {
+        EntityCharacter entity = null;
+        Engine.Build(() =>
+        {
+            var go = new GameObject(name);
+            go.transform.position = position;
+            go.AddComponent<Rigidbody>().useGravity = false;
+            go.AddComponent<CapsuleCollider>();
+            entity = go.AddComponent<EntityCharacter>();
+            entity.characterObject = Asset<InteractiveObjectCharacter>(name);
+            entity.isMain = main;
+        });
+        return entity;
+    }
+
+    [Fact]
+    public void SceneEnterActionRunsItsStepsOverFramesAndTakesTheRightBranches()
+    {
+        var count = new Value("Count", 0);
+        InteractiveObjectGlobal global = null;
+        ActionScene action = null;
+        Scaler door = null;
+        var ended = new List<ActionMain>();
+        using (var s = Chapter(scene =>
+        {
+            global = Global("Started", "Outer", "Else");
+            global.initialValues.Add(new Value("Count", 0));
+            door = new GameObject("Door").AddComponent<Scaler>();
+            action = Action<ActionScene>(
+                Step<SubActionWait>(x => x.time = 0.5f),
+                Set(global, "Started"),
+                Step<SubActionIfCondition>(x => x.conditionChecks.Add(new ConditionCheck { objectToCheck = global, conditionToCheck = new Condition("Started", false) })),
+                    Set(global, "Outer"),
+                    Step<SubActionIfValue>(x => { x.objectToCheck = global; x.valueToCheck = count; x.equalsToCheck = 1; }),
+                        Step<SubActionSetValue>(x => { x.objectToSet = global; x.valueToSet = count; x.equalsIntToSet = 7; }),
+                    Step<SubActionElse>(),
+                        Step<SubActionSetValue>(x => { x.objectToSet = global; x.valueToSet = count; x.equalsIntToSet = 5; }),
+                    Step<SubActionEndIf>(),
+                Step<SubActionElse>(),
+                    Set(global, "Else"),
+                Step<SubActionEndIf>(),
+                Step<SubActionCallFunction>(x =>
+                {
+                    x.functionCall = new UnityEngine.Events.UnityEvent();
+                    x.functionCall.AddPersistentListener(door, "Scale", 0.5f);
+                }));
+            action.executionType = ExecutionSceneType.OnSceneEnter;
+            new GameObject("SceneObject").AddComponent<InteractiveEntityScene>().GetInteractiveObject().actions.Add(action);
+            ActionSystem.Instance.OnActionEnd += a => ended.Add(a);
+        }))
+        {
+            Assert.True(ActionSystem.Instance.IsAction(action));
+            Assert.True(ActionSystem.Instance.IsInputBlocked());
+            s.Run("wait 0.4");
+            Assert.False(Get(global, "Started"));
+            s.Run("wait 0.2");
+            Assert.True(Get(global, "Started"));
+            Assert.True(Get(global, "Outer"));
+            Assert.False(Get(global, "Else"));
+            Assert.Equal(5, DataStorage.Instance.GetValue(global, count));
+            Assert.True(ActionSystem.Instance.IsAction(action));
+            Assert.Empty(ended);
+            s.Run("wait 0.6");
+            Assert.Equal(Vector3.one, door.transform.localScale);
+            Assert.Equal(new ActionMain[] { action }, ended);
+            Assert.False(ActionSystem.Instance.IsAction(action));
+            Assert.False(ActionSystem.Instance.IsInputBlocked());
+        }
+    }
+}
