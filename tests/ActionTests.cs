@@ -55,6 +55,12 @@ public class ActionTests
 
     internal static bool Get(InteractiveObject o, string condition) { return DataStorage.Instance.GetCondition(o, condition); }
 
+    /// <summary>A reference field left empty in the scene: Unity's serializer holds it as a reference to a "NULL" condition.</summary>
+    internal static void Unset(ConditionalDisabler disabler)
+    {
+        disabler.secondaryReference = new ConditionReference { condition = new Condition() };
+    }
+
     /// <summary>A character as a scene holds it: EntityCharacter with its character object, Rigidbody, CapsuleCollider.</summary>
     internal static EntityCharacter Character(string name, bool main, Vector3 position)
     {
@@ -124,6 +130,106 @@ public class ActionTests
             Assert.Equal(new ActionMain[] { action }, ended);
             Assert.False(ActionSystem.Instance.IsAction(action));
             Assert.False(ActionSystem.Instance.IsInputBlocked());
+        }
+    }
+
+    [Fact]
+    public void RegionStartsItsActionsWhenTheMainCharacterEntersAndLeaves()
+    {
+        using (var s = Chapter())
+        {
+            var global = Global("Entered", "Left");
+            Engine.Build(() =>
+            {
+                var region = new GameObject("Region").AddComponent<InteractiveEntityRegion>();
+                region.transform.position = new Vector3(10, 0, 0);
+                region.GetComponent<BoxCollider>().isTrigger = true;
+                region.GetComponent<BoxCollider>().size = new Vector3(2, 2, 2);
+                var enter = Action<ActionCollision>(Set(global, "Entered"));
+                var exit = Action<ActionCollision>(Set(global, "Left"));
+                exit.executionType = ExecutionCollisionType.OnExit;
+                region.GetInteractiveObject().actions.AddRange(new ActionMain[] { enter, exit });
+                Unset(region.GetComponent<ConditionalHotspotDisabler>());
+            });
+            var player = Character("Player", true, Vector3.zero);
+            s.Run("wait 0.1");
+            Assert.False(Get(global, "Entered"));
+            player.transform.position = new Vector3(10, 0, 0);
+            s.Run("wait 0.1");
+            Assert.True(Get(global, "Entered"));
+            Assert.False(Get(global, "Left"));
+            player.transform.position = Vector3.zero;
+            s.Run("wait 0.1");
+            Assert.True(Get(global, "Left"));
+        }
+    }
+
+    [Fact]
+    public void EventTriggerCallsActionCallerForItsCharacterOrTheMainOne()
+    {
+        using (var s = Chapter())
+        {
+            var global = Global("Anyone", "Chosen", "Other");
+            var player = Character("Player", true, Vector3.zero);
+            var other = Asset<InteractiveObjectCharacter>("Other");
+            Engine.Build(() =>
+            {
+                foreach (var (condition, character) in new[] { ("Anyone", null), ("Chosen", player.characterObject), ("Other", other) })
+                {
+                    var go = new GameObject("Trigger" + condition);
+                    go.transform.position = new Vector3(5, 0, 0);
+                    go.AddComponent<BoxCollider>().isTrigger = true;
+                    var caller = go.AddComponent<ActionCaller>();
+                    caller.objectToCall = global;
+                    caller.actionToCall = Action<ActionGlobal>(Set(global, condition));
+                    var trigger = go.AddComponent<EventTrigger>();
+                    trigger.character = character;
+                    trigger.onEnter = new UnityEngine.Events.UnityEvent();
+                    trigger.onEnter.AddPersistentListener(caller, "CallAction");
+                    trigger.onLeave = new UnityEngine.Events.UnityEvent();
+                }
+            });
+            s.Run("wait 0.1");
+            player.transform.position = new Vector3(5, 0, 0);
+            s.Run("wait 0.1");
+            Assert.Equal((true, true, false), (Get(global, "Anyone"), Get(global, "Chosen"), Get(global, "Other")));
+        }
+    }
+
+    [Fact]
+    public void CallActionAndWaitForActionEndWaitForTheCalledAction()
+    {
+        using (var s = Chapter())
+        {
+            var global = Global("Called", "AfterCall", "AfterWait");
+            var called = Action<ActionGlobal>(Step<SubActionWait>(x => x.time = 0.5f), Set(global, "Called"));
+            var caller = Action<ActionGlobal>(Step<SubActionCallAction>(x => { x.objectToCall = global; x.actionToCall = called; }), Set(global, "AfterCall"));
+            var waiter = Action<ActionGlobal>(Step<SubActionWaitForActionEnd>(x => { x.objectToCall = global; x.actionToCall = called; }), Set(global, "AfterWait"));
+            ActionSystem.Instance.Trigger(caller);
+            ActionSystem.Instance.Trigger(waiter);
+            s.Run("wait 0.3");
+            Assert.Equal((false, false, false), (Get(global, "Called"), Get(global, "AfterCall"), Get(global, "AfterWait")));
+            s.Run("wait 0.3");
+            Assert.Equal((true, true, true), (Get(global, "Called"), Get(global, "AfterCall"), Get(global, "AfterWait")));
+        }
+    }
+
+    [Fact]
+    public void LoadSceneRunsTheSceneExitActionsThenLoads()
+    {
+        using (var s = Chapter())
+        {
+            var global = Global("Exited");
+            Engine.Build(() =>
+            {
+                var exit = Action<ActionScene>(Set(global, "Exited"));
+                exit.executionType = ExecutionSceneType.OnSceneExit;
+                new GameObject("SceneObject").AddComponent<InteractiveEntityScene>().GetInteractiveObject().actions.Add(exit);
+            });
+            ActionSystem.Instance.Trigger(Action<ActionGlobal>(Step<SubActionLoadScene>(x => x.sceneToLoad = "chapter_2")));
+            Assert.True(Get(global, "Exited"));
+            s.Run("wait 0.1");
+            Assert.Equal("chapter_2", s.Scene);
         }
     }
 }
