@@ -37,7 +37,7 @@ public class CameraFader : MonoBehaviourSingleton<CameraFader>
 		// fadeDelay holds an absolute Time.time value; stepping starts only after it.
 		if(isFading && Time.time >= fadeDelay)
 		{
-			if(currentScreenOverlayColor != targetScreenOverlayColor)
+			if(deltaColor.a != 0)
 			{
 				// The fade finishes when the remaining alpha gap is smaller than one frame's step.
 				// Start and target share r, g and b, so alpha alone decides it.

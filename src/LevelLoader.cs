@@ -53,7 +53,15 @@ public class LevelLoader : MonoBehaviour
                 // Set before starting the coroutine so later frames never start a second load.
                 isLoading = true;
 
-                StartCoroutine(LoadAsyncScene());
+                // A load from the save file goes on through SaveTest, which opens the saved scene.
+                if (MonoBehaviourSingleton<SaveTest>.Instance.GetSceneToLoad() != string.Empty)
+                {
+                    MonoBehaviourSingleton<SaveTest>.Instance.ExecuteSceneLoad();
+                }
+                else
+                {
+                    StartCoroutine(LoadAsyncScene());
+                }
             }
             
         }

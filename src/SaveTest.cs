@@ -114,6 +114,7 @@ public class SaveTest : MonoBehaviourSingleton<SaveTest>
         CameraEffectsSystem.Instance.FadeIn(1.0f, () =>
         {
             Debug.Log("All done. Loaded " + sceneToLoad);
+            sceneToLoad = string.Empty;
             
         });
 

@@ -21,5 +21,6 @@ static class ChapterScene
         ChapterCamera.Build();
         ChapterPlayer.Build();
         ChapterGui.Build(managers);
+        ChapterSave.Build();
     }
 }

@@ -1,0 +1,73 @@
+// Save and load through SaveTestGUI's buttons (shown while V is held) in a chapter scene.
+using System.IO;
+using SelveFen;
+using UnityEngine;
+using Xunit;
+using static ActionTests;
+
+public class SaveLoadTests
+{
+    [Fact]
+    public void SaveThenLoadRestoresSceneStateInventoriesAndThePlayer()
+    {
+        InteractiveObjectGlobal global = null;
+        InteractiveObjectCharacter owner = null, playerObject = null;
+        InteractiveObjectItem key = null;
+        var count = new Value("Count", 0);
+        using (var s = Chapter(scene =>
+        {
+            if (global == null)
+            {
+                global = Global("Flag");
+                global.initialValues.Add(new Value("Count", 0));
+                owner = Asset<InteractiveObjectCharacter>("Owner");
+                playerObject = Asset<InteractiveObjectCharacter>("Player");
+                key = Asset<InteractiveObjectItem>("Key");
+            }
+            // The player character, unless the chapter scene holds one.
+            if (Object.FindObjectOfType<PlayerControls>() == null)
+            {
+                var go = new GameObject("Player");
+                var entity = go.AddComponent<EntityCharacter>();
+                entity.characterObject = playerObject;
+                entity.isMain = true;
+                go.AddComponent<CamSwap.CinematicActor>();
+                go.AddComponent<PlayerControls>();
+            }
+        }))
+        {
+            var player = Object.FindObjectOfType<PlayerControls>().transform;
+            DataStorage.Instance.SetCondition(global, "Flag", true);
+            DataStorage.Instance.SetValue(global, count, 3);
+            owner.AddItem(key);
+            player.position = new Vector3(1, 0, 2);
+            s.Run("hold V", "wait 0.05");
+            Assert.Contains("gui: [Save]\ngui: [Load]", s.Run("screen"));
+            s.Run("click Save");
+            Assert.Contains("chapter_1", File.ReadAllText(Path.Combine(s.Persistent, "u7save.txt")));
+
+            DataStorage.Instance.SetCondition(global, "Flag", false);
+            DataStorage.Instance.SetValue(global, count, 9);
+            owner.RemoveItem(key);
+            player.position = new Vector3(5, 0, 5);
+            s.Run("click Load", "release V");
+            float faded = 0;
+            bool throughLoader = false;
+            for (int i = 0; i < 900 && !(throughLoader && s.Scene == "chapter_1"); i++)
+            {
+                s.Run("wait 0.02");
+                faded = Mathf.Max(faded, CameraFader.Instance.currentScreenOverlayColor.a);
+                throughLoader |= s.Scene == "level_loader";
+            }
+            Assert.Equal(1f, faded, 3);
+            Assert.True(throughLoader);
+            s.Run("wait 0.1");
+            Assert.Equal("chapter_1", s.Scene);
+            Assert.True(Get(global, "Flag"));
+            Assert.Equal(3, DataStorage.Instance.GetValue(global, count));
+            Assert.True(owner.HasItem(key));
+            var position = Object.FindObjectOfType<PlayerControls>().transform.position;
+            Assert.Equal((1f, 2f), (position.x, position.z));
+        }
+    }
+}
