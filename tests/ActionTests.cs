@@ -53,6 +53,13 @@ public class ActionTests
         return Step<SubActionSetCondition>(x => { x.objectToSet = o; x.conditionToSet = new Condition(condition, false); x.equalsToSet = to; });
     }
 
+    /// <summary>Runs the steps as one action and lets a frame pass.</summary>
+    internal static void Run(Session s, params SubAction[] steps)
+    {
+        ActionSystem.Instance.Trigger(Action<ActionGlobal>(steps));
+        s.Run("wait 0.02");
+    }
+
     internal static bool Get(InteractiveObject o, string condition) { return DataStorage.Instance.GetCondition(o, condition); }
 
     /// <summary>A reference field left empty in the scene: Unity's serializer holds it as a reference to a "NULL" condition.</summary>

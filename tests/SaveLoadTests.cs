@@ -68,6 +68,9 @@ public class SaveLoadTests
             Assert.True(owner.HasItem(key));
             var position = Object.FindObjectOfType<PlayerControls>().transform.position;
             Assert.Equal((1f, 2f), (position.x, position.z));
+            // Once the load is done, the level loader goes back to loading chapters itself.
+            s.Run("wait 1.2");
+            Assert.Empty(SaveTest.Instance.GetSceneToLoad());
         }
     }
 }
