@@ -4,16 +4,15 @@ using System;
 using System.Collections.Generic;
 using SelveFen;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class ActionTests
 {
-    internal static Session Chapter(Action<Scene> onLoad = null)
+    internal static Session Chapter(Action onLoad = null)
     {
         var s = new Session();
         // Objects added when the scene becomes active are there before sceneLoaded, as a scene file's are.
-        if (onLoad != null) SceneManager.activeSceneChanged += (old, scene) => { if (scene.name == "chapter_1") Engine.Build(() => onLoad(scene)); };
+        if (onLoad != null) UnityEngine.SceneManagement.SceneManager.activeSceneChanged += (old, scene) => { if (scene.name == "chapter_1") Engine.Build(onLoad); };
         s.Run("click NewGame");
         for (int i = 0; i < 600 && s.Scene != "chapter_1"; i++) s.Run("wait 0.01");
         Assert.Equal("chapter_1", s.Scene);
@@ -93,7 +92,7 @@ public class ActionTests
         ActionScene action = null;
         Scaler door = null;
         var ended = new List<ActionMain>();
-        using (var s = Chapter(scene =>
+        using (var s = Chapter(() =>
         {
             global = Global("Started", "Outer", "Else");
             global.initialValues.Add(new Value("Count", 0));

@@ -14,7 +14,7 @@ public class SaveLoadTests
         InteractiveObjectCharacter owner = null, playerObject = null;
         InteractiveObjectItem key = null;
         var count = new Value("Count", 0);
-        using (var s = Chapter(scene =>
+        using (var s = Chapter(() =>
         {
             if (global == null)
             {
