@@ -23,5 +23,6 @@ static class ChapterScene
         ChapterGui.Build(managers);
         ChapterSpeech.Build();
         ChapterMinigames.Build();
+        ChapterSave.Build();
     }
 }
