@@ -1,6 +1,7 @@
 // Runs the game from its start, as the host does, on a temporary copy of the shipped data.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -26,8 +27,31 @@ public sealed class Session : IDisposable
         foreach (var dir in Directory.GetDirectories(from)) Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
     }
 
-    /// <summary>Starts (or restarts) the program on this session's data.</summary>
-    public void Start() { Game.Start(Data, Persistent); }
+    /// <summary>Starts (or restarts) the program on this session's data: the game's static fields
+    /// start over as a new process would have them.</summary>
+    public void Start()
+    {
+        foreach (var pair in Statics) pair.Key.SetValue(null, pair.Value);
+        Game.Start(Data, Persistent);
+    }
+
+    /// <summary>The game's static fields as they are before it first runs.</summary>
+    static readonly System.Collections.Generic.Dictionary<System.Reflection.FieldInfo, object> Statics = Snapshot();
+
+    static System.Collections.Generic.Dictionary<System.Reflection.FieldInfo, object> Snapshot()
+    {
+        var values = new System.Collections.Generic.Dictionary<System.Reflection.FieldInfo, object>();
+        var game = typeof(MonoBehaviourSingleton<>).Assembly.GetTypes();
+        // Closed generic bases (MonoBehaviourSingleton<T>) hold statics of their own.
+        foreach (var type in game.Concat(game.Select(t => t.BaseType).Where(b => b != null && b.IsConstructedGenericType)).Distinct())
+        {
+            if (type.ContainsGenericParameters) continue;
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+            foreach (var field in type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+                if (!field.IsLiteral && !field.IsInitOnly) values[field] = field.GetValue(null);
+        }
+        return values;
+    }
 
     /// <summary>Runs typed commands, one a line; returns what they printed.</summary>
     public string Run(params string[] commands)

@@ -20,6 +20,7 @@ static class ChapterScene
 
         ChapterCamera.Build();
         ChapterPlayer.Build();
+        ChapterPrompts.Build();
         ChapterGui.Build(managers);
     }
 }
