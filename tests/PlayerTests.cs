@@ -73,7 +73,7 @@ public class PlayerTests
     }
 
     /// <summary>An NPC built like the player, its PlayerControls off and its NPCControls on.</summary>
-    static GameObject Npc(string name, Vector3 position, InteractiveObjectCharacter character = null)
+    static GameObject Npc(string name, Vector3 position, InteractiveObjectCharacter character = null, Transform parent = null)
     {
         GameObject npc = null;
         Engine.Build(() =>
@@ -81,6 +81,7 @@ public class PlayerTests
             npc = ChapterPlayer.Character(name, character ?? CharacterObject(name));
             npc.GetComponent<PlayerControls>().enabled = false;
             npc.transform.position = position;
+            npc.transform.SetParent(parent, true);
         });
         return npc;
     }
@@ -99,6 +100,39 @@ public class PlayerTests
         });
         return hotspot;
     }
+
+    static InteractiveObjectHotspot Lanes;
+
+    /// <summary>A lane: a walkable zone along a straight path, its condition on the Lanes object.</summary>
+    static WalkableZone Lane(string name, Vector3 from, Vector3 to)
+    {
+        if (Lanes == null || Lanes.Equals(null)) Lanes = ScriptableObject.CreateInstance<InteractiveObjectHotspot>();
+        var condition = new Condition(name, false);
+        Lanes.initialConditions.Add(condition);
+        WalkableZone zone = null;
+        Engine.Build(() =>
+        {
+            var go = new GameObject(name);
+            go.AddComponent<SimplePath>().points.AddRange(new[] { new SimplePathPoint(from, true, 0), new SimplePathPoint(to, true, 1) });
+            zone = go.AddComponent<WalkableZone>();
+            zone.conditionReference = new ConditionReference { parent = Lanes, condition = condition };
+        });
+        return zone;
+    }
+
+    static WalkableZoneSwitcher Switcher(Vector3 center, Vector3 size, params WalkableZone[] zonesTopToBottom)
+    {
+        var go = new GameObject("Switcher");
+        go.transform.position = center;
+        var box = go.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = size;
+        var switcher = go.AddComponent<WalkableZoneSwitcher>();
+        switcher.zonesTopToBottom = zonesTopToBottom;
+        return switcher;
+    }
+
+    static bool Condition(WalkableZone zone) { return DataStorage.Instance.GetCondition(zone.conditionReference); }
 
     static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.05f)
     {
@@ -170,6 +204,321 @@ public class PlayerTests
             s.Run("wait 1");
             Assert.False(ActionSystem.Instance.IsAction(action));
             Assert.True(Player.transform.position.x > 0.1f);
+        }
+    }
+
+    [Fact]
+    public void UpOnASwitcherShowsThePromptAndMovesThePlayerToTheLaneAbove()
+    {
+        using (var s = Chapter())
+        {
+            var top = Lane("Top", new Vector3(-5, 0, 2), new Vector3(5, 0, 2));
+            var bottom = Lane("Bottom", new Vector3(-5, 0, 0), new Vector3(5, 0, 0));
+            Switcher(new Vector3(0, 1, 1), new Vector3(4, 2, 4), top, bottom);
+            var walkable = Player.GetComponent<WalkableActor>();
+            walkable.currentZone = bottom;
+            s.Run("wait 0.1");
+            Assert.NotNull(PlayerControls.upPrompt);
+            Assert.Null(PlayerControls.downPrompt);
+            s.Run("key UpArrow", "wait 3");
+            Assert.Same(top, walkable.currentZone);
+            Assert.True(Condition(top));
+            Assert.False(Condition(bottom));
+            Near(new Vector3(0, 0, 2), Player.transform.position);
+            Assert.Null(PlayerControls.upPrompt);
+            Assert.NotNull(PlayerControls.downPrompt);
+        }
+    }
+
+    [Fact]
+    public void LaneRules()
+    {
+        using (var s = Chapter())
+        {
+            var top = Lane("Top", new Vector3(-5, 0, 0), new Vector3(5, 0, 0));
+            var diagonal = Lane("Diagonal", new Vector3(0, 0, 0), new Vector3(10, 0, 10));
+            var switcher = Switcher(new Vector3(0, 1, 0), new Vector3(2, 2, 2), top, diagonal);
+            var walkable = Player.GetComponent<WalkableActor>();
+            walkable.currentZone = top;
+            s.Run("wait 0.1");
+            // The top lane has nothing above it: no up prompt, and Up neither moves nor switches.
+            Assert.Same(switcher, walkable.currentSwitcher);
+            Assert.Null(PlayerControls.upPrompt);
+            var prompt = PlayerControls.downPrompt;
+            Assert.NotNull(prompt);
+            s.Run("key UpArrow", "wait 0.5");
+            Assert.Same(top, walkable.currentZone);
+            Assert.Equal(Vector3.zero, Player.transform.position);
+            // On a lane the player keeps to its path: Right walks along the diagonal.
+            walkable.currentZone = diagonal;
+            s.Run("hold RightArrow", "wait 3", "release RightArrow", "wait 0.5");
+            var p = Player.transform.position;
+            Assert.True(p.x > 1f, p.ToString());
+            Assert.Equal(p.x, p.z, 1);
+            // Leaving the switcher fades the prompt out and forgets the switcher.
+            Assert.Null(walkable.currentSwitcher);
+            Assert.Null(PlayerControls.downPrompt);
+            Assert.True(prompt == null);
+        }
+    }
+
+    // ---- 2. characters by script ----------------------------------------------------------------
+
+    static InteractiveObjectCharacter PlayerObject { get { return InteractiveSystem.playerEntity.characterObject; } }
+
+    [Fact]
+    public void MoveToWalksThePlayerAndAnNpcAlongTheirPathsAndEndsOnArrival()
+    {
+        using (var s = Chapter())
+        {
+            var npc = Npc("Npc", new Vector3(-2, 0, 0));
+            var target = new Vector3(2, 0, 3);
+            var action = Action(
+                Step<SubActionMoveTo>(m => { m.movableObject = PlayerObject; m.targetPosition = target; m.isSlowDownAtEnd = true; }),
+                Step<SubActionMoveTo>(m => { m.movableObject = npc.GetComponent<NPCControls>().characterObject; m.targetPosition = -target; }));
+            float seconds = Run(s, action);
+            Assert.Equal(target, Player.transform.position);
+            Assert.Equal(-target, npc.transform.position);
+            Assert.True(seconds > 4f && seconds < 8f, seconds.ToString());
+        }
+    }
+
+    static SubActionMoveTo MoveTo(Vector3 target, bool forceLine = false)
+    {
+        var step = Step<SubActionMoveTo>(m => { m.movableObject = PlayerObject; m.targetPosition = target; m.forceLine = forceLine; });
+        step.Execute();
+        return step;
+    }
+
+    [Fact]
+    public void PathFollowingRules()
+    {
+        using (var s = Chapter())
+        {
+            // A target closer than endReachedDistance ends the move at once, without walking.
+            Assert.True(MoveTo(new Vector3(0.1f, 0, 0)).IsEnded());
+            Assert.False(PlayerControls.IsInputBlocked());
+            // Walking blocks input; a new move first ends the one under way.
+            var first = MoveTo(new Vector3(0, 0, 4));
+            s.Run("wait 0.5");
+            Assert.True(PlayerControls.IsInputBlocked());
+            Assert.False(first.IsEnded());
+            var line = MoveTo(new Vector3(3, 0, 0), true);
+            Assert.True(first.IsEnded());
+            // A forced line goes straight to the target and ends exactly on it.
+            s.Run("wait 4");
+            Assert.True(line.IsEnded());
+            Assert.Equal(new Vector3(3, 0, 0), Player.transform.position);
+            Assert.False(PlayerControls.IsInputBlocked());
+            // A teleport ends the walk under way at once.
+            var last = MoveTo(new Vector3(-3, 0, 0));
+            s.Run("wait 0.2");
+            PlayerObject.TeleportTo(new Vector3(0, 0, 5));
+            Assert.True(last.IsEnded());
+            s.Run("wait 1");
+            Assert.Equal(new Vector3(0, 0, 5), Player.transform.position);
+        }
+    }
+
+    [Fact]
+    public void RotateToEndsFacingTheTarget()
+    {
+        using (var s = Chapter())
+        {
+            float seconds = Run(s, Action(Step<SubActionRotateTo>(r => { r.movableObject = PlayerObject; r.targetPosition = new Vector3(-3, 1, 0); })));
+            Assert.True(seconds > 0.1f);
+            Near(Vector3.left, Player.transform.forward, 0.01f);
+            Assert.Equal(Vector3.zero, Player.transform.position);
+        }
+    }
+
+    [Fact]
+    public void TeleportToMovesAtOnce()
+    {
+        using (var s = Chapter())
+        {
+            var spot = Hotspot("Door", new Vector3(4, 0, 4));
+            spot.walkToOffset = new Vector3(0, 0, -1);
+            var action = Action(Step<SubActionTeleportTo>(t => { t.movableObject = PlayerObject; t.targetObject = spot; }));
+            ActionSystem.Instance.Trigger(action);
+            Assert.Equal(new Vector3(4, 0, 3), Player.transform.position);
+            Near(new Vector3(4, CustomLookAt.LOOK_AT_HEIGHT, 8), Player.GetComponent<RootMotion.FinalIK.LookAtIK>().solver.IKPosition);
+        }
+    }
+
+    [Fact]
+    public void SimpleMoveTweensTheObject()
+    {
+        using (var s = Chapter())
+        {
+            var box = new GameObject("Box");
+            var action = Action(Step<SubActionSimpleMove>(m => { m.movableObject = box; m.targetPosition = new Vector3(2, 0, 0); m.timePosition = 2; }));
+            ActionSystem.Instance.Trigger(action);
+            s.Run("wait 1");
+            Assert.InRange(box.transform.position.x, 0.2f, 1.8f);
+            s.Run("wait 1.1");
+            Assert.Equal(new Vector3(2, 0, 0), box.transform.position);
+            Assert.False(ActionSystem.Instance.IsAction(action));
+        }
+    }
+
+    [Fact]
+    public void SetFollowMakesAnNpcFollowAndStop()
+    {
+        using (var s = Chapter())
+        {
+            var npc = Npc("Npc", new Vector3(-6, 0, 0));
+            var follower = npc.GetComponent<NPCControls>().characterObject;
+            Run(s, Action(Step<SubActionSetFollow>(f => { f.follower = follower; f.objectToFollow = PlayerObject; f.startDistance = 3; f.endDistance = 1.5f; })));
+            s.Run("wait 4");
+            float gap = Vector3.Distance(npc.transform.position, Player.transform.position);
+            Assert.InRange(gap, 1.2f, 1.6f);
+            Run(s, Action(Step<SubActionSetFollow>(f => { f.follower = follower; })));
+            Player.transform.position = new Vector3(6, 0, 0);
+            s.Run("wait 2");
+            Assert.Null(npc.GetComponent<NPCControls>().followTarget);
+            Assert.Equal(gap, Vector3.Distance(npc.transform.position, Vector3.zero), 2);
+        }
+    }
+
+    [Fact]
+    public void SpawnedCharactersAppearSwitchProximityTogglesAndUnspawn()
+    {
+        using (var s = Chapter())
+        {
+            var character = CharacterObject("Npc");
+            var furry = new Condition("Furry", false);
+            character.initialConditions.Add(furry);
+            character.furryCheckCondition = new ConditionReference { parent = character, condition = furry };
+            var prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            character.humanPrefab = Npc("Npc", Vector3.zero, character, prefabs.transform);
+
+            var door = new GameObject("Door");
+            door.transform.position = new Vector3(5, 0, 0);
+            var leaf = new GameObject("Leaf").transform;
+            leaf.SetParent(door.transform, false);
+            var toggable = door.AddComponent<ToggableTransform>();
+            toggable.parts.Add(leaf);
+            toggable.offPositions.Add(Vector3.zero);
+            toggable.onPositions.Add(Vector3.up);
+            toggable.offRotations.Add(Quaternion.identity);
+            toggable.onRotations.Add(Quaternion.identity);
+            toggable.onEasings.Add(DG.Tweening.Ease.Linear);
+            toggable.offEasings.Add(DG.Tweening.Ease.Linear);
+            toggable.onDelays.Add(0);
+            toggable.offDelays.Add(0);
+            toggable.onTimes.Add(0.2f);
+            toggable.offTimes.Add(0.2f);
+            var proximity = door.AddComponent<ProximityToggle>();
+            proximity.toggable = toggable;
+            proximity.distance = 2;
+
+            Run(s, Action(Step<SubActionSpawnCharacter>(c => { c.character = character; c.targetPosition = new Vector3(5, 0, 1); })));
+            var clone = GameObject.Find("Npc(Clone)");
+            Assert.Equal(new Vector3(5, 0, 1), clone.transform.position);
+            Assert.Same(clone.transform, character.transform);
+            s.Run("wait 0.5");
+            Assert.Equal(Vector3.up, leaf.localPosition);
+
+            Run(s, Action(Step<SubActionUnspawnCharacter>(u => u.customName = "Npc(Clone)")));
+            Assert.True(clone == null);
+            s.Run("wait 0.5");
+            Assert.Equal(Vector3.zero, leaf.localPosition);
+        }
+    }
+
+    static Cinemachine.CinemachineVirtualCamera Zone(GameObject actor)
+    {
+        var camera = new GameObject("ZoneCamera").AddComponent<Cinemachine.CinemachineVirtualCamera>();
+        camera.Priority = 1;
+        var zone = new GameObject("Zone").AddComponent<CinematicZone>();
+        zone.cinemachineCamera = camera;
+        actor.GetComponent<CinematicActor>().AddZone(zone);
+        return camera;
+    }
+
+    [Fact]
+    public void SetPlayerCharacterMovesControlAndTheCameraToAnotherCharacter()
+    {
+        using (var s = Chapter())
+        {
+            var old = Player;
+            var hero = Npc("Hero", new Vector3(0, 0, 5));
+            var camera = Zone(hero);
+            Run(s, Action(Step<SubActionSetPlayerCharacter>(p => p.character = hero.GetComponent<EntityCharacter>().characterObject)));
+            Assert.Same(hero, Player);
+            Assert.True(hero.GetComponent<PlayerControls>().enabled && !hero.GetComponent<NPCControls>().enabled);
+            Assert.True(!old.GetComponent<PlayerControls>().enabled && old.GetComponent<NPCControls>().enabled);
+            Assert.False(old.GetComponent<EntityCharacter>().isMain);
+            Assert.Equal(2, camera.Priority);
+            s.Run("hold RightArrow", "wait 1", "release RightArrow");
+            Assert.True(hero.transform.position.x > 0.5f);
+            Assert.Equal(Vector3.zero, old.transform.position);
+            Assert.Same(camera, Camera.main.GetComponent<Cinemachine.CinemachineBrain>().ActiveVirtualCamera);
+        }
+    }
+
+    [Fact]
+    public void SetCameraFollowFollowsAnotherCharacter()
+    {
+        using (var s = Chapter())
+        {
+            var npc = Npc("Npc", new Vector3(0, 0, 5));
+            var camera = Zone(npc);
+            Run(s, Action(Step<SubActionSetCameraFollow>(c => c.character = npc.GetComponent<EntityCharacter>().characterObject)));
+            Assert.Same(npc.GetComponent<CinematicActor>(), CinemachineSwitcher.Instance.followActor);
+            Assert.Equal(2, camera.Priority);
+        }
+    }
+
+    [Fact]
+    public void SetWalkableZoneAndEnableWalkableZone()
+    {
+        using (var s = Chapter())
+        {
+            var lane = Lane("Lane", new Vector3(-5, 0, 2), new Vector3(5, 0, 2));
+            Run(s, Action(Step<SubActionSetWalkableZone>(w => { w.walkableZone = lane; w.isWalkTo = true; })));
+            Assert.Same(lane, Player.GetComponent<WalkableActor>().currentZone);
+            Assert.True(Condition(lane));
+            Assert.Equal(new Vector3(0, 0, 2), Player.transform.position);
+
+            var npc = Npc("Npc", new Vector3(3, 0, 0));
+            UnityEngine.Object.DestroyImmediate(npc.GetComponent<WalkableActor>());
+            var character = npc.GetComponent<EntityCharacter>().characterObject;
+            Run(s, Action(
+                Step<SubActionEnableWalkableZone>(w => { w.character = character; w.walkable = true; }),
+                Step<SubActionEnableWalkableZone>(w => { w.character = PlayerObject; w.walkable = false; })));
+            Assert.NotNull(npc.GetComponent<WalkableActor>());
+            Assert.Null(Player.GetComponent<WalkableActor>());
+        }
+    }
+
+    [Fact]
+    public void TuningStepsChangeWhatTheyName()
+    {
+        using (var s = Chapter())
+        {
+            var animator = Player.GetComponent<Animator>();
+            var baseController = animator.runtimeAnimatorController;
+            var over = new AnimatorOverrideController(baseController);
+            Run(s, Action(
+                Step<SubActionEditSpeedCharacter>(e => { e.character = PlayerObject; e.moveSpeedMultiplier = 2; }),
+                Step<SubActionSetRun>(r => { r.character = PlayerObject; r.isRun = false; }),
+                Step<SubActionSetCollisions>(c => { c.enabled = false; c.layerB = (LayerMask)1024; }),
+                Step<SubActionSetKinematic>(k => { k.movableObject = PlayerObject; k.isKinematic = true; }),
+                Step<SubActionControllerOverride>(o => { o.character = PlayerObject; o.controller = over; })));
+            var character = Player.GetComponent<PlayerCharacter>();
+            Assert.Equal((2f, 1f), (character.moveSpeedMultiplier, character.animationSpeedMultiplier));
+            Assert.True(Player.GetComponent<PlayerControls>().alwaysWalk && Player.GetComponent<NPCControls>().alwaysWalk);
+            Assert.True(Physics.GetIgnoreLayerCollision(9, 10));
+            Assert.True(Player.GetComponent<Rigidbody>().isKinematic);
+            Assert.Same(over, animator.runtimeAnimatorController);
+            Run(s, Action(
+                Step<SubActionControllerOverride>(o => o.character = PlayerObject),
+                Step<SubActionSetCollisions>(c => { c.enabled = true; c.layerB = (LayerMask)1024; })));
+            Assert.Same(baseController, animator.runtimeAnimatorController);
+            Assert.False(Physics.GetIgnoreLayerCollision(9, 10));
         }
     }
 }
