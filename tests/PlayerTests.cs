@@ -3,6 +3,7 @@ using System.Linq;
 using CamSwap;
 using SelveFen;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class PlayerTests
@@ -343,6 +344,8 @@ public class PlayerTests
             ActionSystem.Instance.Trigger(action);
             Assert.Equal(new Vector3(4, 0, 3), Player.transform.position);
             Near(new Vector3(4, CustomLookAt.LOOK_AT_HEIGHT, 8), Player.GetComponent<RootMotion.FinalIK.LookAtIK>().solver.IKPosition);
+            s.Run("wait 0.5");
+            Assert.Equal(new Vector3(4, 0, 3), Player.transform.position);
         }
     }
 
@@ -519,6 +522,157 @@ public class PlayerTests
                 Step<SubActionSetCollisions>(c => { c.enabled = true; c.layerB = (LayerMask)1024; })));
             Assert.Same(baseController, animator.runtimeAnimatorController);
             Assert.False(Physics.GetIgnoreLayerCollision(9, 10));
+        }
+    }
+
+    // ---- 3. look-at and hands -------------------------------------------------------------------
+
+    [Fact]
+    public void LookAtStepsSteerTheTargetAndWeights()
+    {
+        using (var s = Chapter())
+        {
+            var look = Player.GetComponent<CustomLookAt>();
+            var solver = Player.GetComponent<RootMotion.FinalIK.LookAtIK>().solver;
+            var target = new GameObject("Lamp").transform;
+            target.position = new Vector3(3, CustomLookAt.LOOK_AT_HEIGHT, 3);
+            Run(s, Action(Step<SubActionLookAt>(l => { l.character = PlayerObject; l.targetObject = target; l.lookType = LookAtType.Head; })));
+            s.Run("wait 3");
+            Assert.Same(target, look.lookAtPoint.parent);
+            Assert.Equal((1f, 0f, 0.5f), (solver.IKPositionWeight, solver.bodyWeight, solver.headWeight));
+            Near(new Vector3(1, 0, 1).normalized * CustomLookAt.LOOK_AT_DISTANCE + Vector3.up * CustomLookAt.LOOK_AT_HEIGHT, solver.IKPosition);
+
+            Run(s, Action(Step<SubActionClearLookAt>(c => c.character = PlayerObject)));
+            s.Run("wait 0.1");
+            Assert.Same(Player.transform, look.lookAtPoint.parent);
+            Near(new Vector3(0, CustomLookAt.LOOK_AT_HEIGHT, CustomLookAt.LOOK_AT_DISTANCE), look.lookAtPoint.position);
+
+            Run(s, Action(Step<SubActionEnableLookAt>(e => { e.character = PlayerObject; e.enable = false; })));
+            Assert.False(look.enabled || Player.GetComponent<RootMotion.FinalIK.LookAtIK>().enabled);
+        }
+    }
+
+    [Fact]
+    public void LookAtMediatorsPickTheirTargets()
+    {
+        using (var s = Chapter())
+        {
+            var moro = Npc("Moro", new Vector3(-3, 0, 0), CharacterObject("MORO"));
+            var vinnie = Npc("Vinnie", new Vector3(3, 0, 0), CharacterObject("VINNIE"));
+            var vinnieObject = vinnie.GetComponent<EntityCharacter>().characterObject;
+            var moroObject = moro.GetComponent<EntityCharacter>().characterObject;
+            Resources.Place("SelveFenCharacters", moroObject);
+            Resources.Place("SelveFenCharacters", vinnieObject);
+            var moroHead = moro.GetComponent<RootMotion.FinalIK.LookAtIK>().solver.head.transform;
+            var vinnieHead = vinnie.GetComponent<RootMotion.FinalIK.LookAtIK>().solver.head.transform;
+
+            var mediator = new GameObject("Mediator").AddComponent<LookAtMediator>();
+            mediator.character = PlayerObject;
+            mediator.LookAtMoro(4);
+            s.Run("wait 2");
+            Assert.Same(moroHead, Player.GetComponent<CustomLookAt>().lookAtPoint.parent);
+            Near(Vector3.left, Player.transform.forward, 0.01f);
+            mediator.character = vinnieObject;
+            mediator.LookAtMoroBothWays(1);
+            Assert.Same(moroHead, vinnie.GetComponent<CustomLookAt>().lookAtPoint.parent);
+            Assert.Same(vinnieHead, moro.GetComponent<CustomLookAt>().lookAtPoint.parent);
+
+            var all = new GameObject("Mediators").AddComponent<LookAtMediatorParent>();
+            all.AllLookAtVinnie(1);
+            s.Run("wait 0.1");
+            Assert.Same(vinnieHead, moro.GetComponent<CustomLookAt>().lookAtPoint.parent);
+            Assert.Same(vinnie.transform, vinnie.GetComponent<CustomLookAt>().lookAtPoint.parent);
+        }
+    }
+
+    [Fact]
+    public void InteractStartsAHandInteractionAndEndsWhenItStops()
+    {
+        using (var s = Chapter())
+        {
+            var system = Player.GetComponent<RootMotion.FinalIK.InteractionSystem>();
+            var action = Action(Step<SubActionInteract>(i => { i.hand = HandType.Right; i.interactPosition = new Vector3(0.3f, 1, 0.5f); }));
+            ActionSystem.Instance.Trigger(action);
+            Assert.True(system.IsInInteraction(RootMotion.FinalIK.FullBodyBipedEffector.RightHand));
+            Assert.Equal(new Vector3(0.3f, 1, 0.5f), Player.GetComponent<PlayerControls>().interactionObject.transform.position);
+            s.Run("wait 0.5");
+            Assert.True(ActionSystem.Instance.IsAction(action));
+            s.Run("wait 0.6");
+            Assert.False(ActionSystem.Instance.IsAction(action));
+            Assert.False(system.IsInInteraction(RootMotion.FinalIK.FullBodyBipedEffector.RightHand));
+        }
+    }
+
+    [Fact]
+    public void PropsAndJointsGoInHandsAndMouth()
+    {
+        using (var s = Chapter())
+        {
+            var props = Player.GetComponent<CharacterProps>();
+            var cup = new GameObject("Cup");
+            Run(s, Action(
+                Step<SubActionAddPrefabToHand>(a => { a.character = PlayerObject; a.prefab = cup; a.localPosition = new Vector3(0, 0.1f, 0); }),
+                Step<SubActionAddPrefabToHand>(a => { a.character = PlayerObject; a.prefab = cup; a.bodyPart = SubActionAddPrefabToHand.PropAnatomyType.Mouth; a.setTransform = true; a.ZPositionValue = 0.05f; })));
+            Assert.Same(props.rightHandBone, props.rightHandPrefab.parent);
+            Assert.Equal("PROP: Cup", props.rightHandPrefab.name);
+            Assert.Equal(new Vector3(0, 0.1f, 0), props.rightHandPrefab.localPosition);
+            Assert.Same(props.mouthBone, props.mouthPrefab.parent);
+            Assert.Equal(new Vector3(0, 0, 0.05f), props.mouthPrefab.localPosition);
+
+            float seconds = Run(s, Action(Step<SubActionTweenPrefabInHand>(t => { t.character = PlayerObject; t.localPosition = new Vector3(0, 0.3f, 0); t.tweenTime = 0.5f; })));
+            Assert.InRange(seconds, 0.45f, 0.7f);
+            Assert.Equal(new Vector3(0, 0.3f, 0), props.rightHandPrefab.localPosition);
+
+            var slot = new GameObject("Bag");
+            slot.AddComponent<Rigidbody>();
+            var helper = new GameObject("Strap");
+            helper.AddComponent<CharacterJoint>();
+            helper.AddComponent<CharacterJoint>();
+            Run(s, Action(Step<SubActionAddJointToHand>(j => { j.character = PlayerObject; j.SecondJointSLot = slot; j.connectedHelper2 = helper; })));
+            var hand = props.rightHand.GetComponent<Rigidbody>();
+            Assert.True(hand.isKinematic);
+            var joint = slot.GetComponent<ConfigurableJoint>();
+            Assert.Same(hand, joint.connectedBody);
+            Assert.Equal(new Vector3(-1.2f, -0.7f, -0.2f), joint.connectedAnchor);
+            Assert.Same(slot.GetComponent<Rigidbody>(), helper.GetComponents<CharacterJoint>()[1].connectedBody);
+            Run(s, Action(Step<SubActionAddJointToHand>(j => j.character = PlayerObject)));
+            Assert.Null(props.rightHand.GetComponent<Rigidbody>());
+        }
+    }
+
+    // ---- 4. hotspot prompts ---------------------------------------------------------------------
+
+    static string PromptState(InteractiveObjectHotspot hotspot)
+    {
+        var prompt = UnityEngine.Object.FindObjectsOfType<InteractionPrompt>().Single(p => p.connectedEntity == hotspot);
+        var state = prompt.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
+        return new[] { "FadeIn", "Select", "Deselect", "FadeOut" }.First(state.IsName) + " " + prompt.GetComponentInChildren<Text>().text;
+    }
+
+    [Fact]
+    public void PromptsShowSelectAndFadeAsHotspotsComeAndGo()
+    {
+        using (var s = new Session())
+        {
+            System.IO.File.AppendAllText(System.IO.Path.Combine(s.Data, "Resources", "Languages", "Hotspots.tsv"),
+                "LEVER\tDzwignia\tLever\n" + "BOX\tSkrzynia\tBox\n" + "DOOR\tDrzwi\tDoor\n");
+            s.Run("click NewGame", "wait 3");
+            Gui();
+            var lever = Hotspot("LEVER", new Vector3(1, 0, 1));
+            var box = Hotspot("BOX", new Vector3(3, 0, 5));
+            var door = Hotspot("DOOR", new Vector3(6, 0, 0));
+            s.Run("wait 0.1");
+            Assert.Equal("Select Lever", PromptState(lever));
+            Assert.Equal("FadeIn Box", PromptState(box));
+            Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<InteractionPrompt>(), p => p.connectedEntity == door);
+            PlayerObject.TeleportTo(new Vector3(6, 0, 0));
+            s.Run("wait 0.1");
+            Assert.Equal("FadeOut Lever", PromptState(lever));
+            Assert.Equal("FadeIn Box", PromptState(box));
+            Assert.Equal("Select Door", PromptState(door));
+            PlayerObject.TeleportTo(new Vector3(8.5f, 0, 0));
+            s.Run("wait 0.1");
+            Assert.Equal("Deselect Door", PromptState(door));
         }
     }
 }

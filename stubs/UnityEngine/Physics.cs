@@ -91,6 +91,8 @@ namespace UnityEngine
         internal Vector3 pendingVelocityChange;
         internal bool hasMove;
         internal Vector3 movePosition;
+        // Where the last step left the body: a transform found elsewhere was moved since (a teleport).
+        internal Vector3 stepPosition;
 
         // Applied at the next fixed step, as in Unity.
         public void MovePosition(Vector3 position) { movePosition = position; hasMove = true; }
@@ -255,12 +257,15 @@ namespace UnityEngine
         static void Move(Rigidbody rb, List<Collider> colliders, float dt)
         {
             Transform t = rb.transform;
-            bool hadMove = rb.hasMove;
+            // Transform changes are synced to the body before the step, so a transform moved since the
+            // last step keeps its place over a MovePosition asked for before the sync.
+            bool hadMove = rb.hasMove && t.position == rb.stepPosition;
             rb.hasMove = false;
             if (rb.isKinematic)
             {
                 rb.pendingVelocityChange = Vector3.zero;
                 if (hadMove) t.position = rb.movePosition;
+                rb.stepPosition = t.position;
                 return;
             }
             Vector3 v = rb.velocity + rb.pendingVelocityChange + (rb.useGravity ? gravity * dt : Vector3.zero);
@@ -293,6 +298,7 @@ namespace UnityEngine
             }
             rb.velocity = v;
             t.position = after;
+            rb.stepPosition = after;
         }
 
         static void UpdateContacts(List<Collider> colliders)

@@ -179,11 +179,17 @@ namespace UnityEngine
         public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
         public static Object[] LoadAll(string path, Type systemTypeInstance)
         {
+            var assets = placed.Where(p => p.path == path && p.asset != null && systemTypeInstance.IsInstanceOfType(p.asset)).Select(p => p.asset);
             string dir = Path.Combine(Root, path);
-            if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) || !Directory.Exists(dir)) return new Object[0];
+            if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) || !Directory.Exists(dir)) return assets.ToArray();
             return Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal)
-                .Select(f => (Object)new TextAsset(File.ReadAllText(f)) { name = Path.GetFileNameWithoutExtension(f) }).ToArray();
+                .Select(f => (Object)new TextAsset(File.ReadAllText(f)) { name = Path.GetFileNameWithoutExtension(f) }).Concat(assets).ToArray();
         }
+
+        static readonly List<(string path, Object asset)> placed = new List<(string, Object)>();
+
+        /// <summary>Puts an asset authored in code (there are no asset files) in a Resources folder, for LoadAll.</summary>
+        public static void Place(string path, Object asset) { placed.Add((path, asset)); }
         public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
         public static T[] FindObjectsOfTypeAll<T>() where T : Object { return Engine.FindObjects(typeof(T), true).Cast<T>().ToArray(); }
         public static Object[] FindObjectsOfTypeAll(Type type) { return Engine.FindObjects(type, true).ToArray(); }
