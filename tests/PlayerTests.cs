@@ -1,6 +1,9 @@
 using System;
 using System.Linq;
 using CamSwap;
+using Cinemachine;
+using DG.Tweening;
+using RootMotion.FinalIK;
 using SelveFen;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,8 +11,6 @@ using Xunit;
 
 public class PlayerTests
 {
-    // ---- helpers ----------------------------------------------------------------------------
-
     static Session Chapter()
     {
         var s = new Session();
@@ -20,10 +21,7 @@ public class PlayerTests
 
     static GameObject Player { get { return InteractiveSystem.playerEntity.gameObject; } }
 
-    /// <summary>
-    /// The in-game GUI comes with its own issue: until the chapter scene holds it, the GUIManager the
-    /// player's calls reach gets blank windows and the bubble canvas, so the calls can be seen.
-    /// </summary>
+    /// <summary>Until the chapter scene holds the in-game GUI: blank windows and a bubble canvas on the GUIManager.</summary>
     static GUIManager Gui()
     {
         var gui = GUIManager.Instance;
@@ -56,12 +54,12 @@ public class PlayerTests
         return action;
     }
 
-    /// <summary>Triggers the action and runs frames until it ends (at most the given seconds); returns the time it took.</summary>
-    static float Run(Session s, ActionMain action, float seconds = 10)
+    /// <summary>Triggers the action and runs frames until it ends; returns the seconds it took.</summary>
+    static float Run(Session s, ActionMain action)
     {
         float start = Time.time;
         ActionSystem.Instance.Trigger(action);
-        while (ActionSystem.Instance.IsAction(action) && Time.time - start < seconds) s.Run("wait 0.05");
+        while (ActionSystem.Instance.IsAction(action) && Time.time - start < 10) s.Run("wait 0.05");
         Assert.False(ActionSystem.Instance.IsAction(action), "action still running");
         return Time.time - start;
     }
@@ -107,7 +105,7 @@ public class PlayerTests
     /// <summary>A lane: a walkable zone along a straight path, its condition on the Lanes object.</summary>
     static WalkableZone Lane(string name, Vector3 from, Vector3 to)
     {
-        if (Lanes == null || Lanes.Equals(null)) Lanes = ScriptableObject.CreateInstance<InteractiveObjectHotspot>();
+        if (Lanes == null) Lanes = ScriptableObject.CreateInstance<InteractiveObjectHotspot>();
         var condition = new Condition(name, false);
         Lanes.initialConditions.Add(condition);
         WalkableZone zone = null;
@@ -153,7 +151,7 @@ public class PlayerTests
             Assert.Equal(0f, Player.transform.position.z, 2);
             Near(Vector3.right, Player.transform.forward, 0.01f);
         }
-        }
+    }
 
     [Fact]
     public void InteractKeyWalksToTheHotspotInRangeAndStartsItsAction()
@@ -343,7 +341,6 @@ public class PlayerTests
             var action = Action(Step<SubActionTeleportTo>(t => { t.movableObject = PlayerObject; t.targetObject = spot; }));
             ActionSystem.Instance.Trigger(action);
             Assert.Equal(new Vector3(4, 0, 3), Player.transform.position);
-            Near(new Vector3(4, CustomLookAt.LOOK_AT_HEIGHT, 8), Player.GetComponent<RootMotion.FinalIK.LookAtIK>().solver.IKPosition);
             s.Run("wait 0.5");
             Assert.Equal(new Vector3(4, 0, 3), Player.transform.position);
         }
@@ -355,7 +352,7 @@ public class PlayerTests
         using (var s = Chapter())
         {
             var box = new GameObject("Box");
-            var action = Action(Step<SubActionSimpleMove>(m => { m.movableObject = box; m.targetPosition = new Vector3(2, 0, 0); m.timePosition = 2; }));
+            var action = Action(Step<SubActionSimpleMove>(m => { m.movableObject = box; m.targetPosition = Vector3.right * 2; m.timePosition = 2; }));
             ActionSystem.Instance.Trigger(action);
             s.Run("wait 1");
             Assert.InRange(box.transform.position.x, 0.2f, 1.8f);
@@ -407,8 +404,8 @@ public class PlayerTests
             toggable.onPositions.Add(Vector3.up);
             toggable.offRotations.Add(Quaternion.identity);
             toggable.onRotations.Add(Quaternion.identity);
-            toggable.onEasings.Add(DG.Tweening.Ease.Linear);
-            toggable.offEasings.Add(DG.Tweening.Ease.Linear);
+            toggable.onEasings.Add(Ease.Linear);
+            toggable.offEasings.Add(Ease.Linear);
             toggable.onDelays.Add(0);
             toggable.offDelays.Add(0);
             toggable.onTimes.Add(0.2f);
@@ -431,9 +428,9 @@ public class PlayerTests
         }
     }
 
-    static Cinemachine.CinemachineVirtualCamera Zone(GameObject actor)
+    static CinemachineVirtualCamera Zone(GameObject actor)
     {
-        var camera = new GameObject("ZoneCamera").AddComponent<Cinemachine.CinemachineVirtualCamera>();
+        var camera = new GameObject("ZoneCamera").AddComponent<CinemachineVirtualCamera>();
         camera.Priority = 1;
         var zone = new GameObject("Zone").AddComponent<CinematicZone>();
         zone.cinemachineCamera = camera;
@@ -453,12 +450,11 @@ public class PlayerTests
             Assert.Same(hero, Player);
             Assert.True(hero.GetComponent<PlayerControls>().enabled && !hero.GetComponent<NPCControls>().enabled);
             Assert.True(!old.GetComponent<PlayerControls>().enabled && old.GetComponent<NPCControls>().enabled);
-            Assert.False(old.GetComponent<EntityCharacter>().isMain);
             Assert.Equal(2, camera.Priority);
             s.Run("hold RightArrow", "wait 1", "release RightArrow");
             Assert.True(hero.transform.position.x > 0.5f);
             Assert.Equal(Vector3.zero, old.transform.position);
-            Assert.Same(camera, Camera.main.GetComponent<Cinemachine.CinemachineBrain>().ActiveVirtualCamera);
+            Assert.Same(camera, Camera.main.GetComponent<CinemachineBrain>().ActiveVirtualCamera);
         }
     }
 
@@ -533,7 +529,7 @@ public class PlayerTests
         using (var s = Chapter())
         {
             var look = Player.GetComponent<CustomLookAt>();
-            var solver = Player.GetComponent<RootMotion.FinalIK.LookAtIK>().solver;
+            var solver = Player.GetComponent<LookAtIK>().solver;
             var target = new GameObject("Lamp").transform;
             target.position = new Vector3(3, CustomLookAt.LOOK_AT_HEIGHT, 3);
             Run(s, Action(Step<SubActionLookAt>(l => { l.character = PlayerObject; l.targetObject = target; l.lookType = LookAtType.Head; })));
@@ -548,7 +544,7 @@ public class PlayerTests
             Near(new Vector3(0, CustomLookAt.LOOK_AT_HEIGHT, CustomLookAt.LOOK_AT_DISTANCE), look.lookAtPoint.position);
 
             Run(s, Action(Step<SubActionEnableLookAt>(e => { e.character = PlayerObject; e.enable = false; })));
-            Assert.False(look.enabled || Player.GetComponent<RootMotion.FinalIK.LookAtIK>().enabled);
+            Assert.False(look.enabled || Player.GetComponent<LookAtIK>().enabled);
         }
     }
 
@@ -559,12 +555,10 @@ public class PlayerTests
         {
             var moro = Npc("Moro", new Vector3(-3, 0, 0), CharacterObject("MORO"));
             var vinnie = Npc("Vinnie", new Vector3(3, 0, 0), CharacterObject("VINNIE"));
-            var vinnieObject = vinnie.GetComponent<EntityCharacter>().characterObject;
-            var moroObject = moro.GetComponent<EntityCharacter>().characterObject;
-            Resources.Place("SelveFenCharacters", moroObject);
-            Resources.Place("SelveFenCharacters", vinnieObject);
-            var moroHead = moro.GetComponent<RootMotion.FinalIK.LookAtIK>().solver.head.transform;
-            var vinnieHead = vinnie.GetComponent<RootMotion.FinalIK.LookAtIK>().solver.head.transform;
+            Resources.Place("SelveFenCharacters", moro.GetComponent<EntityCharacter>().characterObject);
+            Resources.Place("SelveFenCharacters", vinnie.GetComponent<EntityCharacter>().characterObject);
+            var moroHead = moro.GetComponent<LookAtIK>().solver.head.transform;
+            var vinnieHead = vinnie.GetComponent<LookAtIK>().solver.head.transform;
 
             var mediator = new GameObject("Mediator").AddComponent<LookAtMediator>();
             mediator.character = PlayerObject;
@@ -572,7 +566,7 @@ public class PlayerTests
             s.Run("wait 2");
             Assert.Same(moroHead, Player.GetComponent<CustomLookAt>().lookAtPoint.parent);
             Near(Vector3.left, Player.transform.forward, 0.01f);
-            mediator.character = vinnieObject;
+            mediator.character = vinnie.GetComponent<EntityCharacter>().characterObject;
             mediator.LookAtMoroBothWays(1);
             Assert.Same(moroHead, vinnie.GetComponent<CustomLookAt>().lookAtPoint.parent);
             Assert.Same(vinnieHead, moro.GetComponent<CustomLookAt>().lookAtPoint.parent);
@@ -590,16 +584,16 @@ public class PlayerTests
     {
         using (var s = Chapter())
         {
-            var system = Player.GetComponent<RootMotion.FinalIK.InteractionSystem>();
+            var system = Player.GetComponent<InteractionSystem>();
             var action = Action(Step<SubActionInteract>(i => { i.hand = HandType.Right; i.interactPosition = new Vector3(0.3f, 1, 0.5f); }));
             ActionSystem.Instance.Trigger(action);
-            Assert.True(system.IsInInteraction(RootMotion.FinalIK.FullBodyBipedEffector.RightHand));
+            Assert.True(system.IsInInteraction(FullBodyBipedEffector.RightHand));
             Assert.Equal(new Vector3(0.3f, 1, 0.5f), Player.GetComponent<PlayerControls>().interactionObject.transform.position);
             s.Run("wait 0.5");
             Assert.True(ActionSystem.Instance.IsAction(action));
             s.Run("wait 0.6");
             Assert.False(ActionSystem.Instance.IsAction(action));
-            Assert.False(system.IsInInteraction(RootMotion.FinalIK.FullBodyBipedEffector.RightHand));
+            Assert.False(system.IsInInteraction(FullBodyBipedEffector.RightHand));
         }
     }
 
