@@ -168,7 +168,7 @@ public class CameraEffectsTests
     {
         using (var s = EffectSteps.Chapter())
         {
-            var brain = Camera.main.gameObject.AddComponent<CinemachineBrain>();
+            var brain = Camera.main.GetComponent<CinemachineBrain>();
             var vcam = new GameObject("VirtualCamera").AddComponent<CinemachineVirtualCamera>();
             var perlin = vcam.gameObject.AddComponent<CinemachineBasicMultiChannelPerlin>();
             var profile = ScriptableObject.CreateInstance<NoiseSettings>();
@@ -184,11 +184,11 @@ public class CameraEffectsTests
     {
         using (var s = EffectSteps.Chapter())
         {
-            var brain = Camera.main.gameObject.AddComponent<CinemachineBrain>();
+            var brain = Camera.main.GetComponent<CinemachineBrain>();
             var first = new GameObject("FirstCamera").AddComponent<CinemachineVirtualCamera>();
             var second = new GameObject("SecondCamera").AddComponent<CinemachineVirtualCamera>();
             second.transform.position = new Vector3(10, 0, 0);
-            Camera.main.gameObject.AddComponent<CinemachineSwitcher>();
+            first.Priority = second.Priority = 1;
             s.Run("wait 0.1");
             first.Priority = 2;
             s.Run("wait 0.5");

@@ -298,6 +298,8 @@ public class MinigameTests
         using (var s = Chapter())
         {
             // The playfield is turned so its forward axis is world up, the way projectiles fly.
+            // The minigame is played on its own: the chapter's player does not take the keys.
+            GameObject.Find("Player").SetActive(false);
             var root = new GameObject("Spaceship");
             root.transform.rotation = Quaternion.Euler(-90f, 0f, 0f);
             var ship = new GameObject("Ship").transform;
