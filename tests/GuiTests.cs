@@ -8,29 +8,10 @@ using Xunit;
 
 public class GuiTests
 {
-    // The chapter's player: the scene's own when it has one, else a bare one built here (the
-    // keys that open the game menu and the inventory are read by PlayerControls).
+    // The chapter's player (the keys that open the game menu and the inventory are read by its PlayerControls).
     static InteractiveObjectCharacter Player(Session s)
     {
-        var controls = Object.FindObjectOfType<PlayerControls>();
-        if (controls == null)
-        {
-            Engine.Build(() =>
-            {
-                var go = new GameObject("Player");
-                go.AddComponent<Rigidbody>();
-                go.AddComponent<CapsuleCollider>();
-                go.AddComponent<Animator>();
-                go.AddComponent<PlayerCharacter>();
-                var entity = go.AddComponent<EntityCharacter>();
-                entity.characterObject = ScriptableObject.CreateInstance<InteractiveObjectCharacter>();
-                entity.isMain = true;
-                go.AddComponent<CamSwap.CinematicActor>();
-                controls = go.AddComponent<PlayerControls>();
-            });
-            s.Run("wait 0.05");
-        }
-        return controls.GetComponent<EntityCharacter>().characterObject;
+        return Object.FindObjectOfType<PlayerControls>().GetComponent<EntityCharacter>().characterObject;
     }
 
     static T Step<T>(System.Action<T> set) where T : SubAction

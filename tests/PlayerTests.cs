@@ -21,23 +21,9 @@ public class PlayerTests
 
     static GameObject Player { get { return InteractiveSystem.playerEntity.gameObject; } }
 
-    /// <summary>Until the chapter scene holds the in-game GUI: blank windows and a bubble canvas on the GUIManager.</summary>
     static GUIManager Gui()
     {
-        var gui = GUIManager.Instance;
-        if (gui.windowGameplay != null) return gui;
-        foreach (var field in typeof(GUIManager).GetFields().Where(f => f.FieldType == typeof(GUIWindow)))
-            field.SetValue(gui, new GameObject(field.Name).AddComponent<BlankWindow>());
-        gui.chatBubbleCanvas = new GameObject("ChatBubbleCanvas").AddComponent<Canvas>();
-        gui.enabled = false;
-        gui.enabled = true;
-        return gui;
-    }
-
-    class BlankWindow : GUIWindow
-    {
-        public override void Show() { }
-        public override void Hide() { }
+        return GUIManager.Instance;
     }
 
     static T Step<T>(Action<T> set) where T : SubAction

@@ -11,7 +11,7 @@ public class SaveLoadTests
     public void SaveThenLoadRestoresSceneStateInventoriesAndThePlayer()
     {
         InteractiveObjectGlobal global = null;
-        InteractiveObjectCharacter owner = null, playerObject = null;
+        InteractiveObjectCharacter owner = null;
         InteractiveObjectItem key = null;
         var count = new Value("Count", 0);
         using (var s = Chapter(() =>
@@ -21,18 +21,7 @@ public class SaveLoadTests
                 global = Global("Flag");
                 global.initialValues.Add(new Value("Count", 0));
                 owner = Asset<InteractiveObjectCharacter>("Owner");
-                playerObject = Asset<InteractiveObjectCharacter>("Player");
                 key = Asset<InteractiveObjectItem>("Key");
-            }
-            // The player character, unless the chapter scene holds one.
-            if (Object.FindObjectOfType<PlayerControls>() == null)
-            {
-                var go = new GameObject("Player");
-                var entity = go.AddComponent<EntityCharacter>();
-                entity.characterObject = playerObject;
-                entity.isMain = true;
-                go.AddComponent<CamSwap.CinematicActor>();
-                go.AddComponent<PlayerControls>();
             }
         }))
         {
