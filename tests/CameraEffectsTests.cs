@@ -253,3 +253,25 @@ public class CameraEffectsTests
         }
     }
 }
+
+public class CameraZoneTests
+{
+    [Fact]
+    public void WalkingIntoACinematicZoneMakesItsCameraLive()
+    {
+        using (var s = EffectSteps.Chapter())
+        {
+            var camera = new GameObject("ZoneCamera").AddComponent<CinemachineVirtualCamera>();
+            camera.Priority = 1;
+            var zone = new GameObject("Zone").AddComponent<CamSwap.CinematicZone>();
+            zone.cinemachineCamera = camera;
+            var box = zone.gameObject.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.size = new Vector3(2, 4, 20);
+            zone.transform.position = new Vector3(3, 0, 0);
+            s.Run("hold RightArrow", "wait 2", "release RightArrow", "wait 0.1");
+            Assert.Equal(2, camera.Priority);
+            Assert.Same(camera, Camera.main.GetComponent<CinemachineBrain>().ActiveVirtualCamera);
+        }
+    }
+}
