@@ -14,7 +14,6 @@ public class Message
     public InteractiveObjectCharacter owner;
     public string l_message;
     public AudioClip clip;
-    public string l_tag;
     public Emotion emotion = Emotion.Normal;
     public System.Action OnEnd;
 
@@ -23,7 +22,6 @@ public class Message
         this.owner = owner;
         this.l_message = l_message;
         this.clip = clip;
-        this.l_tag = l_tag;
     }
 
     public float GetPlayTime()

@@ -5,39 +5,15 @@ using System.Collections.Generic;
 using SelveFen;
 using UnityEngine;
 using Xunit;
+using static Steps;
 
 public class ActionTests
 {
-    internal static Session Chapter(Action onLoad = null)
-    {
-        var s = new Session();
-        // Objects added when the scene becomes active are there before sceneLoaded, as a scene file's are.
-        if (onLoad != null) UnityEngine.SceneManagement.SceneManager.activeSceneChanged += (old, scene) => { if (scene.name == "chapter_1") Engine.Build(onLoad); };
-        s.Run("click NewGame");
-        for (int i = 0; i < 600 && s.Scene != "chapter_1"; i++) s.Run("wait 0.01");
-        Assert.Equal("chapter_1", s.Scene);
-        return s;
-    }
-
     internal static T Asset<T>(string name) where T : ScriptableObject
     {
         var asset = ScriptableObject.CreateInstance<T>();
         asset.name = name;
         return asset;
-    }
-
-    internal static T Action<T>(params SubAction[] steps) where T : ActionMain
-    {
-        var action = Asset<T>(typeof(T).Name);
-        action.subActions.AddRange(steps);
-        return action;
-    }
-
-    internal static T Step<T>(Action<T> set = null) where T : SubAction
-    {
-        var step = ScriptableObject.CreateInstance<T>();
-        set?.Invoke(step);
-        return step;
     }
 
     internal static InteractiveObjectGlobal Global(params string[] conditions)
@@ -55,7 +31,7 @@ public class ActionTests
     /// <summary>Runs the steps as one action and lets a frame pass.</summary>
     internal static void Run(Session s, params SubAction[] steps)
     {
-        ActionSystem.Instance.Trigger(Action<ActionGlobal>(steps));
+        Trigger(steps);
         s.Run("wait 0.02");
     }
 

@@ -4,6 +4,7 @@ using SelveFen;
 using UnityEngine;
 using Xunit;
 using static ActionTests;
+using static Steps;
 
 public class SaveLoadTests
 {

@@ -3,6 +3,7 @@ using SelveFen;
 using UnityEngine;
 using Xunit;
 using static ActionTests;
+using static Steps;
 using Option = SelveFen.SubActionSetCondition.SetConditionOption;
 using SetOperator = SelveFen.SubActionSetValue.ValueSetOperator;
 using IfOperator = SelveFen.SubActionIfValue.ValueIfOperator;

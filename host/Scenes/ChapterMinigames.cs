@@ -11,9 +11,9 @@ static class ChapterMinigames
         var gui = Object.FindObjectOfType<GUIManager>();
         var canvas = gui.transform;
 
-        // Prefabs: templates under an inactive root, so only their copies wake.
-        var prefabs = Ui.Object("Prefabs", null, false).transform;
-        var prompts = Object.FindObjectOfType<PromptManager>() ?? new GameObject("PromptManager").AddComponent<PromptManager>();
+        // Prefabs: templates under the PromptManager's inactive holder, so only their copies wake.
+        var prompts = Object.FindObjectOfType<PromptManager>();
+        var prefabs = prompts.transform.Find("Prefabs");
         prompts.timingPromptPrefab = Prompt<QTEPressPrompt>("TimingPrompt", prefabs).gameObject;
         var mash = Prompt<QTEMashPrompt>("MashPrompt", prefabs);
         Set(mash, "fillFrame", Ui.Add<Image>("Fill", mash.transform));
