@@ -68,7 +68,7 @@ public class ActionTests
         ActionScene action = null;
         Scaler door = null;
         var ended = new List<ActionMain>();
-        using (var s = Chapter(() =>
+        using (var s = ChapterStart(() =>
         {
             global = Global("Started", "Outer", "Else");
             global.initialValues.Add(new Value("Count", 0));

@@ -1,6 +1,7 @@
 using SelveFen;
 using UnityEngine;
 using Xunit;
+using static Steps;
 
 public class AudioTests
 {
@@ -14,29 +15,29 @@ public class AudioTests
 
     static SubActionMusic MusicStep(AudioClip clip, SoundActionExtended action, float volume = 1f)
     {
-        return EffectSteps.Step<SubActionMusic>(m => { m.clip = clip; m.action = action; m.volume = volume; });
+        return Step<SubActionMusic>(m => { m.clip = clip; m.action = action; m.volume = volume; });
     }
 
     static SubActionAmbient AmbientStep(AudioClip clip, SoundActionSimple action)
     {
-        return EffectSteps.Step<SubActionAmbient>(m => { m.clip = clip; m.action = action; });
+        return Step<SubActionAmbient>(m => { m.clip = clip; m.action = action; });
     }
 
     /// <summary>Starts the step; halfway through its one-second fade it is still running, then it ends.</summary>
     static void RunFadeStep(Session s, SubAction step, System.Action halfway)
     {
-        var action = EffectSteps.Trigger(step);
+        var action = Trigger(step);
         s.Run("wait 0.5");
-        Assert.True(EffectSteps.Running(action));
+        Assert.True(Running(action));
         halfway();
         s.Run("wait 0.55");
-        Assert.False(EffectSteps.Running(action));
+        Assert.False(Running(action));
     }
 
     [Fact]
     public void MusicPlaysCrossfadesPausesResumesAndStopsEachStepEndingWithItsFade()
     {
-        using (var s = EffectSteps.Chapter())
+        using (var s = Chapter())
         {
             AudioClip first = Clip("First"), second = Clip("Second");
             AudioSource a = Music(1), b = Music(0);
@@ -91,10 +92,10 @@ public class AudioTests
     [Fact]
     public void AmbientStepsFillSlotsAndStop()
     {
-        using (var s = EffectSteps.Chapter())
+        using (var s = Chapter())
         {
             AudioClip rain = Clip("Rain"), wind = Clip("Wind");
-            var action = EffectSteps.Trigger(AmbientStep(rain, SoundActionSimple.Play), AmbientStep(wind, SoundActionSimple.Play),
+            var action = Trigger(AmbientStep(rain, SoundActionSimple.Play), AmbientStep(wind, SoundActionSimple.Play),
                 AmbientStep(rain, SoundActionSimple.Stop));
             s.Run("wait 1.05");
             Assert.Equal((rain, true, 1f), (Slot(0).clip, Slot(0).isPlaying, Slot(0).volume));
@@ -103,7 +104,7 @@ public class AudioTests
             s.Run("wait 1.05");
             Assert.False(Slot(0).isPlaying);
             Assert.True(Slot(1).isPlaying);
-            Assert.False(EffectSteps.Running(action));
+            Assert.False(Running(action));
         }
     }
 
@@ -141,11 +142,11 @@ public class AudioTests
     [Fact]
     public void SoundEffectStepEndsWhenTheSoundEnds()
     {
-        using (var s = EffectSteps.Chapter())
+        using (var s = Chapter())
         {
             var knock = Clip("Knock", 0.5f);
-            var step = EffectSteps.Step<SubActionSoundEffect>(e => e.clip = knock);
-            var action = EffectSteps.Trigger(step);
+            var step = Step<SubActionSoundEffect>(e => e.clip = knock);
+            var action = Trigger(step);
             s.Run("wait 0.1");
             Assert.Equal(8, Sources.Length);
             Assert.True(Sources[7].isPlaying && Sources[7].clip == knock);
@@ -153,29 +154,29 @@ public class AudioTests
             Assert.True(step.IsEnded());
             Assert.Equal(7, Sources.Length);
             s.Run("wait 0.02");
-            Assert.False(EffectSteps.Running(action));
+            Assert.False(Running(action));
         }
     }
 
     [Fact]
     public void AudioSourceStepsActOnASceneSource()
     {
-        using (var s = EffectSteps.Chapter())
+        using (var s = Chapter())
         {
             var source = new GameObject("Radio").AddComponent<AudioSource>();
             source.clip = Clip("Song", 1f);
-            var play = EffectSteps.Trigger(EffectSteps.Step<SubActionAudioSource>(a => a.source = source));
+            var play = Trigger(Step<SubActionAudioSource>(a => a.source = source));
             s.Run("wait 0.3");
-            Assert.True(source.isPlaying && EffectSteps.Running(play));
-            var pause = EffectSteps.Trigger(EffectSteps.Step<SubActionAudioSource>(a => { a.source = source; a.action = SoundActionExtended.Pause; }));
+            Assert.True(source.isPlaying && Running(play));
+            var pause = Trigger(Step<SubActionAudioSource>(a => { a.source = source; a.action = SoundActionExtended.Pause; }));
             s.Run("wait 0.3");
             Assert.False(source.isPlaying);
-            Assert.False(EffectSteps.Running(pause) || EffectSteps.Running(play));
-            EffectSteps.Trigger(EffectSteps.Step<SubActionAudioSource>(a => { a.source = source; a.action = SoundActionExtended.Resume; }));
+            Assert.False(Running(pause) || Running(play));
+            Trigger(Step<SubActionAudioSource>(a => { a.source = source; a.action = SoundActionExtended.Resume; }));
             s.Run("wait 0.1");
             Assert.True(source.isPlaying);
             Assert.InRange(source.time, 0.35f, 0.45f);
-            EffectSteps.Trigger(EffectSteps.Step<SubActionAudioSource>(a => { a.source = source; a.action = SoundActionExtended.Stop; }));
+            Trigger(Step<SubActionAudioSource>(a => { a.source = source; a.action = SoundActionExtended.Stop; }));
             Assert.False(source.isPlaying);
         }
     }
@@ -183,13 +184,13 @@ public class AudioTests
     [Fact]
     public void SavedMusicAndAmbientAreRestored()
     {
-        using (var s = EffectSteps.Chapter())
+        using (var s = Chapter())
         {
             AudioClip theme = Clip("Theme"), chase = Clip("Chase"), rain = Clip("Rain"), wind = Clip("Wind");
-            EffectSteps.Trigger(MusicStep(theme, SoundActionExtended.Play, 0.7f), AmbientStep(rain, SoundActionSimple.Play),
-                EffectSteps.Step<SubActionSaveMusic>(), EffectSteps.Step<SubActionSaveAmbient>(),
+            Trigger(MusicStep(theme, SoundActionExtended.Play, 0.7f), AmbientStep(rain, SoundActionSimple.Play),
+                Step<SubActionSaveMusic>(), Step<SubActionSaveAmbient>(),
                 MusicStep(chase, SoundActionExtended.Play), AmbientStep(rain, SoundActionSimple.Stop), AmbientStep(wind, SoundActionSimple.Play),
-                EffectSteps.Step<SubActionLoadMusic>(), EffectSteps.Step<SubActionLoadAmbient>());
+                Step<SubActionLoadMusic>(), Step<SubActionLoadAmbient>());
             s.Run("wait 4.5");
             Assert.True(Music(0).clip == chase && !Music(1).isPlaying);
             Assert.True(Slot(0).clip == wind && !Slot(1).isPlaying);
@@ -204,25 +205,25 @@ public class AudioTests
     [Fact]
     public void StopAllAmbientAndStopAllSoundEffects()
     {
-        using (var s = EffectSteps.Chapter())
+        using (var s = Chapter())
         {
             Audio.PlayAmbient(Clip("Rain"), 1f);
             Audio.PlayAmbient(Clip("Wind"), 1f);
             Audio.PlaySound(Clip("Knock"), 1f, 1f);
             Audio.PlaySound(Clip("Bell"), 1f, 1f);
-            var action = EffectSteps.Trigger(EffectSteps.Step<SubActionStopAllSoundEffects>(), EffectSteps.Step<SubActionStopAllAmbient>());
+            var action = Trigger(Step<SubActionStopAllSoundEffects>(), Step<SubActionStopAllAmbient>());
             s.Run("wait 0.02");
             Assert.Equal(7, Sources.Length);
             s.Run("wait 1.05");
             Assert.False(Slot(0).isPlaying || Slot(1).isPlaying);
-            Assert.False(EffectSteps.Running(action));
+            Assert.False(Running(action));
         }
     }
 
     [Fact]
     public void FootstepsAndSoundsAndParticlesReactToAMovingCharacter()
     {
-        using (var s = EffectSteps.Chapter())
+        using (var s = Chapter())
         {
             var surface = ScriptableObject.CreateInstance<FootstepSurface>();
             surface.clips = new[] { Clip("Step", 0.2f) };

@@ -5,36 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
-
-/// <summary>Runs steps authored here as one action of the action system, in chapter 1.</summary>
-public static class EffectSteps
-{
-    public static Session Chapter()
-    {
-        var s = new Session();
-        s.Run("click NewGame", "wait 3");
-        Assert.Equal("chapter_1", s.Scene);
-        s.Run("wait 1.5");
-        return s;
-    }
-
-    public static T Step<T>(Action<T> set = null) where T : SubAction
-    {
-        var step = ScriptableObject.CreateInstance<T>();
-        if (set != null) set(step);
-        return step;
-    }
-
-    public static ActionMain Trigger(params SubAction[] steps)
-    {
-        var action = ScriptableObject.CreateInstance<ActionGlobal>();
-        action.subActions.AddRange(steps);
-        MonoBehaviourSingleton<ActionSystem>.Instance.Trigger(action);
-        return action;
-    }
-
-    public static bool Running(ActionMain action) { return MonoBehaviourSingleton<ActionSystem>.Instance.IsAction(action); }
-}
+using static Steps;
 
 public class CameraEffectsTests
 {
@@ -43,26 +14,27 @@ public class CameraEffectsTests
     [Fact]
     public void FadeOutThenFadeInCoverAndUncoverTheScreenOverTheirTime()
     {
-        using (var s = EffectSteps.Chapter())
+        using (var s = Chapter())
         {
+            s.Run("wait 1.5"); // the title card's fade-in ends
             Assert.Equal(0f, Alpha);
-            var action = EffectSteps.Trigger(EffectSteps.Step<SubActionFadeOut>(), EffectSteps.Step<SubActionFadeIn>());
+            var action = Trigger(Step<SubActionFadeOut>(), Step<SubActionFadeIn>());
             s.Run("wait 0.5");
             Assert.InRange(Alpha, 0.4f, 0.6f);
             s.Run("wait 0.55");
             Assert.InRange(Alpha, 0.9f, 1f);
             s.Run("wait 1.1");
             Assert.Equal(0f, Alpha);
-            Assert.False(EffectSteps.Running(action));
+            Assert.False(Running(action));
         }
     }
 
     [Fact]
     public void FlashRisesToItsColourAndFadesBackInItsTime()
     {
-        using (var s = EffectSteps.Chapter())
+        using (var s = Chapter())
         {
-            var action = EffectSteps.Trigger(EffectSteps.Step<SubActionFlash>(f => f.color = Color.white));
+            var action = Trigger(Step<SubActionFlash>(f => f.color = Color.white));
             s.Run("wait 0.25");
             Assert.InRange(Alpha, 0.4f, 0.6f);
             Assert.Equal(1f, CameraFader.Instance.currentScreenOverlayColor.r);
@@ -70,18 +42,18 @@ public class CameraEffectsTests
             Assert.InRange(Alpha, 0.4f, 0.6f);
             s.Run("wait 0.35");
             Assert.Equal(0f, Alpha);
-            Assert.False(EffectSteps.Running(action));
+            Assert.False(Running(action));
         }
     }
 
     [Fact]
     public void BlurOutThenBlurInMoveTheCameraBlur()
     {
-        using (var s = EffectSteps.Chapter())
+        using (var s = Chapter())
         {
             var blur = Camera.main.GetComponent<BlurOptimized>();
             Assert.False(blur.enabled);
-            var action = EffectSteps.Trigger(EffectSteps.Step<SubActionBlurOut>(), EffectSteps.Step<SubActionBlurIn>());
+            var action = Trigger(Step<SubActionBlurOut>(), Step<SubActionBlurIn>());
             s.Run("wait 0.5");
             Assert.True(blur.enabled);
             Assert.InRange(blur.blurSize, 2f, 3f);
@@ -91,54 +63,54 @@ public class CameraEffectsTests
             s.Run("wait 1.1");
             Assert.Equal((0, 0f, 0), (blur.blurIterations, blur.blurSize, blur.downsample));
             Assert.False(blur.enabled);
-            Assert.False(EffectSteps.Running(action));
+            Assert.False(Running(action));
         }
     }
 
     [Fact]
     public void FogBlendsColourAndDensitiesOverItsTime()
     {
-        using (var s = EffectSteps.Chapter())
+        using (var s = Chapter())
         {
             var fog = Camera.main.GetComponent<GlobalFog>();
             Assert.Equal((false, 0f, 0f), (fog.enabled, fog.heightDensity, RenderSettings.fogDensity));
-            var action = EffectSteps.Trigger(EffectSteps.Step<SubActionFog>(f => { f.color = Color.red; f.density = 0.1f; f.densityV = 2f; }));
+            var action = Trigger(Step<SubActionFog>(f => { f.color = Color.red; f.density = 0.1f; f.densityV = 2f; }));
             s.Run("wait 0.5");
             Assert.True(fog.enabled);
             Assert.InRange(RenderSettings.fogDensity, 0.04f, 0.06f);
             Assert.InRange(fog.heightDensity, 0.8f, 1.2f);
             s.Run("wait 0.55");
             Assert.Equal((Color.red, 0.1f, 2f), (RenderSettings.fogColor, RenderSettings.fogDensity, fog.heightDensity));
-            Assert.False(EffectSteps.Running(action));
+            Assert.False(Running(action));
         }
     }
 
     [Fact]
     public void ShakeMovesTheFieldOfViewAndRestoresIt()
     {
-        using (var s = EffectSteps.Chapter())
+        using (var s = Chapter())
         {
-            var action = EffectSteps.Trigger(EffectSteps.Step<SubActionShake>(f => f.strength = 4f));
+            var action = Trigger(Step<SubActionShake>(f => f.strength = 4f));
             s.Run("wait 0.5");
             Assert.NotEqual(60f, Camera.main.fieldOfView);
             Assert.InRange(Camera.main.fieldOfView, 58f, 62f);
             s.Run("wait 0.55");
             Assert.Equal(60f, Camera.main.fieldOfView);
-            Assert.False(EffectSteps.Running(action));
+            Assert.False(Running(action));
         }
     }
 
     [Fact]
     public void VhsSetsTheLevelsValues()
     {
-        using (var s = EffectSteps.Chapter())
+        using (var s = Chapter())
         {
             var vhs = Camera.main.GetComponent<postVHSPro>();
-            var action = EffectSteps.Trigger(EffectSteps.Step<SubActionVHS>());
+            var action = Trigger(Step<SubActionVHS>());
             s.Run("wait 1.05");
-            Assert.False(EffectSteps.Running(action));
+            Assert.False(Running(action));
             Assert.Equal((true, true, true, false, false), (vhs.enabled, vhs.jitterHOn, vhs.tapeNoiseOn, vhs.stretchOn, vhs.twitchHOn));
-            EffectSteps.Trigger(EffectSteps.Step<SubActionVHS>(v => v.levelToSet = VHSLevel.Extreme));
+            Trigger(Step<SubActionVHS>(v => v.levelToSet = VHSLevel.Extreme));
             s.Run("wait 0.5");
             Assert.InRange(vhs.tapeNoiseTH, 0.5f, 0.6f);
             s.Run("wait 0.55");
@@ -150,23 +122,23 @@ public class CameraEffectsTests
     [Fact]
     public void AmplifyColorBlendsToTheTexture()
     {
-        using (var s = EffectSteps.Chapter())
+        using (var s = Chapter())
         {
             var grading = Camera.main.GetComponent<AmplifyColorEffect>();
             var lut = new Texture2D(16, 16);
-            var action = EffectSteps.Trigger(EffectSteps.Step<SubActionAmplifyColor>(a => a.effect = lut));
+            var action = Trigger(Step<SubActionAmplifyColor>(a => a.effect = lut));
             s.Run("wait 0.5");
             Assert.InRange(grading.BlendAmount, 0.4f, 0.6f);
             s.Run("wait 0.55");
             Assert.Same(lut, grading.LutTexture);
-            Assert.False(EffectSteps.Running(action));
+            Assert.False(Running(action));
         }
     }
 
     [Fact]
     public void ChangeNoiseCameraSetsTheLiveVirtualCamerasNoise()
     {
-        using (var s = EffectSteps.Chapter())
+        using (var s = Chapter())
         {
             var brain = Camera.main.GetComponent<CinemachineBrain>();
             var vcam = new GameObject("VirtualCamera").AddComponent<CinemachineVirtualCamera>();
@@ -174,7 +146,7 @@ public class CameraEffectsTests
             var profile = ScriptableObject.CreateInstance<NoiseSettings>();
             s.Run("wait 0.1");
             Assert.Same(vcam, brain.ActiveVirtualCamera);
-            EffectSteps.Trigger(EffectSteps.Step<SubActionChangeNoiseCamera>(n => { n.cMVCam = vcam; n.profileNoiseSetting = profile; }));
+            Trigger(Step<SubActionChangeNoiseCamera>(n => { n.cMVCam = vcam; n.profileNoiseSetting = profile; }));
             Assert.Same(profile, perlin.m_Definition);
         }
     }
@@ -182,7 +154,7 @@ public class CameraEffectsTests
     [Fact]
     public void ForceTransitionEndEndsTheCameraBlend()
     {
-        using (var s = EffectSteps.Chapter())
+        using (var s = Chapter())
         {
             var brain = Camera.main.GetComponent<CinemachineBrain>();
             var first = new GameObject("FirstCamera").AddComponent<CinemachineVirtualCamera>();
@@ -193,7 +165,7 @@ public class CameraEffectsTests
             first.Priority = 2;
             s.Run("wait 0.5");
             Assert.True(brain.IsBlending);
-            EffectSteps.Trigger(EffectSteps.Step<SubActionForceTransitionEnd>());
+            Trigger(Step<SubActionForceTransitionEnd>());
             s.Run("wait 0.02");
             Assert.False(brain.IsBlending);
             Assert.Equal(first.transform.position, Camera.main.transform.position);
@@ -203,7 +175,7 @@ public class CameraEffectsTests
     [Fact]
     public void VhsCounterBlinkerAndOnGuiRun()
     {
-        using (var s = EffectSteps.Chapter())
+        using (var s = Chapter())
         {
             var counter = new GameObject("VHSCounter").AddComponent<Text>();
             counter.gameObject.AddComponent<VHSCounter>();
@@ -259,7 +231,7 @@ public class CameraZoneTests
     [Fact]
     public void WalkingIntoACinematicZoneMakesItsCameraLive()
     {
-        using (var s = EffectSteps.Chapter())
+        using (var s = Chapter())
         {
             var camera = new GameObject("ZoneCamera").AddComponent<CinemachineVirtualCamera>();
             camera.Priority = 1;

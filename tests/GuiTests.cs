@@ -5,6 +5,7 @@ using Steamworks;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Steps;
 
 public class GuiTests
 {
@@ -14,26 +15,11 @@ public class GuiTests
         return Object.FindObjectOfType<PlayerControls>().GetComponent<EntityCharacter>().characterObject;
     }
 
-    static T Step<T>(System.Action<T> set) where T : SubAction
-    {
-        var step = ScriptableObject.CreateInstance<T>();
-        set(step);
-        return step;
-    }
-
     static ActionGlobal Run(Session s, params SubAction[] steps)
     {
-        var action = ScriptableObject.CreateInstance<ActionGlobal>();
-        action.subActions.AddRange(steps);
-        ActionSystem.Instance.Trigger(action);
+        var action = Trigger(steps);
         s.Run("wait 0.1");
         return action;
-    }
-
-    static void Chapter(Session s)
-    {
-        s.Run("click NewGame", "wait 3");
-        Assert.Equal("chapter_1", s.Scene);
     }
 
     static bool Shown(string window) { return GameObject.Find(window) != null; }
@@ -43,7 +29,7 @@ public class GuiTests
     {
         using (var s = new Session())
         {
-            Chapter(s);
+            NewGame(s);
             Player(s);
             s.Run("key Escape");
             Assert.True(Shown("WindowGameMenu"));
@@ -69,7 +55,7 @@ public class GuiTests
     {
         using (var s = new Session())
         {
-            Chapter(s);
+            NewGame(s);
             Player(s);
             s.Run("key Escape", "click BtnOptions", "wait 0.05");
             Assert.Equal(44f, s.Find<Slider>("BrightnessSlider").value);
@@ -81,7 +67,7 @@ public class GuiTests
             RenderSettings.ambientLight = Color.black;
             DialogueSystem.Instance.pathNew = "Speech/EN/";
             s.Start();
-            Chapter(s);
+            NewGame(s);
             Assert.Equal(0.73f, RenderSettings.ambientLight.r, 3);
             Assert.Equal(0.2f, AudioListener.volume, 3);
             Assert.Equal("NULL", DialogueSystem.Instance.pathNew);
@@ -93,7 +79,7 @@ public class GuiTests
     {
         using (var s = new Session())
         {
-            Chapter(s);
+            NewGame(s);
             Player(s);
             s.Run("key Escape", "click BtnOptions", "click BtnLanguage", "wait 0.05");
             Assert.Equal("English", s.Text("LanguageEN"));
@@ -116,7 +102,7 @@ public class GuiTests
     {
         using (var s = new Session())
         {
-            Chapter(s);
+            NewGame(s);
             var player = Player(s);
             Run(s, Step<SubActionInfoQuest>(q =>
             {
@@ -143,7 +129,7 @@ public class GuiTests
         {
             File.WriteAllText(Path.Combine(s.Data, "Resources/Languages/Inventory.tsv"),
                 "key\tPL\tEN\nKEY\tKlucz\tKey\nKEY_D\tStary\tAn old key\nNOTE\tKartka\tNote\nNOTE_D\tPusta\tA blank note\n");
-            Chapter(s);
+            NewGame(s);
             var player = Player(s);
             var key = ScriptableObject.CreateInstance<InteractiveObjectItem>();
             key.l_name = "KEY";
@@ -191,7 +177,7 @@ public class GuiTests
         using (var s = new Session())
         {
             Db.Query(s, "DELETE FROM InfoQuests WHERE InfoQuestText = 'INFO_QUEST_3'");
-            Chapter(s);
+            NewGame(s);
             var quests = Object.FindObjectOfType<InfoQuestManager>();
             var hint = Step<SubActionInfoQuest>(q =>
             {
@@ -235,7 +221,7 @@ public class GuiTests
         {
             var logged = new List<string>();
             Application.logMessageReceived += (text, trace, type) => logged.Add(text);
-            Chapter(s);
+            NewGame(s);
             Assert.Contains("ZALOGOWANO NA STEAM JAKO: " + SteamFriends.GetPersonaName(), logged);
             Assert.Contains(SteamApps.GetAppOwner().ToString(), logged);
 
@@ -271,7 +257,7 @@ public class GuiTests
     {
         using (var s = new Session())
         {
-            Chapter(s);
+            NewGame(s);
             Player(s);
             s.Run("key Escape", "click BtnOptions", "click BtnVideo", "slide VideoBrightnessSlider 0.256", "slide ContrastSlider 0.5", "wait 0.05");
             Assert.Equal(new Color(0.26f, 0.26f, 0.26f, 0.5f), RenderSettings.ambientLight);

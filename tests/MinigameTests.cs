@@ -4,31 +4,11 @@ using SelveFen;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Steps;
 
 public class MinigameTests
 {
-    static Session Chapter()
-    {
-        var s = new Session();
-        s.Run("click NewGame", "wait 3");
-        return s;
-    }
-
     static GUIManager Gui { get { return UnityEngine.Object.FindObjectOfType<GUIManager>(); } }
-
-    static T Step<T>(Action<T> set) where T : SubAction
-    {
-        var step = ScriptableObject.CreateInstance<T>();
-        set(step);
-        return step;
-    }
-
-    static ActionGlobal Action(params SubAction[] steps)
-    {
-        var action = ScriptableObject.CreateInstance<ActionGlobal>();
-        action.subActions.AddRange(steps);
-        return action;
-    }
 
     // An inactive object that the branch step enables.
     static GameObject Marker(string name)

@@ -8,36 +8,15 @@ using SelveFen;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Steps;
 
 public class PlayerTests
 {
-    static Session Chapter()
-    {
-        var s = new Session();
-        s.Run("click NewGame", "wait 3");
-        Gui();
-        return s;
-    }
-
     static GameObject Player { get { return InteractiveSystem.playerEntity.gameObject; } }
 
     static GUIManager Gui()
     {
         return GUIManager.Instance;
-    }
-
-    static T Step<T>(Action<T> set) where T : SubAction
-    {
-        var step = ScriptableObject.CreateInstance<T>();
-        set(step);
-        return step;
-    }
-
-    static ActionGlobal Action(params SubAction[] steps)
-    {
-        var action = ScriptableObject.CreateInstance<ActionGlobal>();
-        action.subActions.AddRange(steps);
-        return action;
     }
 
     /// <summary>Triggers the action and runs frames until it ends; returns the seconds it took.</summary>

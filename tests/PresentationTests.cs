@@ -6,32 +6,10 @@ using UnityEngine.Playables;
 using UnityEngine.Timeline;
 using UnityEngine.UI;
 using Xunit;
+using static Steps;
 
 public class PresentationTests
 {
-    static Session Chapter()
-    {
-        var s = new Session();
-        s.Run("click NewGame", "wait 3");
-        Assert.Equal("chapter_1", s.Scene);
-        return s;
-    }
-
-    static T Step<T>(Action<T> set) where T : SubAction
-    {
-        var step = ScriptableObject.CreateInstance<T>();
-        set(step);
-        return step;
-    }
-
-    /// <summary>Triggers an action of these steps, as an ActionCaller would.</summary>
-    static void Run(params SubAction[] steps)
-    {
-        var action = ScriptableObject.CreateInstance<ActionGlobal>();
-        action.subActions.AddRange(steps);
-        ActionSystem.Instance.Trigger(action);
-    }
-
     // A character whose Animator has a two-state cutscene machine (group 1, animation 1) on its
     // base layer and an overlay machine on a second layer, as its controller asset would.
     static InteractiveObjectCharacter Actor(AnimationClip clip, out RuntimeAnimatorController controller)
@@ -84,7 +62,7 @@ public class PresentationTests
             var behaviour = animator.GetBehaviour<CutsceneStateBehaviour>();
 
             var byEnd = Cutscene(actor);
-            Run(byEnd);
+            Trigger(byEnd);
             s.Run("wait 1.5");
             Assert.True(In(animator, "Cut_1_1b") && behaviour.IsCutscene());
             Assert.False(byEnd.IsEnded());
@@ -93,7 +71,7 @@ public class PresentationTests
             Assert.True(In(animator, "Idle") && !behaviour.IsCutscene());
 
             var atIndex = Cutscene(actor, 0);
-            Run(atIndex);
+            Trigger(atIndex);
             s.Run("wait 0.9");
             Assert.False(atIndex.IsEnded());
             s.Run("wait 0.2");
@@ -101,7 +79,7 @@ public class PresentationTests
             s.Run("wait 1");
 
             var onAction = Cutscene(actor, -1, true);
-            Run(onAction);
+            Trigger(onAction);
             s.Run("wait 0.4");
             Assert.False(onAction.IsEnded());
             s.Run("wait 0.2");
@@ -119,19 +97,19 @@ public class PresentationTests
 
             var cutscene = Cutscene(actor);
             var waitCutscene = Step<SubActionWaitForCutsceneEnd>(x => x.character = actor);
-            Run(cutscene);
-            Run(waitCutscene);
+            Trigger(cutscene);
+            Trigger(waitCutscene);
             s.Run("wait 0.3");
             Assert.False(waitCutscene.IsEnded());
-            Run(Step<SubActionStopCutsceneAnimation>(x => x.character = actor));
+            Trigger(Step<SubActionStopCutsceneAnimation>(x => x.character = actor));
             s.Run("wait 0.05");
             Assert.True(cutscene.IsEnded() && waitCutscene.IsEnded() && In(animator, "Idle"));
             Assert.False(animator.GetBehaviour<CutsceneStateBehaviour>().IsCutscene());
 
             var overlay = Step<SubActionOverlayAnimation>(x => { x.character = actor; x.overlayGroupID = 2; x.overlayAnimationID = 1; });
             var waitOverlay = Step<SubActionWaitForOverlayEnd>(x => x.character = actor);
-            Run(overlay);
-            Run(waitOverlay);
+            Trigger(overlay);
+            Trigger(waitOverlay);
             s.Run("wait 0.9");
             Assert.True(In(animator, "Wave", 1));
             Assert.False(overlay.IsEnded() || waitOverlay.IsEnded());
@@ -149,21 +127,21 @@ public class PresentationTests
             var actor = Actor(clip, out var controller);
             var animator = actor.transform.GetComponent<Animator>();
 
-            Run(Step<SubActionSetAnimatorState>(x => { x.animator = animator; x.animatorState = "Wave"; }));
+            Trigger(Step<SubActionSetAnimatorState>(x => { x.animator = animator; x.animatorState = "Wave"; }));
             s.Run("wait 0.05");
             Assert.True(In(animator, "Wave", 1));
 
             var longer = new AnimatorOverrideController(controller) { name = "Longer" };
             longer[clip] = Clip(3f);
-            Run(Step<SubActionControllerOverride>(x => { x.character = actor; x.controller = longer; }));
+            Trigger(Step<SubActionControllerOverride>(x => { x.character = actor; x.controller = longer; }));
             Assert.Same(longer, animator.runtimeAnimatorController);
             var cutscene = Cutscene(actor);
-            Run(cutscene);
+            Trigger(cutscene);
             s.Run("wait 2.5");
             Assert.True(In(animator, "Cut_1_1"));
             Assert.Equal(3f, animator.GetCurrentAnimatorStateInfo(0).length);
 
-            Run(Step<SubActionControllerOverride>(x => x.character = actor));
+            Trigger(Step<SubActionControllerOverride>(x => x.character = actor));
             Assert.Same(controller, animator.runtimeAnimatorController);
         }
     }
@@ -187,7 +165,7 @@ public class PresentationTests
             mediator.functionCall.AddListener(() => calls++);
             director.SetReferenceValue("door", mediator);
 
-            Run(Step<SubActionSetPlayableAssetToDirector>(x => { x.playableDirector = director; x.playableAsset = timeline; }),
+            Trigger(Step<SubActionSetPlayableAssetToDirector>(x => { x.playableDirector = director; x.playableAsset = timeline; }),
                 Step<SubActionSetWrapModeInDirector>(x => { x.playableDirector = director; x.wrapMode = DirectorWrapMode.Hold; }),
                 Step<SubActionTimeline>(x => x.playable = director));
             s.Run("wait 0.9");
@@ -201,7 +179,7 @@ public class PresentationTests
             Assert.Equal((PlayState.Playing, 2.0), (director.state, director.time));
 
             var controller = Step<SubActionTimelineController>(x => { x.playableDirector = director; x.timelines = new System.Collections.Generic.List<TimelineAsset> { timeline, other }; x.WhichTimeline = 5; });
-            Run(controller);
+            Trigger(controller);
             Assert.True(controller.IsEnded());
             Assert.Same(other, director.playableAsset);
             Assert.Equal(PlayState.Playing, director.state);
@@ -241,7 +219,7 @@ public class PresentationTests
                 Step<SubActionBlendShape>(x => { x.targets = new[] { mask.gameObject }; x.targetShapeValues = new[] { 100f, 50f }; }),
                 Step<SubActionBlendShapeByName>(x => { x.character = actor; x.targetName = "Face"; x.targetShapeValues = new[] { 80f }; }),
             };
-            foreach (var step in steps) Run(step);
+            foreach (var step in steps) Trigger(step);
             s.Run("wait 0.5");
             Assert.InRange(a.material.GetFloat("_Blend"), 0.5f, 1.9f);
             Assert.Equal(1f, body.material.GetFloat("_Blend"), 1);
@@ -255,7 +233,7 @@ public class PresentationTests
             Assert.Equal(1.5f, body.material.GetFloat("_Blend"));
             Assert.Equal((100f, 50f, 80f), (mask.GetBlendShapeWeight(0), mask.GetBlendShapeWeight(1), face.GetBlendShapeWeight(0)));
 
-            Run(Step<SubActionChangeMaterialOnObject>(x => { x.target = a.gameObject; x.newMaterial = red; }));
+            Trigger(Step<SubActionChangeMaterialOnObject>(x => { x.target = a.gameObject; x.newMaterial = red; }));
             Assert.Same(red, a.sharedMaterial);
         }
     }
@@ -339,7 +317,7 @@ public class PresentationTests
             var score = new GameObject("Score").AddComponent<Text>();
             score.text = "5";
 
-            Run(Step<SubActionSetEnabled>(x => x.chosenObject = table),
+            Trigger(Step<SubActionSetEnabled>(x => x.chosenObject = table),
                 Step<SubActionSetParent>(x => { x.childTransform = cup.transform; x.newParent = table.transform; }),
                 Step<SubActionSetTransform>(x => { x.movableObject = cup; x.target = marker.transform; x.rotator = new Vector3(0, 90, 0); }),
                 Step<SubActionDeleteGameObject>(x => x.chosenObject = junk),

@@ -7,6 +7,7 @@ using SelveFen;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Steps;
 
 public class SpeechTests
 {
@@ -70,27 +71,10 @@ public class SpeechTests
         return character;
     }
 
-    static T Step<T>(Action<T> set = null) where T : SubAction
-    {
-        var step = ScriptableObject.CreateInstance<T>();
-        if (set != null) set(step);
-        return step;
-    }
-
     static SubActionSpeakEasyMessage Say(InteractiveObjectCharacter owner, string key)
     {
         return Step<SubActionSpeakEasyMessage>(m => { m.owner = owner; m.l_message = key; });
     }
-
-    static ActionGlobal Act(params SubAction[] steps)
-    {
-        var action = ScriptableObject.CreateInstance<ActionGlobal>();
-        action.subActions.AddRange(steps);
-        ActionSystem.Instance.Trigger(action);
-        return action;
-    }
-
-    static bool Running(ActionGlobal action) { return ActionSystem.Instance.IsAction(action); }
 
     [Fact]
     public void MessageIsSaidInTheBubbleWithVoiceEmotionAndTalkAnimation()
@@ -100,7 +84,7 @@ public class SpeechTests
             Sheet(s, "Speech", "HELLO", "Hello there");
             Sheet(s, "Speech", "BYE", "Bye");
             Voice(s, "HELLO", 2f);
-            s.Run("click NewGame", "wait 3");
+            NewGame(s);
             Gui();
             var anna = Speaker("Anna");
             var eyes = anna.transform.GetComponent<RandomEyes3D>();
@@ -109,7 +93,7 @@ public class SpeechTests
             var voice = anna.transform.GetComponent<AudioSource>();
             var animator = anna.transform.GetComponent<Animator>();
 
-            var hello = Act(Say(anna, "HELLO"));
+            var hello = Trigger(Say(anna, "HELLO"));
             s.Run("wait 0.1");
             Assert.Equal("Hello there", mouth.CurrentText);
             Assert.True(voice.isPlaying);
@@ -123,9 +107,9 @@ public class SpeechTests
             Assert.Null(mouth.CurrentText);
             Assert.False(voice.isPlaying);
 
-            Act(Say(anna, "HELLO"));
+            Trigger(Say(anna, "HELLO"));
             s.Run("wait 0.5");
-            var bye = Act(Say(anna, "BYE"));
+            var bye = Trigger(Say(anna, "BYE"));
             s.Run("wait 0.1");
             Assert.Equal("Bye", mouth.CurrentText);
             s.Run("wait 1.5");
@@ -139,7 +123,7 @@ public class SpeechTests
         using (var s = new Session())
         {
             Sheet(s, "Speech", "HELLO", "Hello there");
-            s.Run("click NewGame", "wait 3");
+            NewGame(s);
             Gui();
             var anna = Speaker("Anna");
             var mouth = anna.transform.GetComponentInChildren<ChatMouthpiece>();
@@ -148,7 +132,7 @@ public class SpeechTests
             clicker.transform.SetParent(prefab.transform);
             clicker.gameObject.AddComponent<MessageClicker>();
 
-            Act(Step<SubActionChangeBubble>(b => { b.character = anna; b.newPrefab = prefab; b.newRadius = 0.5f; b.newAngle = 45; b.posX = 10; b.posY = 20; }),
+            Trigger(Step<SubActionChangeBubble>(b => { b.character = anna; b.newPrefab = prefab; b.newRadius = 0.5f; b.newAngle = 45; b.posX = 10; b.posY = 20; }),
                 Step<SubActionSetTalkAnimations>(t => { t.character = anna; t.animations = Talk(7); }),
                 Say(anna, "HELLO"));
             s.Run("wait 0.05");
@@ -194,7 +178,7 @@ public class SpeechTests
             Sheet(s, "Decisions", "D_STAY", "Stay");
             Sheet(s, "Decisions", "D_GO", "Go");
             Voice(s, "L1", 1f);
-            s.Run("click NewGame", "wait 3");
+            NewGame(s);
             var talk = Dialogue(s, "talk", Talk1);
             Gui();
             var anna = Speaker("Anna");
@@ -203,7 +187,7 @@ public class SpeechTests
             s.Run("wait 0.1");
             File.Delete(Path.Combine(s.Data, "Resources", "Dialogues", "talk.json"));
 
-            var start = Act(Step<SubActionSpeakEasyDialogue>(d => d.dialogue = talk));
+            var start = Trigger(Step<SubActionSpeakEasyDialogue>(d => d.dialogue = talk));
             s.Run("wait 0.1");
             Assert.Equal("Line 1", mouth.CurrentText);
             Assert.Equal("L1", anna.transform.GetComponent<AudioSource>().clip.name);
@@ -220,8 +204,8 @@ public class SpeechTests
             Assert.False(Running(start));
             Assert.False(DialogueSystem.Instance.IsDialogue());
 
-            var resume = Act(Step<SubActionSpeakEasyResumeDialogue>());
-            var wait = Act(Step<SubActionSpeakEasyWaitForDialogueEnd>());
+            var resume = Trigger(Step<SubActionSpeakEasyResumeDialogue>());
+            var wait = Trigger(Step<SubActionSpeakEasyWaitForDialogueEnd>());
             s.Run("wait 0.1");
             Assert.Equal("Line 5", mouth.CurrentText);
             Assert.True(Running(resume) && Running(wait));
@@ -239,19 +223,19 @@ public class SpeechTests
             Sheet(s, "Speech", "L1", "Line 1");
             Voice(s, "L1", 4f);
             Db.Query(s, "UPDATE Settings SET SettingValue = '1' WHERE SettingName = 'VoiceActing'");
-            s.Run("click NewGame", "wait 3");
+            NewGame(s);
             var talk = Dialogue(s, "one", @"{ ""nodes"": [ { ""id"": 0, ""tag"": ""Anna"", ""comments"": [""L1""] } ] }");
             Gui();
             var anna = Speaker("Anna");
             var voice = anna.transform.GetComponent<AudioSource>();
 
-            var say = Act(Say(anna, "L1"));
+            var say = Trigger(Say(anna, "L1"));
             s.Run("wait 0.1");
             Assert.Null(voice.clip);
             s.Run("wait 1.5");
             Assert.False(Running(say));
 
-            var dialogue = Act(Step<SubActionSpeakEasyDialogue>(d => d.dialogue = talk));
+            var dialogue = Trigger(Step<SubActionSpeakEasyDialogue>(d => d.dialogue = talk));
             s.Run("wait 0.1");
             Assert.Equal("Line 1", anna.transform.GetComponentInChildren<ChatMouthpiece>().CurrentText);
             Assert.Null(voice.clip);
@@ -268,7 +252,7 @@ public class SpeechTests
             Sheet(s, "Decisions", "D_A", "Apples");
             Sheet(s, "Decisions", "D_B", "Pears");
             Sheet(s, "Decisions", "D_C", "Plums");
-            s.Run("click NewGame", "wait 3");
+            NewGame(s);
             var gui = Gui();
             var gameplay = (GUIWindowGameplay)gui.windowGameplay;
             SubAction[] Decide(params string[] options)
@@ -279,7 +263,7 @@ public class SpeechTests
                     Step<SubActionEndIf>() };
             }
 
-            var plain = Act(Decide("D_A", "D_B"));
+            var plain = Trigger(Decide("D_A", "D_B"));
             s.Run("wait 0.1");
             Assert.Equal(("Apples", "Pears", 1f), (s.Text("DecisionLeft"), s.Text("DecisionRight"), Time.timeScale));
             s.Run("key D", "wait 0.1");
@@ -289,7 +273,7 @@ public class SpeechTests
             Assert.Null(GameObject.Find("FateMain"));
 
             gameplay.gameDecision.SetActive(true);
-            var three = Act(Decide("D_A", "D_B", "D_C"));
+            var three = Trigger(Decide("D_A", "D_B", "D_C"));
             s.Run("wait 0.1");
             Assert.Equal(("Apples", "Pears", "Plums", 0f),
                 (s.Text("DecisionGameplayLeft"), s.Text("DecisionGameplayRight"), s.Text("DecisionGameplayDown"), Time.timeScale));
@@ -300,7 +284,7 @@ public class SpeechTests
 
             gameplay.gameDecision.SetActive(false);
             gameplay.decisionWithEq.SetActive(true);
-            var withEq = Act(Decide("D_A", "D_B"));
+            var withEq = Trigger(Decide("D_A", "D_B"));
             s.Run("wait 0.1");
             Assert.Equal(("Apples", "Pears", 0f), (s.Text("DecisionWithEqLeft"), s.Text("DecisionWithEqRight"), Time.timeScale));
             s.Run("key A", "wait 0.1");

@@ -7,23 +7,37 @@ using Xunit;
 
 public static class Steps
 {
-    /// <summary>Starts a new game on the session's data and waits in chapter 1.</summary>
+    /// <summary>A new game from the menu on the session's data, in chapter 1 three seconds later.</summary>
     public static void NewGame(Session s)
     {
         s.Run("click NewGame", "wait 3");
         Assert.Equal("chapter_1", s.Scene);
     }
 
-    /// <summary>A fresh session in chapter 1; onLoad builds objects into the chapter as its scene file would.</summary>
+    /// <summary>A new session in chapter 1; onLoad builds objects into the chapter as its scene file would.</summary>
     public static Session Chapter(System.Action onLoad = null)
     {
         var s = new Session();
-        // Objects added when the scene becomes active are there before sceneLoaded, as a scene file's are.
-        if (onLoad != null) UnityEngine.SceneManagement.SceneManager.activeSceneChanged += (old, scene) => { if (scene.name == "chapter_1") Engine.Build(onLoad); };
+        OnLoad(onLoad);
+        NewGame(s);
+        return s;
+    }
+
+    /// <summary>Same, returning in the chapter's first frame.</summary>
+    public static Session ChapterStart(System.Action onLoad)
+    {
+        var s = new Session();
+        OnLoad(onLoad);
         s.Run("click NewGame");
         for (int i = 0; i < 600 && s.Scene != "chapter_1"; i++) s.Run("wait 0.01");
         Assert.Equal("chapter_1", s.Scene);
         return s;
+    }
+
+    // Objects added when the scene becomes active are there before sceneLoaded, as a scene file's are.
+    static void OnLoad(System.Action onLoad)
+    {
+        if (onLoad != null) UnityEngine.SceneManagement.SceneManager.activeSceneChanged += (old, scene) => { if (scene.name == "chapter_1") Engine.Build(onLoad); };
     }
 
     public static T Step<T>(Action<T> set = null) where T : SubAction
