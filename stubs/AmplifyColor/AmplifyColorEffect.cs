@@ -15,11 +15,6 @@ public class AmplifyColorEffect : MonoBehaviour
     float blendTime;
     Action onFinishBlend;
 
-    public bool IsBlending
-    {
-        get { return blending; }
-    }
-
     // A new blend replaces the running one without calling its callback.
     public void BlendTo(Texture blendTargetLUT, float blendTimeInSec, Action onFinishBlend)
     {

@@ -10,8 +10,6 @@ namespace Cinemachine
     public interface ICinemachineCamera
     {
         string Name { get; }
-        int Priority { get; set; }
-        Transform LookAt { get; set; }
         Transform Follow { get; set; }
         GameObject VirtualCameraGameObject { get; }
     }
@@ -27,8 +25,6 @@ namespace Cinemachine
     public class CinemachineBasicMultiChannelPerlin : CinemachineComponentBase
     {
         public NoiseSettings m_Definition;
-        public float m_AmplitudeGain = 1f;
-        public float m_FrequencyGain = 1f;
     }
 
     public abstract class CinemachineVirtualCameraBase : MonoBehaviour, ICinemachineCamera

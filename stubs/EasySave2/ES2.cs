@@ -65,11 +65,6 @@ public class ES2Reader : IDisposable
         return new ES2Reader(JsonNode.Parse(File.ReadAllText(full)) as JsonObject ?? new JsonObject());
     }
 
-    public bool TagExists(string tag)
-    {
-        return data.ContainsKey(tag);
-    }
-
     public T Read<T>(string tag)
     {
         return (T)ES2Data.FromNode(Get(tag), typeof(T));

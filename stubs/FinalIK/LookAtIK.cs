@@ -25,9 +25,6 @@ namespace RootMotion.FinalIK
         public float bodyWeight = 0.5f;
         public float headWeight = 0.5f;
         public float eyesWeight = 1f;
-        public float clampWeight = 0.5f;
         public LookAtBone head = new LookAtBone();
-        public LookAtBone[] spine = new LookAtBone[0];
-        public LookAtBone[] eyes = new LookAtBone[0];
     }
 }

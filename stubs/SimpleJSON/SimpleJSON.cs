@@ -22,9 +22,7 @@ namespace SimpleJSON
         public virtual IEnumerable<JSONNode> Children { get { yield break; } }
         public virtual IEnumerable<string> Keys { get { yield break; } }
 
-        public bool IsArray { get { return Tag == JSONNodeType.Array; } }
         public bool IsObject { get { return Tag == JSONNodeType.Object; } }
-        public bool IsString { get { return Tag == JSONNodeType.String; } }
         public bool IsNumber { get { return Tag == JSONNodeType.Number; } }
         public bool IsBoolean { get { return Tag == JSONNodeType.Boolean; } }
         public bool IsNull { get { return Tag == JSONNodeType.NullValue; } }
@@ -38,7 +36,6 @@ namespace SimpleJSON
             }
         }
         public virtual int AsInt { get { return (int)AsDouble; } }
-        public virtual long AsLong { get { return (long)AsDouble; } }
         public virtual float AsFloat { get { return (float)AsDouble; } }
         public virtual bool AsBool
         {
@@ -48,24 +45,11 @@ namespace SimpleJSON
                 return bool.TryParse(Value, out v) ? v : !string.IsNullOrEmpty(Value);
             }
         }
-        public JSONArray AsArray { get { return this as JSONArray; } }
-        public JSONObject AsObject { get { return this as JSONObject; } }
 
         public virtual void Add(JSONNode item) { }
         public virtual void Add(string key, JSONNode item) { }
         public virtual bool HasKey(string key) { return false; }
         public virtual JSONNode Remove(string key) { return null; }
-
-        public static implicit operator JSONNode(string s) { return s == null ? (JSONNode)new JSONNull() : new JSONString(s); }
-        public static implicit operator string(JSONNode d) { return d == null ? null : d.Value; }
-        public static implicit operator JSONNode(double n) { return new JSONNumber(n); }
-        public static implicit operator double(JSONNode d) { return d == null ? 0 : d.AsDouble; }
-        public static implicit operator JSONNode(float n) { return new JSONNumber(n); }
-        public static implicit operator float(JSONNode d) { return d == null ? 0 : d.AsFloat; }
-        public static implicit operator JSONNode(int n) { return new JSONNumber(n); }
-        public static implicit operator int(JSONNode d) { return d == null ? 0 : d.AsInt; }
-        public static implicit operator JSONNode(bool b) { return new JSONBool(b); }
-        public static implicit operator bool(JSONNode d) { return d != null && d.AsBool; }
 
         public override string ToString()
         {

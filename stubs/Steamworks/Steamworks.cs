@@ -33,28 +33,11 @@ namespace Steamworks
 
     public struct GameOverlayActivated_t
     {
-        public byte m_bActive;
     }
 
     // A registered Steam callback; nothing is ever dispatched here.
     public class Callback<T> where T : struct
     {
-        public delegate void DispatchDelegate(T param);
-
-        readonly DispatchDelegate func;
-
-        public Callback(DispatchDelegate func)
-        {
-            this.func = func;
-        }
-
-        public static Callback<T> Create(DispatchDelegate func)
-        {
-            return new Callback<T>(func);
-        }
-
-        public void Unregister() { }
-        public void Dispose() { }
     }
 
     public static class SteamFriends

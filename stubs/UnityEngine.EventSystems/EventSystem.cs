@@ -28,7 +28,6 @@ namespace UnityEngine.EventSystems
         GameObject m_CurrentSelected;
         bool m_SelectionGuard;
 
-        public GameObject firstSelectedGameObject { get { return m_FirstSelected; } set { m_FirstSelected = value; } }
         public GameObject currentSelectedGameObject { get { return m_CurrentSelected; } }
         public bool alreadySelecting { get { return m_SelectionGuard; } }
 

@@ -22,6 +22,5 @@ namespace UnityEngine.UI
         }
 
         public virtual void OnPointerClick(PointerEventData eventData) { Press(); }
-        public virtual void OnSubmit(BaseEventData eventData) { Press(); }
     }
 }

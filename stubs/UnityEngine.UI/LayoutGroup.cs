@@ -13,8 +13,6 @@ namespace UnityEngine.UI
 
     public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
     {
-        [SerializeField] protected float m_Spacing = 0;
-        public float spacing { get { return m_Spacing; } set { m_Spacing = value; } }
     }
 
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }

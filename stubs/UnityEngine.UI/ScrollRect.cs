@@ -8,11 +8,7 @@ namespace UnityEngine.UI
     public class ScrollRect : UIBehaviour
     {
         [SerializeField] RectTransform m_Content;
-        [SerializeField] RectTransform m_Viewport;
 
         public RectTransform content { get { return m_Content; } set { m_Content = value; } }
-        public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
-        public float horizontalNormalizedPosition { get; set; }
-        public float verticalNormalizedPosition { get; set; } = 1f;
     }
 }

@@ -39,12 +39,8 @@ namespace UnityEngine.UI
     {
         [SerializeField] ColorBlock m_Colors = ColorBlock.defaultColorBlock;
         [SerializeField] bool m_Interactable = true;
-        [SerializeField] Graphic m_TargetGraphic;
 
         public ColorBlock colors { get { return m_Colors; } set { m_Colors = value; } }
-        public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-        public Graphic targetGraphic { get { return m_TargetGraphic; } set { m_TargetGraphic = value; } }
-        public Image image { get { return m_TargetGraphic as Image; } set { m_TargetGraphic = value; } }
 
         public virtual bool IsInteractable() { return m_Interactable; }
 

@@ -16,22 +16,11 @@ namespace UnityEngine.UI
 
         public bool isOn { get { return m_IsOn; } set { Set(value, true); } }
 
-        public void SetIsOnWithoutNotify(bool value) { Set(value, false); }
-
         void Set(bool value, bool sendCallback)
         {
             if (m_IsOn == value) return;
             m_IsOn = value;
             if (sendCallback) onValueChanged.Invoke(m_IsOn);
         }
-
-        void InternalToggle()
-        {
-            if (!IsActive() || !IsInteractable()) return;
-            isOn = !isOn;
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData) { InternalToggle(); }
-        public virtual void OnSubmit(BaseEventData eventData) { InternalToggle(); }
     }
 }

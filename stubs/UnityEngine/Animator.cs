@@ -42,10 +42,7 @@ namespace UnityEngine
         internal float lengthValue, time;
 
         public bool IsName(string name) { return name != null && (name == shortName || name == fullName); }
-        public int fullPathHash { get { return Animator.StringToHash(fullName); } }
-        public int shortNameHash { get { return Animator.StringToHash(shortName); } }
         public float length { get { return lengthValue; } }
-        public float normalizedTime { get { return lengthValue > 0 ? time / lengthValue : 0f; } }
     }
 
     /// <summary>

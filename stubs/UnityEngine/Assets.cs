@@ -11,12 +11,7 @@ namespace UnityEngine
     {
         public int width { get; set; } = 1;
         public int height { get; set; } = 1;
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
     }
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
-    public enum TextureWrapMode { Repeat = 0, Clamp = 1, Mirror = 2, MirrorOnce = 3 }
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
     public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7, DefaultHDR = 9 }
     public enum RenderTextureReadWrite { Default = 0, Linear = 1, sRGB = 2 }
 
@@ -24,34 +19,21 @@ namespace UnityEngine
     {
         readonly Dictionary<(int, int), Color> pixels = new Dictionary<(int, int), Color>();
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
         public void SetPixel(int x, int y, Color color) { pixels[(x, y)] = color; }
-        public Color GetPixel(int x, int y) { return pixels.TryGetValue((x, y), out var c) ? c : Color.white; }
         public void Apply() { }
-        public static Texture2D whiteTexture { get { return new Texture2D(4, 4); } }
-        public static Texture2D blackTexture { get { var t = new Texture2D(4, 4); return t; } }
     }
 
     public partial class RenderTexture : Texture
     {
         public int depth { get; set; }
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
-        public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth) { }
-        public static RenderTexture active { get; set; }
-        public static RenderTexture GetTemporary(int width, int height) { return new RenderTexture(width, height, 0); }
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return new RenderTexture(width, height, depthBuffer); }
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) { return new RenderTexture(width, height, depthBuffer); }
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format, RenderTextureReadWrite readWrite, int antiAliasing) { return new RenderTexture(width, height, depthBuffer); }
         public static void ReleaseTemporary(RenderTexture temp) { }
-        public bool Create() { return true; }
-        public void Release() { }
     }
 
     public partial class Shader : Object
     {
         public static Shader Find(string name) { return new Shader { name = name }; }
-        public static int PropertyToID(string name) { return name.GetHashCode(); }
-        public bool isSupported { get { return true; } }
     }
 
     public partial class Material : Object
@@ -68,47 +50,23 @@ namespace UnityEngine
         public Shader shader { get; set; }
         public int renderQueue { get; set; }
         T Get<T>(string n, T fallback) { return properties.TryGetValue(n, out var v) && v is T t ? t : fallback; }
-        public bool HasProperty(string n) { return properties.ContainsKey(n); }
         public void SetFloat(string n, float value) { properties[n] = value; }
         public float GetFloat(string n) { return Get(n, 0f); }
-        public void SetInt(string n, int value) { properties[n] = (float)value; }
-        public int GetInt(string n) { return (int)Get(n, 0f); }
         public void SetColor(string n, Color value) { properties[n] = value; }
         public Color GetColor(string n) { return Get(n, Color.white); }
-        public void SetVector(string n, Vector4 value) { properties[n] = value; }
-        public Vector4 GetVector(string n) { return Get(n, Vector4.zero); }
         public void SetTexture(string n, Texture value) { properties[n] = value; }
         public Texture GetTexture(string n) { return Get<Texture>(n, null); }
         public void SetTextureOffset(string n, Vector2 value) { properties[n + "_ST_Offset"] = value; }
         public Vector2 GetTextureOffset(string n) { return Get(n + "_ST_Offset", Vector2.zero); }
-        public void SetTextureScale(string n, Vector2 value) { properties[n + "_ST_Scale"] = value; }
-        public Vector2 GetTextureScale(string n) { return Get(n + "_ST_Scale", Vector2.one); }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        readonly HashSet<string> keywords = new HashSet<string>();
-        public void EnableKeyword(string k) { keywords.Add(k); }
-        public void DisableKeyword(string k) { keywords.Remove(k); }
-        public bool IsKeywordEnabled(string k) { return keywords.Contains(k); }
-        public void CopyPropertiesFromMaterial(Material mat) { foreach (var p in mat.properties) properties[p.Key] = p.Value; }
-    }
-
-    public partial class Mesh : Object
-    {
-        public int blendShapeCount { get { return blendShapeNames.Count; } }
-        public readonly List<string> blendShapeNames = new List<string>();
-        public int GetBlendShapeIndex(string blendShapeName) { return blendShapeNames.IndexOf(blendShapeName); }
-        public string GetBlendShapeName(int index) { return blendShapeNames[index]; }
     }
 
     public partial class Renderer : Component
     {
         Material[] shared = new Material[0];
         public bool enabled { get; set; } = true;
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
-        public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-        public int sortingOrder { get; set; }
         public Material sharedMaterial { get { return shared.Length > 0 ? shared[0] : null; } set { shared = new[] { value }; } }
-        public Material[] sharedMaterials { get { return shared.ToArray(); } set { shared = value.ToArray(); } }
         /// <summary>Unity's per-renderer instance: a read copies each material this renderer has not instantiated itself.</summary>
         public Material material
         {
@@ -122,32 +80,21 @@ namespace UnityEngine
         }
     }
     public partial class MeshRenderer : Renderer { }
-    public partial class MeshFilter : Component { public Mesh mesh { get; set; } public Mesh sharedMesh { get; set; } }
     public partial class SkinnedMeshRenderer : Renderer
     {
         readonly Dictionary<int, float> weights = new Dictionary<int, float>();
-        public Mesh sharedMesh { get; set; } = new Mesh();
         public void SetBlendShapeWeight(int index, float value) { weights[index] = value; }
         public float GetBlendShapeWeight(int index) { return weights.TryGetValue(index, out var w) ? w : 0f; }
     }
-
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     public partial class Camera : Behaviour
     {
         public static Camera main { get { return GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); } }
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
-        public Color backgroundColor { get; set; } = Color.black;
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public int cullingMask { get; set; } = -1;
         public RenderTexture targetTexture { get; set; }
-        public bool allowHDR { get; set; }
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
         /// <summary>Perspective projection of a world point to pixels (z = distance along the view).</summary>
@@ -164,24 +111,14 @@ namespace UnityEngine
             float h = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * (z == 0 ? 1e-5f : z);
             return new Vector3(0.5f + local.x / (2 * h * aspect), 0.5f + local.y / (2 * h), z);
         }
-        public Vector3 ViewportToWorldPoint(Vector3 p)
-        {
-            float h = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * p.z;
-            return transform.TransformPoint(new Vector3((p.x - 0.5f) * 2 * h * aspect, (p.y - 0.5f) * 2 * h, p.z));
-        }
-        public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z)); }
-        public void Render() { }
     }
 
     public enum LightType { Spot = 0, Directional = 1, Point = 2, Area = 3 }
     public partial class Light : Behaviour
     {
         public float intensity { get; set; } = 1f;
-        public float range { get; set; } = 10f;
-        public float spotAngle { get; set; } = 30f;
         public Color color { get; set; } = Color.white;
         public LightType type { get; set; } = LightType.Point;
-        public float shadowStrength { get; set; } = 1f;
     }
 
     public struct LayerMask
@@ -196,7 +133,6 @@ namespace UnityEngine
             int i = Array.IndexOf(builtIn, layerName);
             return i >= 0 ? i : layerName.Length == 0 ? -1 : 8 + Math.Abs(layerName.GetHashCode()) % 24;
         }
-        public static int GetMask(params string[] layerNames) { int m = 0; foreach (var n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; } return m; }
     }
 
     public static class Gizmos
@@ -206,9 +142,6 @@ namespace UnityEngine
         public static void DrawLine(Vector3 from, Vector3 to) { }
         public static void DrawSphere(Vector3 center, float radius) { }
         public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
-        public static void DrawCube(Vector3 center, Vector3 size) { }
-        public static void DrawIcon(Vector3 center, string name) { }
         public static void DrawIcon(Vector3 center, string name, bool allowScaling) { }
     }
 
@@ -216,25 +149,14 @@ namespace UnityEngine
     {
         public static void Blit(Texture source, RenderTexture dest) { }
         public static void Blit(Texture source, RenderTexture dest, Material mat) { }
-        public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { }
     }
 
-    public class GUIContent
-    {
-        public string text;
-        public Texture image;
-        public GUIContent() { }
-        public GUIContent(string text) { this.text = text; }
-        public GUIContent(Texture image) { this.image = image; }
-    }
     public class GUIStyle
     {
         public GUIStyleState normal = new GUIStyleState();
-        public int fontSize;
         public GUIStyle() { }
-        public GUIStyle(GUIStyle other) { if (other != null) { normal.background = other.normal.background; normal.textColor = other.normal.textColor; fontSize = other.fontSize; } }
     }
-    public class GUIStyleState { public Texture2D background; public Color textColor; }
+    public class GUIStyleState { public Texture2D background; }
     public sealed class GUILayoutOption { }
 
     public static class GUI
@@ -255,13 +177,11 @@ namespace UnityEngine
         }
 
         public static int depth { get; set; }
-        public static Color color { get; set; } = Color.white;
         public static void Label(Rect position, string text) { drawing.Add(text); }
         public static void Label(Rect position, Texture image) { }
         public static void Label(Rect position, Texture image, GUIStyle style) { }
         public static void Label(Rect position, string text, GUIStyle style) { drawing.Add(text); }
         public static void DrawTexture(Rect position, Texture image) { }
-        public static bool Button(Rect position, string text) { return Button(text); }
     }
 
     public static class GUILayout
@@ -272,10 +192,5 @@ namespace UnityEngine
         public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return GUI.Button(text) ? !value : value; }
         public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) { return GUI.Slider(value, leftValue, rightValue); }
         public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
-        public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
-        public static void BeginHorizontal(params GUILayoutOption[] options) { }
-        public static void EndHorizontal() { }
-        public static void BeginVertical(params GUILayoutOption[] options) { }
-        public static void EndVertical() { }
     }
 }

@@ -9,15 +9,12 @@ namespace UnityEngine
     {
         public float length { get; set; } = 1f;
         public int frequency { get; set; } = 44100;
-        public int samples { get { return (int)(length * frequency); } }
         public int channels { get; set; } = 1;
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
             return new AudioClip { name = name, frequency = frequency, channels = channels, length = (float)lengthSamples / frequency };
         }
     }
-
-    public enum AudioRolloffMode { Logarithmic = 0, Linear = 1, Custom = 2 }
 
     public partial class AudioSource : Behaviour
     {
@@ -27,26 +24,19 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float spatialBlend { get; set; }
-        public int priority { get; set; } = 128;
-        public float minDistance { get; set; } = 1f;
-        public float maxDistance { get; set; } = 500f;
-        public AudioRolloffMode rolloffMode { get; set; }
         public float time { get; set; }
         public bool isPlaying { get { return playing && !paused || oneShotLeft > 0f; } }
 
         void Awake() { if (playOnAwake && clip != null) Play(); }
         public void Play() { if (clip == null) return; playing = true; paused = false; time = 0f; }
         public void Play(ulong delay) { Play(); }
-        public void PlayDelayed(float delay) { Play(); }
         public void Stop() { playing = false; paused = false; time = 0f; oneShotLeft = 0f; }
         public void Pause() { if (playing) paused = true; }
         public void UnPause() { paused = false; }
         public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1f); }
         public void PlayOneShot(AudioClip oneShot, float volumeScale) { if (oneShot != null) oneShotLeft = Mathf.Max(oneShotLeft, oneShot.length); }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
 
         void Update()

@@ -215,7 +215,6 @@ namespace UnityEngine
             invokes.Add(new InvokeEntry { target = mb, method = method, due = Time.time + time, repeat = repeat });
         }
         internal static void CancelInvoke(MonoBehaviour mb, string method) { invokes.RemoveAll(i => i.target == (object)mb && (method == null || i.method == method)); }
-        internal static bool IsInvoking(MonoBehaviour mb, string method) { return invokes.Any(i => i.target == (object)mb && (method == null || i.method == method)); }
 
         // ---- cloning --------------------------------------------------------------------------
 

@@ -36,10 +36,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> releaseAtEnd = new HashSet<KeyCode>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
-        public static Vector3 mousePosition { get; set; }
-        public static Vector2 mouseScrollDelta { get; set; }
-        public static string inputString { get; set; } = "";
-
         // ---- host side ----
         /// <summary>Holds the key down from this frame on (GetKeyDown is true this frame).</summary>
         public static void Hold(KeyCode key) { if (held.Add(key)) down.Add(key); releaseAtEnd.Remove(key); }
@@ -47,8 +43,6 @@ namespace UnityEngine
         public static void Release(KeyCode key) { if (held.Remove(key)) up.Add(key); }
         /// <summary>Down for this frame only: released again at the next frame.</summary>
         public static void Press(KeyCode key) { Hold(key); releaseAtEnd.Add(key); }
-        /// <summary>Sets a named axis by hand; otherwise axes follow their keys.</summary>
-        public static void SetAxis(string name, float value) { axes[name] = value; }
 
         internal static void EndFrame()
         {
@@ -62,31 +56,10 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        public static bool GetKey(string name) { return GetKey(Parse(name)); }
-        public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }
-        public static bool GetKeyUp(string name) { return GetKeyUp(Parse(name)); }
-        public static bool anyKey { get { return held.Count > 0; } }
-        public static bool anyKeyDown { get { return down.Count > 0; } }
 
         public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-
-        static KeyCode Parse(string name)
-        {
-            switch (name.ToLowerInvariant())
-            {
-                case "up": return KeyCode.UpArrow;
-                case "down": return KeyCode.DownArrow;
-                case "left": return KeyCode.LeftArrow;
-                case "right": return KeyCode.RightArrow;
-                case "enter": case "return": return KeyCode.Return;
-                case "escape": return KeyCode.Escape;
-                case "space": return KeyCode.Space;
-                case "left shift": return KeyCode.LeftShift;
-            }
-            return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
-        }
 
         static float Pair(KeyCode neg, KeyCode neg2, KeyCode pos, KeyCode pos2)
         {
@@ -103,20 +76,5 @@ namespace UnityEngine
             return 0f;
         }
         public static float GetAxis(string axisName) { return GetAxisRaw(axisName); }
-        public static bool GetButton(string buttonName) { return GetKey(Button(buttonName)); }
-        public static bool GetButtonDown(string buttonName) { return GetKeyDown(Button(buttonName)); }
-        public static bool GetButtonUp(string buttonName) { return GetKeyUp(Button(buttonName)); }
-        static KeyCode Button(string name)
-        {
-            switch (name)
-            {
-                case "Submit": return KeyCode.Return;
-                case "Cancel": return KeyCode.Escape;
-                case "Jump": return KeyCode.Space;
-                case "Fire1": return KeyCode.LeftControl;
-                case "Fire2": return KeyCode.LeftAlt;
-            }
-            return KeyCode.None;
-        }
     }
 }

@@ -17,12 +17,10 @@ namespace UnityEngine
             internal MainModule(ParticleSystem system) { this.system = system; }
             public float duration { get { return system.durationValue; } set { system.durationValue = value; } }
             public bool loop { get { return system.loopValue; } set { system.loopValue = value; } }
-            public bool playOnAwake { get { return system.playOnAwakeValue; } set { system.playOnAwakeValue = value; } }
         }
 
         public MainModule main { get { return new MainModule(this); } }
         public float time { get; set; }
-        public bool isPlaying { get { return emitting; } }
         public bool isEmitting { get { return emitting; } }
 
         public void Play() { Play(true); }

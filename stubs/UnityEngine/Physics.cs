@@ -55,13 +55,6 @@ namespace UnityEngine
         internal override Bounds LocalBox { get { return new Bounds(center, size); } }
     }
 
-    public partial class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        internal override Bounds LocalBox { get { return new Bounds(center, Vector3.one * (2f * radius)); } }
-    }
-
     public partial class CapsuleCollider : Collider
     {
         public Vector3 center { get; set; }
@@ -129,7 +122,6 @@ namespace UnityEngine
         public float distance { get; set; }
         public Collider collider { get; internal set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
     }
 
     // Joints keep their settings only; nothing is solved.
@@ -160,7 +152,6 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
 
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
         public static bool queriesHitTriggers { get; set; } = true;

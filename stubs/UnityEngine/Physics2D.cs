@@ -86,12 +86,6 @@ namespace UnityEngine
         internal override Vector2 LocalSize { get { return size; } }
     }
 
-    public partial class CircleCollider2D : Collider2D
-    {
-        public float radius { get; set; } = 0.5f;
-        internal override Vector2 LocalSize { get { return Vector2.one * (2f * radius); } }
-    }
-
     public class Collision2D
     {
         internal Collision2D(Collider2D self, Collider2D other) { otherCollider = self; collider = other; }

@@ -14,16 +14,12 @@ namespace UnityEngine
         public bool Equals(PropertyName other) { return (id ?? "") == (other.id ?? ""); }
         public override bool Equals(object obj) { return obj is PropertyName p && Equals(p); }
         public override int GetHashCode() { return (id ?? "").GetHashCode(); }
-        public static bool operator ==(PropertyName a, PropertyName b) { return a.Equals(b); }
-        public static bool operator !=(PropertyName a, PropertyName b) { return !a.Equals(b); }
         public override string ToString() { return id ?? ""; }
     }
 
     public interface IExposedPropertyTable
     {
-        void SetReferenceValue(PropertyName id, Object value);
         Object GetReferenceValue(PropertyName id, out bool idValid);
-        void ClearReferenceValue(PropertyName id);
     }
 
     [Serializable]
@@ -122,11 +118,6 @@ namespace UnityEngine.Playables
             idValid = i >= 0;
             return idValid ? referenceValues[i] : null;
         }
-        public void ClearReferenceValue(PropertyName id)
-        {
-            int i = referenceIds.IndexOf(id);
-            if (i >= 0) { referenceIds.RemoveAt(i); referenceValues.RemoveAt(i); }
-        }
 
         public void Play(PlayableAsset asset) { playableAsset = asset; Play(); }
 
@@ -149,13 +140,6 @@ namespace UnityEngine.Playables
             Engine.Animating -= Tick;
             Engine.Animating += Tick;
             if (!live.Contains(this)) live.Add(this);
-        }
-
-        public void Pause()
-        {
-            if (state != PlayState.Playing) return;
-            state = PlayState.Paused;
-            PauseClips(0f);
         }
 
         public void Stop()

@@ -18,16 +18,10 @@ namespace UnityEngine.SceneManagement
         internal Scene(int handle, string name, int buildIndex) { handleValue = handle; nameValue = name; indexValue = buildIndex; }
         public int handle { get { return handleValue; } }
         public string name { get { return nameValue; } }
-        public int buildIndex { get { return indexValue; } }
-        public bool isLoaded { get { return handleValue != 0; } }
         public bool IsValid() { return handleValue != 0; }
-        public GameObject[] GetRootGameObjects() { var h = handleValue; return Engine.Roots().Where(g => g.scene.handle == h).ToArray(); }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
         public bool Equals(Scene other) { return handleValue == other.handleValue; }
         public override bool Equals(object o) { return o is Scene s && Equals(s); }
         public override int GetHashCode() { return handleValue; }
-        public static bool operator ==(Scene a, Scene b) { return a.handleValue == b.handleValue; }
-        public static bool operator !=(Scene a, Scene b) { return a.handleValue != b.handleValue; }
     }
 
     public static class SceneManager
@@ -52,10 +46,7 @@ namespace UnityEngine.SceneManagement
             sceneLoaded = null; sceneUnloaded = null; activeSceneChanged = null;
         }
 
-        public static int sceneCountInBuildSettings { get { return buildList.Count; } }
-        public static int sceneCount { get { return active.IsValid() ? 1 : 0; } }
         public static Scene GetActiveScene() { return active; }
-        public static Scene GetSceneAt(int index) { return active; }
 
         static int IndexOf(string sceneName)
         {
@@ -68,9 +59,7 @@ namespace UnityEngine.SceneManagement
             if (index < 0 || index >= buildList.Count) throw new ArgumentException("Scene with build index " + index + " couldn't be loaded because it has not been added to the build settings.");
         }
 
-        public static void LoadScene(int sceneBuildIndex) { LoadScene(sceneBuildIndex, LoadSceneMode.Single); }
         public static void LoadScene(string sceneName) { LoadScene(IndexOf(sceneName), LoadSceneMode.Single); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadScene(IndexOf(sceneName), mode); }
         public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode)
         {
             Check(sceneBuildIndex);
@@ -80,7 +69,6 @@ namespace UnityEngine.SceneManagement
 
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single); }
         public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(IndexOf(sceneName), LoadSceneMode.Single); }
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return LoadSceneAsync(IndexOf(sceneName), mode); }
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
         {
             Check(sceneBuildIndex);

@@ -4,16 +4,9 @@ namespace UnityEngine
     public partial class RectOffset
     {
         public int left { get; set; }
-        public int right { get; set; }
         public int top { get; set; }
         public int bottom { get; set; }
 
         public RectOffset() { }
-        public RectOffset(int left, int right, int top, int bottom)
-        {
-            this.left = left; this.right = right; this.top = top; this.bottom = bottom;
-        }
-        public int horizontal { get { return left + right; } }
-        public int vertical { get { return top + bottom; } }
     }
 }

@@ -10,8 +10,6 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
     public enum PersistentListenerMode { EventDefined = 0, Void = 1, Object = 2, Int = 3, Float = 4, String = 5, Bool = 6 }
 
@@ -86,18 +84,9 @@ namespace UnityEngine.Events
 
         protected abstract Type[] EventTypes { get; }
 
-        public int GetPersistentEventCount() { return Persistent.Count; }
         public Object GetPersistentTarget(int index) { return index >= 0 && index < Persistent.Count ? Persistent[index].target : null; }
-        public string GetPersistentMethodName(int index) { return index >= 0 && index < Persistent.Count ? Persistent[index].methodName : null; }
-
-        public void RemoveAllListeners() { Runtime.Clear(); }
 
         protected void AddCall(Delegate call) { if (call != null) Runtime.Add(call); }
-        protected void RemoveCall(Delegate call)
-        {
-            int i = Runtime.FindIndex(d => d.Equals(call));
-            if (i >= 0) Runtime.RemoveAt(i);
-        }
 
         // The stand-in's way of wiring a listener as a scene would (the editor's
         // UnityEventTools.AddPersistentListener): the event's own arguments are passed on when
@@ -122,8 +111,6 @@ namespace UnityEngine.Events
             }
             Persistent.Add(call);
         }
-        public void AddPersistentListener(UnityAction call) { AddPersistentListener((Object)call.Target, call.Method.Name); }
-        public void RemovePersistentListener(int index) { Persistent.RemoveAt(index); }
 
         // Persistent listeners first, then runtime ones, each in the order added. Listeners
         // added or removed during the call take effect on the next Invoke.
@@ -142,7 +129,6 @@ namespace UnityEngine.Events
         static readonly Type[] types = new Type[0];
         protected override Type[] EventTypes { get { return types; } }
         public void AddListener(UnityAction call) { AddCall(call); }
-        public void RemoveListener(UnityAction call) { RemoveCall(call); }
         public void Invoke() { InvokeAll(new object[0]); }
         protected override void InvokeDelegate(Delegate d, object[] args) { ((UnityAction)d)(); }
     }
@@ -153,8 +139,6 @@ namespace UnityEngine.Events
         static readonly Type[] types = { typeof(T0) };
         protected override Type[] EventTypes { get { return types; } }
         public void AddListener(UnityAction<T0> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
-        public void AddPersistentListener(UnityAction<T0> call) { AddPersistentListener((Object)call.Target, call.Method.Name); }
         public void Invoke(T0 arg0) { InvokeAll(new object[] { arg0 }); }
         protected override void InvokeDelegate(Delegate d, object[] args) { ((UnityAction<T0>)d)((T0)args[0]); }
     }
