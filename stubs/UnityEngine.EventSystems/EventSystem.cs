@@ -24,7 +24,6 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        [SerializeField] GameObject m_FirstSelected;
         GameObject m_CurrentSelected;
         bool m_SelectionGuard;
 
@@ -41,12 +40,6 @@ namespace UnityEngine.EventSystems
         {
             s_EventSystems.Remove(this);
             base.OnDisable();
-        }
-
-        protected override void Start()
-        {
-            base.Start();
-            if (m_CurrentSelected == null && m_FirstSelected != null) SetSelectedGameObject(m_FirstSelected);
         }
 
         public void SetSelectedGameObject(GameObject selected) { SetSelectedGameObject(selected, new BaseEventData(this)); }

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine.Input): keys, mouse buttons and axes that the host
-// sets for a frame; GetKeyDown/GetKeyUp only on the frame of the change.
+// Stand-in for the Unity engine (UnityEngine.Input): keys and mouse buttons that the host sets for a
+// frame, axes from the arrow/WASD keys; GetKeyDown/GetKeyUp only on the frame of the change.
 using System;
 using System.Collections.Generic;
 
@@ -34,7 +34,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> releaseAtEnd = new HashSet<KeyCode>();
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         // ---- host side ----
         /// <summary>Holds the key down from this frame on (GetKeyDown is true this frame).</summary>
@@ -50,7 +49,7 @@ namespace UnityEngine
             foreach (var k in releaseAtEnd) if (held.Remove(k)) up.Add(k);
             releaseAtEnd.Clear();
         }
-        internal static void ResetAll() { held.Clear(); down.Clear(); up.Clear(); releaseAtEnd.Clear(); axes.Clear(); }
+        internal static void ResetAll() { held.Clear(); down.Clear(); up.Clear(); releaseAtEnd.Clear(); }
 
         // ---- Unity API ----
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
@@ -67,7 +66,6 @@ namespace UnityEngine
         }
         public static float GetAxisRaw(string axisName)
         {
-            if (axes.TryGetValue(axisName, out var v)) return v;
             switch (axisName)
             {
                 case "Horizontal": return Pair(KeyCode.LeftArrow, KeyCode.A, KeyCode.RightArrow, KeyCode.D);
