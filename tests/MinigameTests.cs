@@ -250,6 +250,7 @@ public class MinigameTests
         go.SetActive(false);
         var game = go.AddComponent<SelectableMinigame>();
         game.options = options;
+        game.optionVariableName = "Choice";
         go.SetActive(true);
         return game;
     }
@@ -260,6 +261,9 @@ public class MinigameTests
         using (var s = Chapter())
         {
             var options = Enumerable.Range(0, 3).Select(i => new GameObject("Option" + i).transform).ToArray();
+            var global = ScriptableObject.CreateInstance<InteractiveObjectGlobal>();
+            global.initialValues.Add(new Value("Choice", 0));
+            Resources.Place("SelveFenGlobal/globalVariables", global);
             Selectable(options);
             s.Run("wait 0.1", "click Play");
             Assert.Same(Gui.windowLeftRight, Gui.currentWindow);
@@ -269,6 +273,7 @@ public class MinigameTests
             Assert.Same(options[0], WireframeHighlighter.Instance.current);
             s.Run("key RightArrow", "wait 0.02", "key RightArrow", "wait 0.02", "key RightArrow");
             Assert.Same(options[2], WireframeHighlighter.Instance.current);
+            Assert.Equal(2, DataStorage.Instance.GetValue(global, global.initialValues[0]));
         }
     }
 

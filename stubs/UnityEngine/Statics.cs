@@ -130,6 +130,8 @@ namespace UnityEngine
         /// their length; art that is not there loads as null.</summary>
         public static Object Load(string path, Type systemTypeInstance)
         {
+            var placedAsset = placed.FirstOrDefault(p => p.path == path && p.asset != null && systemTypeInstance.IsInstanceOfType(p.asset)).asset;
+            if (placedAsset != null) return placedAsset;
             bool audio = systemTypeInstance == typeof(AudioClip);
             if (!audio && !systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
             string dir = Path.GetDirectoryName(Path.Combine(Root, path));
@@ -158,7 +160,7 @@ namespace UnityEngine
 
         static readonly List<(string path, Object asset)> placed = new List<(string, Object)>();
 
-        /// <summary>Puts an asset authored in code (there are no asset files) in a Resources folder, for LoadAll.</summary>
+        /// <summary>Puts an asset authored in code (there are no asset files) at a Resources path, for Load and LoadAll.</summary>
         public static void Place(string path, Object asset) { placed.Add((path, asset)); }
     }
 
