@@ -43,23 +43,6 @@ public class ActionTests
         disabler.secondaryReference = new ConditionReference { condition = new Condition() };
     }
 
-    /// <summary>A character as a scene holds it: EntityCharacter with its character object, Rigidbody, CapsuleCollider.</summary>
-    internal static EntityCharacter Character(string name, bool main, Vector3 position)
-    {
-        EntityCharacter entity = null;
-        Engine.Build(() =>
-        {
-            var go = new GameObject(name);
-            go.transform.position = position;
-            go.AddComponent<Rigidbody>().useGravity = false;
-            go.AddComponent<CapsuleCollider>();
-            entity = go.AddComponent<EntityCharacter>();
-            entity.characterObject = Asset<InteractiveObjectCharacter>(name);
-            entity.isMain = main;
-        });
-        return entity;
-    }
-
     [Fact]
     public void SceneEnterActionRunsItsStepsOverFramesAndTakesTheRightBranches()
     {
@@ -133,7 +116,7 @@ public class ActionTests
                 region.GetInteractiveObject().actions.AddRange(new ActionMain[] { enter, exit });
                 Unset(region.GetComponent<ConditionalHotspotDisabler>());
             });
-            var player = Character("Player", true, Vector3.zero);
+            var player = InteractiveSystem.playerEntity;
             s.Run("wait 0.1");
             Assert.False(Get(global, "Entered"));
             player.transform.position = new Vector3(10, 0, 0);
@@ -152,7 +135,7 @@ public class ActionTests
         using (var s = Chapter())
         {
             var global = Global("Anyone", "Chosen", "Other");
-            var player = Character("Player", true, Vector3.zero);
+            var player = InteractiveSystem.playerEntity;
             var other = Asset<InteractiveObjectCharacter>("Other");
             Engine.Build(() =>
             {

@@ -233,7 +233,7 @@ public class WorldStateTests
         using (var s = Chapter())
         {
             var global = Counter();
-            var player = Character("Player", true, Vector3.zero);
+            var player = InteractiveSystem.playerEntity;
             var owner = Asset<InteractiveObjectCharacter>("Owner");
             var key = Asset<InteractiveObjectItem>("Key");
             SubActionInventoryChange Change(SubActionInventoryChange.SelveFenItemActionType action, InteractiveObjectCharacter chosen = null)
