@@ -179,14 +179,7 @@ namespace UnityEngine
         internal static void DestroyNow(Object obj)
         {
             if (obj.destroyed) return;
-            if (obj is GameObject go)
-            {
-                foreach (Transform child in go.transform.children.ToList()) DestroyNow(child.gameObject);
-                foreach (var c in go.components.ToList()) DestroyComponent(c);
-                go.destroyed = true;
-                if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
-                gameObjects.Remove(go);
-            }
+            if (obj is GameObject go) DestroyTrees(new[] { go });
             else if (obj is Component c)
             {
                 if (c is Transform) DestroyNow(c.gameObject);
@@ -202,10 +195,36 @@ namespace UnityEngine
         static void DestroyComponent(Component c)
         {
             if (c.destroyed) return;
+            Disable(c);
+            Release(c);
+            c.destroyed = true;
+        }
+
+        static void Disable(Component c)
+        {
             if (c.enabledCalled) { c.enabledCalled = false; CallMessage(c, "OnDisable"); }
+        }
+
+        static void Release(Component c)
+        {
             if (c.awoken) CallMessage(c, "OnDestroy");
             if (c is MonoBehaviour mb) { mb.StopAllCoroutines(); CancelInvoke(mb, null); }
-            c.destroyed = true;
+        }
+
+        /// <summary>Destroys whole trees as Unity does: every component gets OnDisable, then every one
+        /// OnDestroy, and only then are they gone, so they still find each other meanwhile.</summary>
+        internal static void DestroyTrees(IEnumerable<GameObject> roots)
+        {
+            var tree = roots.SelectMany(r => r.Tree(true)).Where(g => !g.destroyed).ToList();
+            foreach (var g in tree) foreach (var c in g.components.ToList()) if (!c.destroyed) Disable(c);
+            foreach (var g in tree) foreach (var c in g.components.ToList()) if (!c.destroyed) Release(c);
+            foreach (var g in tree)
+            {
+                foreach (var c in g.components) c.destroyed = true;
+                g.destroyed = true;
+                gameObjects.Remove(g);
+            }
+            foreach (var r in roots) if (r.transform.parent != null) r.transform.parent.children.Remove(r.transform);
         }
 
         // ---- Invoke ---------------------------------------------------------------------------

@@ -93,8 +93,7 @@ namespace UnityEngine.SceneManagement
         public static void Load(int index)
         {
             Scene old = active;
-            foreach (var go in Engine.Roots().ToList())
-                if (go.scene.handle != Engine.DontDestroyScene.handle) Engine.DestroyNow(go);
+            Engine.DestroyTrees(Engine.Roots().Where(go => go.scene.handle != Engine.DontDestroyScene.handle).ToList());
             if (old.IsValid()) sceneUnloaded?.Invoke(old);
             var scene = new Scene(nextHandle++, buildList[index].name, index);
             active = scene;
