@@ -109,7 +109,7 @@ public static class Game
         return false;
     }
 
-    /// <summary>The active scene and the text of every active Text, one a line.</summary>
+    /// <summary>The active scene, the text of every active Text, the active buttons and the IMGUI buttons, one a line.</summary>
     public static string Screen()
     {
         var sb = new StringBuilder();
@@ -117,6 +117,8 @@ public static class Game
         foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>())
             if (text.isActiveAndEnabled && !string.IsNullOrEmpty(text.text))
                 sb.Append(text.name).Append(": ").Append(text.text).Append('\n');
+        foreach (var button in UnityEngine.Object.FindObjectsOfType<Button>())
+            if (button.isActiveAndEnabled) sb.Append("button: ").Append(button.name).Append('\n');
         foreach (var drawn in GUI.Drawn) sb.Append("gui: ").Append(drawn).Append('\n');
         return sb.ToString().TrimEnd('\n');
     }
