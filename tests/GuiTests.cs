@@ -232,7 +232,7 @@ public class GuiTests
             Assert.Equal(0.3f, AudioListener.volume, 3);
             Assert.Equal(30f, options.volumeSlider.value);
 
-            var profile = new GameObject("Profile").AddComponent<ProfileDatabaseManager>();
+            var profile = Object.FindObjectOfType<ProfileDatabaseManager>();
             var furry = new Condition("IsFurry", false);
             var vi = ScriptableObject.CreateInstance<InteractiveObjectCharacter>();
             vi.initialConditions.Add(furry);

@@ -13,12 +13,15 @@ public class MenuTests
             Db.Query(s, "UPDATE Settings SET SettingValue = '14' WHERE SettingName = 'Resolution'");
             Db.Query(s, "UPDATE Settings SET SettingValue = '2' WHERE SettingName = 'ScreenMode'");
             Db.Query(s, "UPDATE Settings SET SettingValue = '1' WHERE SettingName = 'Quality'");
+            Db.Query(s, "UPDATE Settings SET SettingValue = '0' WHERE SettingName = 'Sound'");
+            AudioListener.volume = 1;
             s.Start();
             Assert.Equal("menu_gui", s.Scene);
             Assert.Equal("New game", s.Text("NewGameText"));
             Assert.Equal((1280, 720), (Screen.width, Screen.height));
             Assert.Equal(FullScreenMode.Windowed, Screen.fullScreenMode);
             Assert.Equal(1, QualitySettings.GetQualityLevel());
+            Assert.Equal(0f, AudioListener.volume);
             s.Run("click Options");
             Assert.Equal(14f, s.Find<Slider>("ResolutionSlider").value);
             Assert.Equal(2f, s.Find<Slider>("ScreenModeSlider").value);

@@ -205,12 +205,13 @@ public class MinigameTests
     }
 
     [Fact]
-    public void FroggerPawnMovesWithHeldArrowsAndABarSendsItBack()
+    public void FroggerBarSendsThePawnBackAndATimedRunWins()
     {
         using (var s = Chapter())
         {
             var step = Frogger();
-            ActionSystem.Instance.Trigger(Action(step));
+            var branch = Marker("Branch");
+            ActionSystem.Instance.Trigger(Action(step, Enable(branch), ScriptableObject.CreateInstance<SubActionEndIf>()));
             s.Run("wait 0.1");
             var pawn = step.frog.Pawn.transform;
             Assert.Same(step.frog, Gui.currentWindow);
@@ -228,18 +229,15 @@ public class MinigameTests
             Assert.True(sentBack);
             Assert.True(pawn.localPosition.x < -480f);
             Assert.Equal(0f, pawn.localPosition.y, 1);
-        }
-    }
 
-    [Fact]
-    public void FroggerCrossedWins()
-    {
-        using (var s = Chapter())
-        {
-            var step = Frogger();
-            for (int i = 0; i < step.frog.obstacles.Length; i++) step.frog.obstacles[i].enabled = false;
-            Assert.True(RunIf(s, step, "wait 0.1", "hold RightArrow", "wait 5.5"));
-            Assert.True(step.frog.Pawn.transform.localPosition.x > 435f);
+            // Set off as the first column's gap comes down to the pawn's lane.
+            s.Run("release RightArrow");
+            for (int i = 0; i < 300 && (step.frog.obstacles[0].obstacle_Pos < 4.1f || step.frog.obstacles[0].obstacle_Pos > 4.3f); i++) s.Run("wait 0.02");
+            s.Run("hold RightArrow", "wait 3.5");
+            Assert.True(pawn.localPosition.x > 435f);
+            Assert.False(branch.activeSelf);
+            s.Run("wait 2");
+            Assert.True(branch.activeSelf);
             Assert.Same(Gui.windowGameplay, Gui.currentWindow);
         }
     }

@@ -242,7 +242,7 @@ public class PlayerTests
                 Step<SubActionMoveTo>(m => { m.movableObject = npc.GetComponent<NPCControls>().characterObject; m.targetPosition = -target; }));
             float seconds = Run(s, action);
             Assert.Equal(target, Player.transform.position);
-            Assert.Equal(-target, npc.transform.position);
+            Near(-target, npc.transform.position);
             Assert.True(seconds > 4f && seconds < 8f, seconds.ToString());
         }
     }
@@ -465,6 +465,8 @@ public class PlayerTests
         {
             var animator = Player.GetComponent<Animator>();
             var baseController = animator.runtimeAnimatorController;
+            // A few frames in, where a stale fall speed of the resting body would sink it once kinematic.
+            s.Run("wait 0.04");
             var over = new AnimatorOverrideController(baseController);
             Run(s, Action(
                 Step<SubActionEditSpeedCharacter>(e => { e.character = PlayerObject; e.moveSpeedMultiplier = 2; }),
@@ -478,11 +480,17 @@ public class PlayerTests
             Assert.True(Physics.GetIgnoreLayerCollision(9, 10));
             Assert.True(Player.GetComponent<Rigidbody>().isKinematic);
             Assert.Same(over, animator.runtimeAnimatorController);
+            s.Run("wait 0.5");
             Run(s, Action(
                 Step<SubActionControllerOverride>(o => o.character = PlayerObject),
-                Step<SubActionSetCollisions>(c => { c.enabled = true; c.layerB = (LayerMask)1024; })));
+                Step<SubActionSetCollisions>(c => { c.enabled = true; c.layerB = (LayerMask)1024; }),
+                Step<SubActionSetKinematic>(k => { k.movableObject = PlayerObject; k.isKinematic = false; })));
             Assert.Same(baseController, animator.runtimeAnimatorController);
             Assert.False(Physics.GetIgnoreLayerCollision(9, 10));
+            // Back on its body, the player walks on along the ground.
+            s.Run("hold RightArrow", "wait 1", "release RightArrow", "wait 0.5");
+            Assert.True(Player.transform.position.x > 0.5f);
+            Assert.Equal(0f, Player.transform.position.y, 3);
         }
     }
 

@@ -243,7 +243,7 @@ public class PresentationTests
     {
         using (var s = Chapter())
         {
-            var glow = new Material(Shader.Find("Standard")) { name = "Glow", color = Color.white };
+            var glow = new Material(Shader.Find("RetroAA/Standard")) { name = "Glow", color = Color.white };
             var fadedPart = Part<MeshRenderer>("Crate", glow);
             var fader = new GameObject("Fader").AddComponent<MaterialFader>();
             fader.fadeOutValue = 0.2f;
@@ -268,6 +268,7 @@ public class PresentationTests
             fader.FadeOut();
             s.Run("wait 0.5");
             Assert.Equal(0.2f, fadedPart.material.GetFloat("_Fade"), 3);
+            Assert.Equal("RetroAA/StandardFade", fadedPart.material.shader.name);
             Assert.Equal(1f, lamp.material.GetFloat("_EmissionStrength"));
             Assert.Equal(0f, glow.GetFloat("_EmissionStrength"));
             Assert.Equal(0.25f, belt.material.GetTextureOffset("_MainTex").x, 0.02f);
@@ -286,6 +287,7 @@ public class PresentationTests
                 closed = Mathf.Max(closed, face.GetBlendShapeWeight(0));
             }
             Assert.Equal(1f, fadedPart.material.GetFloat("_Fade"));
+            Assert.Equal("RetroAA/Standard", fadedPart.material.shader.name);
             Assert.Equal(0f, lamp.material.GetFloat("_EmissionStrength"));
             Assert.Equal(Color.red, lamp.material.color);
             Assert.Equal(4.8f, belt.material.GetTextureOffset("_MainTex").x, 0.02f);

@@ -114,6 +114,14 @@ public class SpeechTests
             Assert.Equal("Bye", mouth.CurrentText);
             s.Run("wait 1.5");
             Assert.False(Running(bye));
+
+            // The chapter's own player speaks through the mouthpiece it holds.
+            var me = InteractiveSystem.playerEntity.characterObject;
+            var line = Trigger(Say(me, "BYE"));
+            s.Run("wait 0.1");
+            Assert.Equal("Bye", me.transform.GetComponentInChildren<ChatMouthpiece>().CurrentText);
+            s.Run("wait 1.5");
+            Assert.False(Running(line));
         }
     }
 

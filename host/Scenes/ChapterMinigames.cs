@@ -104,7 +104,10 @@ static class ChapterMinigames
     }
 
     // The pawn starts at x -500 and wins past x 435; ten obstacle columns stand between, each an
-    // upper bar hanging from y 400 and a lower bar standing on y -400, scaled by the window.
+    // upper bar hanging from y 400 and a lower bar standing on y -400, scaled by the window. The gap
+    // between the bars runs down each column; each column's gap lags the one before by the time the
+    // pawn takes to run from one to the next, so a pawn that sets off right as the first gap comes
+    // down to it runs through them all.
     static GUI_Window_Minigame_Frogger Frogger(GUIManager gui, Transform canvas)
     {
         var frogger = Ui.Add<GUI_Window_Minigame_Frogger>("MinigameFrogger", canvas);
@@ -127,7 +130,7 @@ static class ChapterMinigames
                 Obstacle_Down = Bar("ObstacleDown" + i, t, x, -400f, 50f),
                 obstacle_Gap = frogger.obstacleGap,
                 obstacle_Speed = frogger.obstacleSpeed,
-                obstacle_Pos = i
+                obstacle_Pos = -i * 85f * frogger.obstacleSpeed / frogger.speed
             };
         }
         frogger.ObstacleUp = frogger.obstacles[0].Obstacle_Up;

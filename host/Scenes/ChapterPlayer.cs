@@ -2,6 +2,7 @@
 // Cinemachine brain with the CinemachineSwitcher on the main camera.
 using CamSwap;
 using Cinemachine;
+using LivelyChatBubbles;
 using Pathfinding;
 using RootMotion.FinalIK;
 using SelveFen;
@@ -19,6 +20,8 @@ public static class ChapterPlayer
         var character = ScriptableObject.CreateInstance<InteractiveObjectCharacter>();
         character.name = "Player";
         character.l_name = "Player";
+        // The asset's serialized id: the same in every build of the scene, as inventories are keyed by it.
+        character.id = "0d1f4c5e-7a2b-4e39-9b61-3c8e5f2a9d70";
 
         var player = Character("Player", character);
         player.GetComponent<EntityCharacter>().isMain = true;
@@ -32,7 +35,7 @@ public static class ChapterPlayer
 
     /// <summary>
     /// A character as the scenes hold one: both control components (the player's enabled, the NPC's
-    /// disabled, or the other way round), the body, the animator, pathfinding, look-at and hands.
+    /// disabled, or the other way round), the body, the animator, pathfinding, look-at, hands and mouthpiece.
     /// </summary>
     public static GameObject Character(string name, InteractiveObjectCharacter character)
     {
@@ -62,6 +65,7 @@ public static class ChapterPlayer
         props.rightHandBone = Bone("RightHand", go.transform, new Vector3(0.4f, 1, 0));
         props.rightHand = props.rightHandBone.gameObject;
         props.mouthBone = Bone("Mouth", head, new Vector3(0, -0.1f, 0.1f));
+        props.mouthBone.gameObject.AddComponent<ChatMouthpiece>();
 
         go.AddComponent<CinematicActor>();
         go.AddComponent<WalkableActor>();

@@ -57,7 +57,10 @@ static class MenuScene
         var screenMode = Ui.Slider("ScreenModeSlider", optionsPanel, 0, 2, v => loader.CheckSelectedScreenMode());
         var screenModeLabel = Ui.Text("ScreenModeLabel", optionsPanel);
         var screenModeValue = Ui.Text("ScreenModeValue", optionsPanel);
-        var volume = Ui.Slider("VolumeSlider", optionsPanel, 0, 100, v => loader.CheckVolumeGame());
+        // The scene's volume slider stands at 100, what the engine's start volume (1) means.
+        var volume = Ui.Slider("VolumeSlider", optionsPanel, 0, 100, null);
+        volume.value = 100;
+        volume.onValueChanged.AddListener(v => loader.CheckVolumeGame());
         var volumeLabel = Ui.Text("VolumeLabel", optionsPanel);
         var btnBack = Ui.Button("Back", optionsPanel, loader.BackToMenu);
         var backText = Ui.Text("BackText", btnBack.transform);

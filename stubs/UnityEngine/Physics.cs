@@ -1,7 +1,7 @@
 // Plain physics stand-in (UnityEngine 3D physics): a Rigidbody's velocity moves it each fixed step (plus gravity when
-// useGravity and not kinematic, stopped on the top of a non-trigger collider below it); raycasts and trigger/collision
-// messages use colliders' world bounds (axis-aligned boxes from center/size/radius/height and the transform).
-// Written from its callers in src/.
+// useGravity and not kinematic, stopped on the top of a non-trigger collider below it, where friction slows it);
+// raycasts and trigger/collision messages use colliders' world bounds (axis-aligned boxes from center/size/radius/height
+// and the transform). Written from its callers in src/.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -87,8 +87,13 @@ namespace UnityEngine
         // Where the last step left the body: a transform found elsewhere was moved since (a teleport).
         internal Vector3 stepPosition;
 
-        // Applied at the next fixed step, as in Unity.
-        public void MovePosition(Vector3 position) { movePosition = position; hasMove = true; }
+        // A kinematic body gets there at the next fixed step; any other is put there at once, as in Unity.
+        public void MovePosition(Vector3 position)
+        {
+            if (!isKinematic) { transform.position = position; return; }
+            movePosition = position;
+            hasMove = true;
+        }
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
@@ -160,6 +165,7 @@ namespace UnityEngine
         // Overlapping pairs of the last step, keyed by the colliders' instance ids (lower first).
         static Dictionary<(int, int), (Collider a, Collider b, bool trigger)> contacts = new Dictionary<(int, int), (Collider, Collider, bool)>();
         const float GroundTolerance = 0.05f;
+        const float Friction = 0.6f;
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
         {
@@ -254,6 +260,8 @@ namespace UnityEngine
             rb.hasMove = false;
             if (rb.isKinematic)
             {
+                // A kinematic body has no velocity of its own; only MovePosition and the transform move it.
+                rb.velocity = Vector3.zero;
                 rb.pendingVelocityChange = Vector3.zero;
                 if (hadMove) t.position = rb.movePosition;
                 rb.stepPosition = t.position;
@@ -267,7 +275,7 @@ namespace UnityEngine
             if ((c & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
 
             Vector3 before = t.position;
-            Vector3 after = hadMove ? rb.movePosition : before + v * dt;
+            Vector3 after = before + v * dt;
 
             // Stop on the top of a non-trigger collider below: the body's bottom may not pass through it.
             var own = colliders.Where(col => !col.isTrigger && col.attachedRigidbody == rb).ToList();
@@ -286,6 +294,11 @@ namespace UnityEngine
             {
                 after.y = top.Value - offset;
                 if (v.y < 0) v.y = 0;
+                // Ground friction (Unity's default 0.6): the speed along the ground that nothing drives any more dies away.
+                Vector3 flat = new Vector3(v.x, 0, v.z);
+                float speed = flat.magnitude, drop = Friction * -gravity.y * dt;
+                flat = speed > drop ? flat * ((speed - drop) / speed) : Vector3.zero;
+                v = new Vector3(flat.x, v.y, flat.z);
             }
             rb.velocity = v;
             t.position = after;
