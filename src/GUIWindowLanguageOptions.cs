@@ -43,7 +43,8 @@ public class GUIWindowLanguageOptions : GUIWindow
 
     void Start()
     {
-        
+        currentLanguageIndex = settingDB.GetSettingLanguage();
+        SetLanguage(currentLanguageIndex);
     }
 
     void Update()

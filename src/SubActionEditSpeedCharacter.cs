@@ -20,10 +20,10 @@ public class SubActionEditSpeedCharacter : SubAction
 
     protected override void OnStart()
     {
-        PlayerCharacter characterPlayer = character.transform.GetComponent<PlayerCharacter>();
-
         if (character != null)
         {
+            PlayerCharacter characterPlayer = character.transform.GetComponent<PlayerCharacter>();
+
             if (moveSpeedMultiplier != 0f)
             {
                 characterPlayer.moveSpeedMultiplier = moveSpeedMultiplier;

@@ -51,6 +51,10 @@ public class AudioTests
             Assert.Equal((true, 0.8f), (b.isPlaying, b.volume));
             RunFadeStep(s, MusicStep(second, SoundActionExtended.Stop), () => Assert.True(b.isPlaying));
             Assert.Equal((false, 0f), (b.isPlaying, b.time));
+            // Steps left without a clip or a source end, and the player can walk again.
+            var empty = Trigger(MusicStep(null, SoundActionExtended.Stop), AmbientStep(null, SoundActionSimple.Stop), Step<SubActionAudioSource>());
+            s.Run("wait 0.1");
+            Assert.False(Running(empty) || PlayerControls.IsInputBlocked());
         }
     }
 

@@ -79,16 +79,19 @@ public class GuiTests
     {
         using (var s = new Session())
         {
+            // A game in French stays French when the window opens.
+            Db.Query(s, "UPDATE Settings SET SettingValue = '2' WHERE SettingName = 'Language'");
+            s.Start();
             NewGame(s);
-            Player(s);
             s.Run("key Escape", "click BtnOptions", "click BtnLanguage", "wait 0.05");
-            Assert.Equal("English", s.Text("LanguageEN"));
-            s.Run("key RightArrow", "wait 0.05");
             Assert.Equal("Français", s.Text("LanguageFR"));
             Assert.Null(GameObject.Find("LanguageEN"));
             Assert.Equal(LanguageCode.FR, Language.CurrentLanguage());
             Assert.Equal("2", Db.Setting(s, "Language"));
-            s.Run("key LeftArrow", "wait 0.05", "key LeftArrow", "wait 0.05");
+            s.Run("key LeftArrow", "wait 0.05");
+            Assert.Equal("English", s.Text("LanguageEN"));
+            Assert.Equal(LanguageCode.EN, Language.CurrentLanguage());
+            s.Run("key LeftArrow", "wait 0.05");
             Assert.Equal("Polski", s.Text("LanguagePL"));
             Assert.Equal("0", Db.Setting(s, "Language"));
             s.Run("click BtnLanguageReturn");
@@ -196,6 +199,9 @@ public class GuiTests
             Assert.Equal("Quest 3", s.Text("InfoQuest"));
             Run(s, Step<SubActionAddToDBInfoQuest>(a => { a.infoQuestText = "INFO_QUEST_3"; a.infoQuestManager = quests; }));
             Assert.Equal("1", Db.Query(s, "SELECT COUNT(*) FROM InfoQuests WHERE InfoQuestText = 'INFO_QUEST_3'"));
+            s.Run("key Escape", "click BtnJournal", "wait 0.05");
+            Assert.Equal("Chapter 1, note 2", s.Text("ChapterDescription").Trim());
+            s.Run("key Escape", "wait 0.1");
 
             Player(s);
             s.Run("key Escape", "click BtnExitGame", "click BtnExitYes", "wait 0.1", "click Continue", "wait 3");

@@ -484,7 +484,8 @@ public class PlayerTests
             Run(s, Action(
                 Step<SubActionControllerOverride>(o => o.character = PlayerObject),
                 Step<SubActionSetCollisions>(c => { c.enabled = true; c.layerB = (LayerMask)1024; }),
-                Step<SubActionSetKinematic>(k => { k.movableObject = PlayerObject; k.isKinematic = false; })));
+                Step<SubActionSetKinematic>(k => { k.movableObject = PlayerObject; k.isKinematic = false; }),
+                Step<SubActionEditSpeedCharacter>()));
             Assert.Same(baseController, animator.runtimeAnimatorController);
             Assert.False(Physics.GetIgnoreLayerCollision(9, 10));
             // Back on its body, the player walks on along the ground.
@@ -604,6 +605,12 @@ public class PlayerTests
             Assert.Same(slot.GetComponent<Rigidbody>(), helper.GetComponents<CharacterJoint>()[1].connectedBody);
             Run(s, Action(Step<SubActionAddJointToHand>(j => j.character = PlayerObject)));
             Assert.Null(props.rightHand.GetComponent<Rigidbody>());
+            var box = new GameObject("Box");
+            box.AddComponent<Rigidbody>();
+            Run(s, Action(Step<SubActionAddJointToHand>(j => { j.character = PlayerObject; j.hand = SubActionAddJointToHand.PropHandType.Left; j.FirstJointSlot = box; j.connectedHelper1 = helper; })));
+            Assert.Same(props.leftHand.GetComponent<Rigidbody>(), box.GetComponent<ConfigurableJoint>().connectedBody);
+            // A tween with no character ends at once.
+            Run(s, Action(Step<SubActionTweenPrefabInHand>()));
         }
     }
 

@@ -108,6 +108,8 @@ namespace SelveFen
 
                         charJointsLeft[1].connectedBody = leftslot.GetComponent<Rigidbody>();
 
+                        leftslot.connectedBody = leftB.GetComponent<Rigidbody>();
+                        leftslot.autoConfigureConnectedAnchor = false;
 
                         leftslot.anchor = Vector3.zero;
                         // The three floats build the offset, e.g. the defaults give (1.3, -0.7,

@@ -37,7 +37,7 @@ namespace SelveFen
                 }
             }
 
-            if (!isFade)
+            if (!isFade || clip == null)
                 isEnded = true;
             else
                 MonoBehaviourSingleton<AudioSystem>.Instance.OnAmbientFadeEnded += OnFadeEnded;

@@ -21,10 +21,11 @@ namespace SelveFen
 
         protected override void OnStart()
         {
-            // Logs which action was requested and does nothing else.
+            // Logs which action was requested and ends the step.
             if (source == null)
             {
                 Debug.LogWarning("AudioSource you're trying to " + action.ToString() + " is null");
+                isEnded = true;
                 return;
             }
 

@@ -47,9 +47,9 @@ namespace SelveFen
                 }
             }
 
-            // Without fade the step ends at once; otherwise it waits for the matching music fade
-            // event.
-            if (!isFade)
+            // Without fade or clip the step ends at once; otherwise it waits for the matching music
+            // fade event.
+            if (!isFade || clip == null)
                 isEnded = true;
             else
                 MonoBehaviourSingleton<AudioSystem>.Instance.OnMusicFadeEnded += OnFadeEnded;

@@ -58,6 +58,10 @@ namespace SelveFen
                     }
                 }
             }
+            else
+            {
+                isEnded = true;
+            }
         }
 
         void OnEnd()
