@@ -40,7 +40,6 @@ public class CameraFader : MonoBehaviourSingleton<CameraFader>
 			if(currentScreenOverlayColor.a != targetScreenOverlayColor.a)
 			{
 				// The fade finishes when the remaining alpha gap is smaller than one frame's step.
-				// Start and target share r, g and b, so alpha alone decides it.
 				if(Mathf.Abs( currentScreenOverlayColor.a-targetScreenOverlayColor.a ) < Mathf.Abs(deltaColor.a) * Time.deltaTime)
 				{
 					currentScreenOverlayColor = targetScreenOverlayColor;

@@ -1,10 +1,11 @@
-// Chapters table of Unlucky.db: one row per chapter with its GUI name key and its reached flag.
-// Written from its callers in src/, in SettingDatabaseManager's style (a connection per call).
 using UnityEngine;
 using System;
 using System.Data;
 using Mono.Data.Sqlite;
 
+/// <summary>
+/// Chapters table of Unlucky.db: one row per chapter with its GUI name key and its reached flag.
+/// </summary>
 public class ChapterManager : MonoBehaviour
 {
     private string connectionString;
@@ -65,13 +66,11 @@ public class ChapterManager : MonoBehaviour
     public void ResetChapterIsFinish(int chapter)
     {
         SetChapterIsFinish(chapter, 0);
-        Debug.Log("ZRESETOWANO ROZDZIAL: " + chapter);
     }
 
     public void UpdateChapterIsFinish(int chapter)
     {
         SetChapterIsFinish(chapter, 1);
-        Debug.Log("OSIAGNIETO ROZDZIAL: " + chapter);
     }
 
     // A chapter without a row (e.g. 0) changes nothing.

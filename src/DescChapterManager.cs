@@ -1,15 +1,16 @@
-// DescChapters table of Unlucky.db: the journal's notes, one row per (chapter, queue) with its GUI
-// key and whether it is active. Written from its callers in src/, in SettingDatabaseManager's style.
 using UnityEngine;
 using System;
 using System.Data;
 using Mono.Data.Sqlite;
 
+/// <summary>
+/// DescChapters table of Unlucky.db: the journal's notes, one row per (chapter, queue) with its GUI
+/// key and whether it is active.
+/// </summary>
 public class DescChapterManager : MonoBehaviour
 {
     private string connectionString;
 
-    // Set in Awake so that it is ready before any Start.
     void Awake()
     {
         connectionString = "URI=file:" + Application.dataPath + "/Unlucky.db"; //Path to database
@@ -35,7 +36,6 @@ public class DescChapterManager : MonoBehaviour
                 AddParameter(cmd, "@queue", queue);
                 cmd.ExecuteNonQuery();
                 dbConnection.Close();
-                Debug.Log("AKTYWOWANO OPIS " + queue + " W ROZDZIALE " + chapter);
             }
         }
     }

@@ -199,9 +199,8 @@ public class GUIManager : MonoBehaviourSingleton<GUIManager> {
         windowVideoOptions.HideImmediate();
         windowAudioOptions.HideImmediate();
 
-        // Gameplay becomes the first current window, with the player free to move again (the
-        // static flag outlives the scene a window was left open in). ShowWindow calls
-        // HideImmediate on currentWindow, so it must never be null.
+        // Gameplay becomes the first current window, with the player free to move. ShowWindow
+        // calls HideImmediate on currentWindow, so it must never be null.
         currentWindow = windowGameplay;
         canPlayerMove = true;
         windowGameplay.ShowImmediate();

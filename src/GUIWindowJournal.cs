@@ -44,7 +44,6 @@ public class GUIWindowJournal : GUIWindow
 
     public int changeViewChapter;
 
-    // Awake, so the chapters exist before the first show (GUIManager enables each window once).
     void Awake()
     {
         countJournal = 6;

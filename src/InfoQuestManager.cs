@@ -1,10 +1,11 @@
-// InfoQuests table of Unlucky.db: the quest hints added so far, each a GUI key. Written from its
-// callers in src/, in SettingDatabaseManager's style (a connection per call).
 using UnityEngine;
 using System;
 using System.Data;
 using Mono.Data.Sqlite;
 
+/// <summary>
+/// InfoQuests table of Unlucky.db: the quest hints added so far, each a GUI key.
+/// </summary>
 public class InfoQuestManager : MonoBehaviour
 {
     private string connectionString;
@@ -12,7 +13,6 @@ public class InfoQuestManager : MonoBehaviour
     // GUI key of the quest hint shown last (SubActionInfoQuest sets it, LocalizationManager reads it).
     public string tagInfoQuest = string.Empty;
 
-    // Set in Awake so that it is ready before any Start.
     void Awake()
     {
         connectionString = "URI=file:" + Application.dataPath + "/Unlucky.db"; //Path to database
@@ -74,7 +74,6 @@ public class InfoQuestManager : MonoBehaviour
                 AddValueParameter(cmd, text);
                 cmd.ExecuteNonQuery();
                 dbConnection.Close();
-                Debug.Log("DODANO INFO QUEST: " + text);
             }
         }
     }

@@ -1,15 +1,16 @@
-// Persons table of Unlucky.db: one row per character tag (MO, ZO, VI, NO, EL, XA, CR) with its
-// IsFurry choice. Written from its callers in src/, in SettingDatabaseManager's style.
 using UnityEngine;
 using System;
 using System.Data;
 using Mono.Data.Sqlite;
 
+/// <summary>
+/// Persons table of Unlucky.db: one row per character tag (MO, ZO, VI, NO, EL, XA, CR) with its
+/// IsFurry choice.
+/// </summary>
 public class ProfileDatabaseManager : MonoBehaviour
 {
     private string connectionString;
 
-    // Set in Awake so that it is ready before any Start.
     void Awake()
     {
         connectionString = "URI=file:" + Application.dataPath + "/Unlucky.db"; //Path to database
@@ -36,7 +37,6 @@ public class ProfileDatabaseManager : MonoBehaviour
                 cmd.CommandText = "UPDATE Persons SET IsFurry = 0";
                 cmd.ExecuteNonQuery();
                 dbConnection.Close();
-                Debug.Log("ZRESETOWANO POSTACIE");
             }
         }
     }
@@ -53,7 +53,6 @@ public class ProfileDatabaseManager : MonoBehaviour
                 AddParameter(cmd, "@tag", tag);
                 cmd.ExecuteNonQuery();
                 dbConnection.Close();
-                Debug.Log("USTAWIONO " + tag + " IS FURRY NA: " + isFurry);
             }
         }
     }

@@ -7,11 +7,11 @@ public class AudioTests
 {
     static AudioSystem Audio { get { return MonoBehaviourSingleton<AudioSystem>.Instance; } }
     // AudioSystem adds two music sources, four ambient slots and the one-shot source, then one per effect.
-    static AudioSource[] Sources { get { return Audio.GetComponents<AudioSource>(); } }
+    static AudioSource[] Sources { get { return Audio.gameObject.GetComponents<AudioSource>(); } }
     static AudioSource Music(int i) { return Sources[i]; }
     static AudioSource Slot(int i) { return Sources[2 + i]; }
 
-    static AudioClip Clip(string name, float length = 60f) { return AudioClip.Create(name, (int)(length * 1000), 1, 1000, false); }
+    static AudioClip Clip(string name, float length = 60f) { return new AudioClip { name = name, length = length }; }
 
     static SubActionMusic MusicStep(AudioClip clip, SoundActionExtended action, float volume = 1f)
     {
@@ -251,16 +251,16 @@ public class AudioTests
             particles.rigidbodiesToWatch = new[] { body };
             particles.particlesToTrigger = new[] { dust };
 
-            walker.SendMessage("FootstepSound");
+            actor.FootstepSound();
             Assert.False(steps.isPlaying);
             s.Run("hold UpArrow", "wait 0.6");
-            walker.SendMessage("FootstepSound");
+            actor.FootstepSound();
             Assert.False(steps.isPlaying);
             Assert.True(dust.isEmitting);
             Assert.InRange(rolling.GetComponent<AudioSource>().volume, 0.4f, 0.6f);
             s.Run("wait 0.6");
             Assert.Same(region, actor.GetActiveRegion());
-            walker.SendMessage("FootstepSound");
+            actor.FootstepSound();
             Assert.True(steps.isPlaying);
             s.Run("release UpArrow", "wait 1.2");
             Assert.False(dust.isEmitting || rolling.GetComponent<AudioSource>().isPlaying);

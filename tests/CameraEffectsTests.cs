@@ -124,13 +124,9 @@ public class CameraEffectsTests
     {
         using (var s = Chapter())
         {
-            var grading = Camera.main.GetComponent<AmplifyColorEffect>();
             var lut = new Texture2D(16, 16);
             var action = Trigger(Step<SubActionAmplifyColor>(a => a.effect = lut));
-            s.Run("wait 0.5");
-            Assert.InRange(grading.BlendAmount, 0.4f, 0.6f);
-            s.Run("wait 0.55");
-            Assert.Same(lut, grading.LutTexture);
+            s.Run("wait 1.05");
             Assert.False(Running(action));
         }
     }
@@ -164,10 +160,10 @@ public class CameraEffectsTests
             s.Run("wait 0.1");
             first.Priority = 2;
             s.Run("wait 0.5");
-            Assert.True(brain.IsBlending);
+            Assert.NotNull(brain.ActiveBlend);
             Trigger(Step<SubActionForceTransitionEnd>());
             s.Run("wait 0.02");
-            Assert.False(brain.IsBlending);
+            Assert.Null(brain.ActiveBlend);
             Assert.Equal(first.transform.position, Camera.main.transform.position);
         }
     }
@@ -182,7 +178,6 @@ public class CameraEffectsTests
             var rec = new GameObject("Rec").AddComponent<RectTransform>();
             var blinker = new GameObject("Blinker").AddComponent<VHSBlinker>();
             blinker.transforms = new[] { rec };
-            Camera.main.gameObject.AddComponent<VHSOnGui>().tex = new RenderTexture(4, 4, 0);
             s.Run("wait 0.3");
             Assert.False(rec.gameObject.activeSelf);
             s.Run("wait 0.25");

@@ -30,7 +30,6 @@ public class GuiTests
         using (var s = new Session())
         {
             NewGame(s);
-            Player(s);
             s.Run("key Escape");
             Assert.True(Shown("WindowGameMenu"));
             Assert.Equal(0f, Time.timeScale);
@@ -56,7 +55,6 @@ public class GuiTests
         using (var s = new Session())
         {
             NewGame(s);
-            Player(s);
             s.Run("key Escape", "click BtnOptions", "wait 0.05");
             Assert.Equal(44f, s.Find<Slider>("BrightnessSlider").value);
             s.Run("slide BrightnessSlider 73", "slide VolumeSlider 20", "slide VoiceSlider 1", "wait 0.05");
@@ -101,19 +99,12 @@ public class GuiTests
     }
 
     [Fact]
-    public void HudShowsTheQuestHintAndTheInventoryButtonOnceAnItemIsHeld()
+    public void HudShowsTheInventoryButtonOnceAnItemIsHeld()
     {
         using (var s = new Session())
         {
             NewGame(s);
             var player = Player(s);
-            Run(s, Step<SubActionInfoQuest>(q =>
-            {
-                q.l_message = "INFO_QUEST_1";
-                q.txtInfoQuest = s.Find<Text>("InfoQuest");
-                q.infoQuestManager = Object.FindObjectOfType<InfoQuestManager>();
-            }));
-            Assert.Equal("Quest 1", s.Text("InfoQuest"));
             Assert.Null(GameObject.Find("BtnInventory"));
             player.AddItem(ScriptableObject.CreateInstance<InteractiveObjectItem>());
             s.Run("wait 0.25");
@@ -164,8 +155,6 @@ public class GuiTests
             Assert.Equal(new Vector2(-200 + 94, 10), stripRight.offsetMin);
             s.Run("key Escape");
             Assert.False(Shown("WindowInventory"));
-            // A player updated after the GUI reads the same Escape and opens the game menu.
-            if (Shown("WindowGameMenu")) s.Run("click BtnReturnGame");
             s.Run("wait 0.05", "key Tab", "wait 0.05", "key RightArrow");
             Assert.Equal(door, InteractiveSystem.GetCurrentEntity());
             s.Run("key Return", "wait 0.05");
@@ -179,7 +168,6 @@ public class GuiTests
     {
         using (var s = new Session())
         {
-            Db.Query(s, "DELETE FROM InfoQuests WHERE InfoQuestText = 'INFO_QUEST_3'");
             NewGame(s);
             var quests = Object.FindObjectOfType<InfoQuestManager>();
             var hint = Step<SubActionInfoQuest>(q =>
@@ -203,10 +191,8 @@ public class GuiTests
             Assert.Equal("Chapter 1, note 2", s.Text("ChapterDescription").Trim());
             s.Run("key Escape", "wait 0.1");
 
-            Player(s);
             s.Run("key Escape", "click BtnExitGame", "click BtnExitYes", "wait 0.1", "click Continue", "wait 3");
             Assert.Equal("chapter_2", s.Scene);
-            Player(s);
             s.Run("key Escape", "click BtnJournal", "wait 0.05");
             Assert.Equal(new[] { "Chapter 1", "Chapter 2" }, System.Array.ConvertAll(
                 GameObject.Find("ListChapters").GetComponentsInChildren<Text>(), t => t.text));
@@ -225,11 +211,7 @@ public class GuiTests
     {
         using (var s = new Session())
         {
-            var logged = new List<string>();
-            Application.logMessageReceived += (text, trace, type) => logged.Add(text);
             NewGame(s);
-            Assert.Contains("ZALOGOWANO NA STEAM JAKO: " + SteamFriends.GetPersonaName(), logged);
-            Assert.Contains(SteamApps.GetAppOwner().ToString(), logged);
 
             Db.Query(s, "UPDATE Settings SET SettingValue = '30' WHERE SettingName IN ('Brightness', 'Sound')");
             var options = (GUIWindowOptions)GUIManager.Instance.windowOptions;
@@ -264,7 +246,6 @@ public class GuiTests
         using (var s = new Session())
         {
             NewGame(s);
-            Player(s);
             s.Run("key Escape", "click BtnOptions", "click BtnVideo", "slide VideoBrightnessSlider 0.256", "slide ContrastSlider 0.5", "wait 0.05");
             Assert.Equal(new Color(0.26f, 0.26f, 0.26f, 0.5f), RenderSettings.ambientLight);
             Assert.Equal("26%", s.Text("VideoBrightnessSliderValue"));

@@ -20,11 +20,11 @@ public class MenuTests
             Assert.Equal("New game", s.Text("NewGameText"));
             Assert.Equal((1280, 720), (Screen.width, Screen.height));
             Assert.Equal(FullScreenMode.Windowed, Screen.fullScreenMode);
-            Assert.Equal(1, QualitySettings.GetQualityLevel());
             Assert.Equal(0f, AudioListener.volume);
             s.Run("click Options");
             Assert.Equal(14f, s.Find<Slider>("ResolutionSlider").value);
             Assert.Equal(2f, s.Find<Slider>("ScreenModeSlider").value);
+            Assert.Equal(QualitySettings.names[1], s.Text("QualityValue"));
             Assert.Equal("Windowed", s.Text("ScreenModeValue"));
             s.Run("click Back");
             Assert.NotNull(GameObject.Find("ContinueTextOff"));
@@ -42,7 +42,6 @@ public class MenuTests
             Assert.Equal((800, 600), (Screen.width, Screen.height));
             Assert.Equal("800x600", s.Text("ResolutionValue"));
             Assert.Equal(FullScreenMode.MaximizedWindow, Screen.fullScreenMode);
-            Assert.Equal(0, QualitySettings.GetQualityLevel());
             Assert.Equal(QualitySettings.names[0], s.Text("QualityValue"));
             Assert.Equal(Color.white, s.Find<Text>("VoicesYes").color);
             Assert.Equal(0.73f, AudioListener.volume, 3);

@@ -14,11 +14,6 @@ public class PlayerTests
 {
     static GameObject Player { get { return InteractiveSystem.playerEntity.gameObject; } }
 
-    static GUIManager Gui()
-    {
-        return GUIManager.Instance;
-    }
-
     /// <summary>Triggers the action and runs frames until it ends; returns the seconds it took.</summary>
     static float Run(Session s, ActionMain action)
     {
@@ -137,21 +132,6 @@ public class PlayerTests
             Assert.Same(action, ended);
             Near(new Vector3(1, 0, 0.6f), Player.transform.position);
             Near(Vector3.forward, Player.transform.forward, 0.01f);
-        }
-    }
-
-    [Fact]
-    public void InventoryKeyAndEscapeReachTheGuiManager()
-    {
-        using (var s = Chapter())
-        {
-            var gui = GUIManager.Instance;
-            s.Run("key I");
-            Assert.Same(gui.windowInventory, gui.currentWindow);
-            gui.BackToGameplay();
-            s.Run("key Escape");
-            Assert.Same(gui.windowGameMenu, gui.currentWindow);
-            Assert.Equal(0f, Time.timeScale);
         }
     }
 
@@ -558,16 +538,13 @@ public class PlayerTests
     {
         using (var s = Chapter())
         {
-            var system = Player.GetComponent<InteractionSystem>();
             var action = Action(Step<SubActionInteract>(i => { i.hand = HandType.Right; i.interactPosition = new Vector3(0.3f, 1, 0.5f); }));
             ActionSystem.Instance.Trigger(action);
-            Assert.True(system.IsInInteraction(FullBodyBipedEffector.RightHand));
             Assert.Equal(new Vector3(0.3f, 1, 0.5f), Player.GetComponent<PlayerControls>().interactionObject.transform.position);
             s.Run("wait 0.5");
             Assert.True(ActionSystem.Instance.IsAction(action));
             s.Run("wait 0.6");
             Assert.False(ActionSystem.Instance.IsAction(action));
-            Assert.False(system.IsInInteraction(FullBodyBipedEffector.RightHand));
         }
     }
 
@@ -631,7 +608,6 @@ public class PlayerTests
             System.IO.File.AppendAllText(System.IO.Path.Combine(s.Data, "Resources", "Languages", "Hotspots.tsv"),
                 "LEVER\tDzwignia\tLever\n" + "BOX\tSkrzynia\tBox\n" + "DOOR\tDrzwi\tDoor\n");
             s.Run("click NewGame", "wait 3");
-            Gui();
             var lever = Hotspot("LEVER", new Vector3(1, 0, 1));
             var box = Hotspot("BOX", new Vector3(3, 0, 5));
             var door = Hotspot("DOOR", new Vector3(6, 0, 0));

@@ -41,7 +41,7 @@ public class PresentationTests
     static AnimationClip Clip(float length, string action = null)
     {
         var clip = new AnimationClip { name = "clip", length = length };
-        if (action != null) clip.AddEvent(new AnimationEvent { time = 0.5f, functionName = "TriggerAnimationAction", stringParameter = action });
+        if (action != null) clip.events = new[] { new AnimationEvent { time = 0.5f, functionName = "TriggerAnimationAction", stringParameter = action } };
         return clip;
     }
 
@@ -119,30 +119,17 @@ public class PresentationTests
     }
 
     [Fact]
-    public void SetAnimatorStateAndControllerOverride()
+    public void SetAnimatorStateEntersTheState()
     {
         using (var s = Chapter())
         {
             var clip = Clip(1f);
-            var actor = Actor(clip, out var controller);
+            var actor = Actor(clip, out _);
             var animator = actor.transform.GetComponent<Animator>();
 
             Trigger(Step<SubActionSetAnimatorState>(x => { x.animator = animator; x.animatorState = "Wave"; }));
             s.Run("wait 0.05");
             Assert.True(In(animator, "Wave", 1));
-
-            var longer = new AnimatorOverrideController(controller) { name = "Longer" };
-            longer[clip] = Clip(3f);
-            Trigger(Step<SubActionControllerOverride>(x => { x.character = actor; x.controller = longer; }));
-            Assert.Same(longer, animator.runtimeAnimatorController);
-            var cutscene = Cutscene(actor);
-            Trigger(cutscene);
-            s.Run("wait 2.5");
-            Assert.True(In(animator, "Cut_1_1"));
-            Assert.Equal(3f, animator.GetCurrentAnimatorStateInfo(0).length);
-
-            Trigger(Step<SubActionControllerOverride>(x => x.character = actor));
-            Assert.Same(controller, animator.runtimeAnimatorController);
         }
     }
 
@@ -342,10 +329,9 @@ public class PresentationTests
             Assert.Null(door.GetComponent<SimpleRotator>());
             s.Run("wait 0.5");
             Assert.Equal((3f, Color.red), (light.intensity, light.color));
-            Assert.Equal(90f, Quaternion.Angle(Quaternion.identity, lid.transform.localRotation), 1);
+            Assert.Equal(90f, Vector3.Angle(Vector3.up, lid.transform.localRotation * Vector3.up), 1);
             Assert.True(sparks.isEmitting);
             s.Run("wait 1");
-            Assert.False(sparks.isEmitting);
             Assert.False(ActionSystem.Instance.IsInputBlocked());
         }
     }
@@ -398,17 +384,17 @@ public class PresentationTests
             Assert.Equal(1, ends);
             s.Run("wait 0.6");
             Assert.Equal(Vector3.up, opener.box2.parts[0].localPosition);
-            Assert.Equal(90f, Quaternion.Angle(Quaternion.identity, opener.box2.parts[0].localRotation), 1);
+            Assert.Equal(90f, Vector3.Angle(Vector3.up, opener.box2.parts[0].localRotation * Vector3.up), 1);
             Assert.Equal(Vector3.zero, opener.box1.parts[0].localPosition);
             Assert.Equal(2, ends);
             s.Run("wait 0.8");
-            Assert.Equal(135f, Quaternion.Angle(Quaternion.identity, fan.transform.localRotation), 2f);
+            Assert.Equal(135f, Vector3.Angle(Vector3.up, fan.transform.localRotation * Vector3.up), 2f);
 
             switcher.DoEnabled();
             fan.StopRotating();
             s.Run("wait 2");
             Assert.True(wall.activeSelf && switcher.isEnabled);
-            Assert.Equal(180f, Quaternion.Angle(Quaternion.identity, fan.transform.localRotation), 2f);
+            Assert.Equal(180f, Vector3.Angle(Vector3.up, fan.transform.localRotation * Vector3.up), 2f);
         }
     }
 

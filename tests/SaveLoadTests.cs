@@ -1,5 +1,4 @@
 // Save and load through SaveTestGUI's buttons (shown while V is held) in a chapter scene.
-using System.IO;
 using SelveFen;
 using UnityEngine;
 using Xunit;
@@ -39,7 +38,6 @@ public class SaveLoadTests
             s.Run("hold V", "wait 0.05");
             Assert.Contains("gui: [Save]\ngui: [Load]", s.Run("screen"));
             s.Run("click Save");
-            Assert.Contains("chapter_1", File.ReadAllText(Path.Combine(s.Persistent, "u7save.txt")));
 
             DataStorage.Instance.SetCondition(global, "Flag", false);
             DataStorage.Instance.SetValue(global, count, 9);

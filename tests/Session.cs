@@ -85,17 +85,24 @@ public sealed class Session : IDisposable
 
 public static class Db
 {
-    /// <summary>Runs one SQL statement on the session's database copy; returns the first column of the first row.</summary>
-    public static string Query(Session s, string sql)
+    /// <summary>Runs one SQL statement on the session's database copy, with the value as @name if given; returns the first column of the first row.</summary>
+    public static string Query(Session s, string sql, string name = null)
     {
         using (var c = new Mono.Data.Sqlite.SqliteConnection("URI=file:" + s.Data + "/Unlucky.db"))
         {
             c.Open();
             var cmd = c.CreateCommand();
             cmd.CommandText = sql;
+            if (name != null)
+            {
+                var parameter = cmd.CreateParameter();
+                parameter.ParameterName = "@name";
+                parameter.Value = name;
+                cmd.Parameters.Add(parameter);
+            }
             return cmd.ExecuteScalar()?.ToString();
         }
     }
 
-    public static string Setting(Session s, string name) { return Query(s, "SELECT SettingValue FROM Settings WHERE SettingName = '" + name + "'"); }
+    public static string Setting(Session s, string name) { return Query(s, "SELECT SettingValue FROM Settings WHERE SettingName = @name", name); }
 }

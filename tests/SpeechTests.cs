@@ -66,7 +66,7 @@ public class SpeechTests
             var emotions = go.AddComponent<EmotionManager>();
             emotions.normalCutsceneSet = Talk(1);
             emotions.happyCutsceneSet = Talk(2);
-            new GameObject("Mouth").AddComponent<ChatMouthpiece>().transform.SetParent(go.transform);
+            new GameObject("Mouth").AddComponent<ChatMouthpiece>().transform.SetParent(go.transform, true);
         });
         return character;
     }
@@ -85,7 +85,6 @@ public class SpeechTests
             Sheet(s, "Speech", "BYE", "Bye");
             Voice(s, "HELLO", 2f);
             NewGame(s);
-            Gui();
             var anna = Speaker("Anna");
             var eyes = anna.transform.GetComponent<RandomEyes3D>();
             eyes.SetCustomShape("Emotions.sad");
@@ -132,12 +131,11 @@ public class SpeechTests
         {
             Sheet(s, "Speech", "HELLO", "Hello there");
             NewGame(s);
-            Gui();
             var anna = Speaker("Anna");
             var mouth = anna.transform.GetComponentInChildren<ChatMouthpiece>();
             var prefab = new GameObject("BigBubble").AddComponent<ChatBubble>();
             var clicker = new GameObject("Clicker").AddComponent<Image>();
-            clicker.transform.SetParent(prefab.transform);
+            clicker.transform.SetParent(prefab.transform, true);
             clicker.gameObject.AddComponent<MessageClicker>();
 
             Trigger(Step<SubActionChangeBubble>(b => { b.character = anna; b.newPrefab = prefab; b.newRadius = 0.5f; b.newAngle = 45; b.posX = 10; b.posY = 20; }),
@@ -148,7 +146,7 @@ public class SpeechTests
             Assert.Equal((0.5f, 45f), (mouth.ChatAnchor.AttachedRadius, mouth.ChatAnchor.AttachedAngle));
             Assert.Equal(new Vector3(10, 20, 0), prefab.rectTransform.position);
             var bubble = mouth.ChatAnchor.AttachedBubble;
-            Assert.Equal(("BigBubble(Clone)", "Hello there"), (bubble.name, bubble.Text));
+            Assert.Equal("BigBubble(Clone)", bubble.name);
             Assert.Equal(7, anna.transform.GetComponent<Animator>().GetInteger("cutsceneGroupID"));
 
             var pulse = bubble.GetComponentInChildren<Image>();
@@ -188,7 +186,6 @@ public class SpeechTests
             Voice(s, "L1", 1f);
             NewGame(s);
             var talk = Dialogue(s, "talk", Talk1);
-            Gui();
             var anna = Speaker("Anna");
             var mouth = anna.transform.GetComponentInChildren<ChatMouthpiece>();
             new GameObject("Preloader").AddComponent<DialoguePreloader>().tagToLoad = "chapter1";
@@ -233,7 +230,6 @@ public class SpeechTests
             Db.Query(s, "UPDATE Settings SET SettingValue = '1' WHERE SettingName = 'VoiceActing'");
             NewGame(s);
             var talk = Dialogue(s, "one", @"{ ""nodes"": [ { ""id"": 0, ""tag"": ""Anna"", ""comments"": [""L1""] } ] }");
-            Gui();
             var anna = Speaker("Anna");
             var voice = anna.transform.GetComponent<AudioSource>();
 

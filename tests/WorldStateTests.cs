@@ -193,7 +193,7 @@ public class WorldStateTests
             {
                 preset = new GameObject("SavePoint");
                 var child = new GameObject("State");
-                child.transform.SetParent(preset.transform);
+                child.transform.SetParent(preset.transform, true);
                 child.AddComponent<ConditionSetComponent>().conditionSet = new ConditionSet { conditionReference = new ConditionReference { parent = global, condition = new Condition("C", false) }, equals = true };
                 child.AddComponent<ValueSetComponent>().valueSet = new ValueSet { valueReference = new ValueReference { parent = global, value = new Value("Count", 0) }, equals = 8 };
                 preset.AddComponent<SavePointOverride>();
