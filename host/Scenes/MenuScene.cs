@@ -69,7 +69,6 @@ static class MenuScene
         var chaptersPanel = Ui.Object("ChaptersPanel", canvas, false).transform;
         var scroll = Ui.Add<ScrollRect>("ChaptersScroll", chaptersPanel);
         var content = Ui.Object("Content", scroll.transform).GetComponent<RectTransform>();
-        scroll.content = content;
         var chapterButtons = Enumerable.Range(1, Game.ChapterCount).Select(k =>
         {
             var b = Ui.Button("Chapter" + k, content, () => loader.OpenChapter(k));

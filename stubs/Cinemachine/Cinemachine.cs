@@ -9,8 +9,6 @@ namespace Cinemachine
 {
     public interface ICinemachineCamera
     {
-        string Name { get; }
-        Transform Follow { get; set; }
         GameObject VirtualCameraGameObject { get; }
     }
 
@@ -33,7 +31,6 @@ namespace Cinemachine
 
         public int m_Priority = 10;
 
-        public string Name { get { return name; } }
         public int Priority { get { return m_Priority; } set { m_Priority = value; } }
         public abstract Transform LookAt { get; set; }
         public abstract Transform Follow { get; set; }
@@ -70,7 +67,7 @@ namespace Cinemachine
     [Serializable]
     public struct CinemachineBlendDefinition
     {
-        public enum Style { Cut, EaseInOut, EaseIn, EaseOut, HardIn, HardOut, Linear }
+        public enum Style { Cut, EaseInOut }
 
         public Style m_Style;
         public float m_Time;
@@ -85,7 +82,6 @@ namespace Cinemachine
     public class CinemachineBlend
     {
         public ICinemachineCamera CamA;
-        public ICinemachineCamera CamB;
         public float TimeInBlend;
         public float Duration;
 
@@ -93,10 +89,9 @@ namespace Cinemachine
 
         public float BlendWeight { get { return Duration <= 0f ? 1f : Mathf.Clamp01(TimeInBlend / Duration); } }
 
-        public CinemachineBlend(ICinemachineCamera a, ICinemachineCamera b, float duration, float t)
+        public CinemachineBlend(ICinemachineCamera a, float duration, float t)
         {
             CamA = a;
-            CamB = b;
             Duration = duration;
             TimeInBlend = t;
         }
@@ -134,7 +129,7 @@ namespace Cinemachine
             if (live != activeCamera)
             {
                 bool cut = activeCamera == null || m_DefaultBlend.m_Style == CinemachineBlendDefinition.Style.Cut || m_DefaultBlend.m_Time <= 0f;
-                ActiveBlend = cut ? null : new CinemachineBlend(activeCamera, live, m_DefaultBlend.m_Time, 0f);
+                ActiveBlend = cut ? null : new CinemachineBlend(activeCamera, m_DefaultBlend.m_Time, 0f);
                 activeCamera = live;
             }
             else if (ActiveBlend != null)

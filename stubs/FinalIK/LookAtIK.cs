@@ -19,7 +19,6 @@ namespace RootMotion.FinalIK
             public Transform transform;
         }
 
-        public Transform target;
         public Vector3 IKPosition;
         public float IKPositionWeight = 1f;
         public float bodyWeight = 0.5f;

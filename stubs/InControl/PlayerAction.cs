@@ -15,19 +15,15 @@ namespace InControl
             public SourceKind kind;
             public Key key;
             public Mouse mouse;
-            public InputControlType control;
         }
 
         private readonly List<Binding> bindings = new List<Binding>();
         private int clearedFrame = -1;
 
-        public string Name { get; private set; }
         public PlayerActionSet Owner { get; private set; }
-        public BindingSourceType LastInputType { get; private set; }
 
         public PlayerAction(string name, PlayerActionSet owner)
         {
-            Name = name;
             Owner = owner;
         }
 
@@ -43,7 +39,7 @@ namespace InControl
 
         public void AddDefaultBinding(InputControlType control)
         {
-            bindings.Add(new Binding { kind = SourceKind.Device, control = control });
+            bindings.Add(new Binding { kind = SourceKind.Device });
         }
 
         public void ClearInputState()
@@ -77,12 +73,8 @@ namespace InControl
                         source = b.kind == SourceKind.Key ? BindingSourceType.KeyBindingSource : BindingSourceType.MouseBindingSource;
                     }
                 }
-                if (source != BindingSourceType.None)
-                {
-                    LastInputType = source;
-                    if (Owner != null)
-                        Owner.SetLastInputType(source);
-                }
+                if (source != BindingSourceType.None && Owner != null)
+                    Owner.SetLastInputType(source);
                 return value;
             }
         }

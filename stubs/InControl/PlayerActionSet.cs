@@ -1,21 +1,17 @@
-// Stand-in for InControl's PlayerActionSet: owns its actions and tracks the last input type.
+// Stand-in for InControl's PlayerActionSet: creates its actions and tracks the last input type.
 // Written from its callers in src/.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace InControl
 {
     public abstract class PlayerActionSet
     {
-        private readonly List<PlayerAction> actions = new List<PlayerAction>();
         internal int clearedFrame = -1;
 
         public event Action<BindingSourceType> OnLastInputTypeChanged;
 
         public BindingSourceType LastInputType { get; private set; }
-
-        public IList<PlayerAction> Actions { get { return actions; } }
 
         protected PlayerActionSet()
         {
@@ -24,9 +20,7 @@ namespace InControl
 
         protected PlayerAction CreatePlayerAction(string name)
         {
-            PlayerAction action = new PlayerAction(name, this);
-            actions.Add(action);
-            return action;
+            return new PlayerAction(name, this);
         }
 
         protected PlayerOneAxisAction CreateOneAxisPlayerAction(PlayerAction negativeAction, PlayerAction positiveAction)

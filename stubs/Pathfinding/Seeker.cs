@@ -11,8 +11,6 @@ namespace Pathfinding
     {
         public bool error;
         public List<Vector3> vectorPath = new List<Vector3>();
-        public Vector3 startPoint;
-        public Vector3 endPoint;
     }
 
     public class ABPath : Path
@@ -24,8 +22,6 @@ namespace Pathfinding
         public Path StartPath(Vector3 start, Vector3 end, OnPathDelegate callback)
         {
             ABPath p = new ABPath();
-            p.startPoint = start;
-            p.endPoint = end;
             p.vectorPath.Add(start);
             p.vectorPath.Add(end);
             if (callback != null)
@@ -37,18 +33,11 @@ namespace Pathfinding
 
 namespace Pathfinding.RVO
 {
-    // Local avoidance is not simulated; the controller keeps the last target it was given.
+    // Local avoidance is not simulated; the target is not kept.
     public class RVOController : MonoBehaviour
     {
-        public Vector3 target;
-        public float desiredSpeed;
-        public float maxSpeed;
-
         public void SetTarget(Vector3 pos, float speed, float maxSpeed)
         {
-            target = pos;
-            desiredSpeed = speed;
-            this.maxSpeed = maxSpeed;
         }
     }
 }

@@ -28,7 +28,6 @@ namespace UnityEngine.EventSystems
         bool m_SelectionGuard;
 
         public GameObject currentSelectedGameObject { get { return m_CurrentSelected; } }
-        public bool alreadySelecting { get { return m_SelectionGuard; } }
 
         protected override void OnEnable()
         {

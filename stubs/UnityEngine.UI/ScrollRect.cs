@@ -1,4 +1,4 @@
-// Stand-in for Unity UI (UnityEngine.UI.ScrollRect): content and scroll positions as stored values.
+// Stand-in for Unity UI (UnityEngine.UI.ScrollRect): the component only; nothing scrolls.
 // Written from its callers in src/.
 using UnityEngine.EventSystems;
 
@@ -7,8 +7,5 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public class ScrollRect : UIBehaviour
     {
-        [SerializeField] RectTransform m_Content;
-
-        public RectTransform content { get { return m_Content; } set { m_Content = value; } }
     }
 }

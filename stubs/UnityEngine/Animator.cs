@@ -39,7 +39,7 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal string shortName, fullName;
-        internal float lengthValue, time;
+        internal float lengthValue;
 
         public bool IsName(string name) { return name != null && (name == shortName || name == fullName); }
         public float length { get { return lengthValue; } }
@@ -131,7 +131,6 @@ namespace UnityEngine
     {
         readonly Dictionary<AnimationClip, AnimationClip> overrides = new Dictionary<AnimationClip, AnimationClip>();
 
-        public AnimatorOverrideController() { }
         public AnimatorOverrideController(RuntimeAnimatorController controller) { runtimeAnimatorController = controller; }
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
@@ -254,7 +253,7 @@ namespace UnityEngine
         AnimatorStateInfo Info(Layer l)
         {
             if (l == null || l.state == null) return default(AnimatorStateInfo);
-            return new AnimatorStateInfo { shortName = l.state.name, fullName = R.definition.FullName(l.state), lengthValue = LengthOf(l.state), time = l.time };
+            return new AnimatorStateInfo { shortName = l.state.name, fullName = R.definition.FullName(l.state), lengthValue = LengthOf(l.state) };
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

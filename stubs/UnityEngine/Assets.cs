@@ -7,26 +7,21 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public partial class Texture : Object
-    {
-        public int width { get; set; } = 1;
-        public int height { get; set; } = 1;
-    }
-    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7, DefaultHDR = 9 }
-    public enum RenderTextureReadWrite { Default = 0, Linear = 1, sRGB = 2 }
+    public partial class Texture : Object { }
+    public enum RenderTextureFormat { DefaultHDR = 9 }
+    public enum RenderTextureReadWrite { Default = 0 }
 
     public partial class Texture2D : Texture
     {
         readonly Dictionary<(int, int), Color> pixels = new Dictionary<(int, int), Color>();
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) { }
         public void SetPixel(int x, int y, Color color) { pixels[(x, y)] = color; }
         public void Apply() { }
     }
 
     public partial class RenderTexture : Texture
     {
-        public int depth { get; set; }
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
+        public RenderTexture(int width, int height, int depth) { }
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format, RenderTextureReadWrite readWrite, int antiAliasing) { return new RenderTexture(width, height, depthBuffer); }
         public static void ReleaseTemporary(RenderTexture temp) { }
     }
@@ -71,7 +66,6 @@ namespace UnityEngine
     public partial class Renderer : Component
     {
         Material[] shared = new Material[0];
-        public bool enabled { get; set; } = true;
         public Material sharedMaterial { get { return shared.Length > 0 ? shared[0] : null; } set { shared = new[] { value }; } }
         /// <summary>Unity's per-renderer instance: a read copies each material this renderer has not instantiated itself.</summary>
         public Material material
@@ -119,12 +113,10 @@ namespace UnityEngine
         }
     }
 
-    public enum LightType { Spot = 0, Directional = 1, Point = 2, Area = 3 }
     public partial class Light : Behaviour
     {
         public float intensity { get; set; } = 1f;
         public Color color { get; set; } = Color.white;
-        public LightType type { get; set; } = LightType.Point;
     }
 
     public struct LayerMask
@@ -144,7 +136,6 @@ namespace UnityEngine
     public static class Gizmos
     {
         public static Color color { get; set; }
-        public static Matrix4x4 matrix { get; set; }
         public static void DrawLine(Vector3 from, Vector3 to) { }
         public static void DrawSphere(Vector3 center, float radius) { }
         public static void DrawWireSphere(Vector3 center, float radius) { }
@@ -183,10 +174,7 @@ namespace UnityEngine
         }
 
         public static int depth { get; set; }
-        public static void Label(Rect position, string text) { drawing.Add(text); }
-        public static void Label(Rect position, Texture image) { }
         public static void Label(Rect position, Texture image, GUIStyle style) { }
-        public static void Label(Rect position, string text, GUIStyle style) { drawing.Add(text); }
         public static void DrawTexture(Rect position, Texture image) { }
     }
 

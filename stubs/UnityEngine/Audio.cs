@@ -31,7 +31,6 @@ namespace UnityEngine
 
         void Awake() { if (playOnAwake && clip != null) Play(); }
         public void Play() { if (clip == null) return; playing = true; paused = false; time = 0f; }
-        public void Play(ulong delay) { Play(); }
         public void Stop() { playing = false; paused = false; time = 0f; oneShotLeft = 0f; }
         public void Pause() { if (playing) paused = true; }
         public void UnPause() { paused = false; }

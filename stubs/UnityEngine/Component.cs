@@ -11,7 +11,6 @@ namespace UnityEngine
         internal GameObject gameObjectValue;
         public GameObject gameObject { get { return gameObjectValue; } }
         public Transform transform { get { return gameObjectValue.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         internal override string NameOf() { return gameObjectValue != null ? gameObjectValue.name : base.NameOf(); }
         internal override void SetName(string value) { if (gameObjectValue != null) gameObjectValue.name = value; else base.SetName(value); }
 
@@ -21,15 +20,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive) { return gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-
-        public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
-        public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, options); }
-        public void BroadcastMessage(string methodName) { gameObject.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object parameter) { gameObject.BroadcastMessage(methodName, parameter); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { gameObject.BroadcastMessage(methodName, parameter, options); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { gameObject.BroadcastMessage(methodName, options); }
     }
 
     public partial class Behaviour : Component
@@ -67,7 +57,6 @@ namespace UnityEngine
         }
         public void StopAllCoroutines() { foreach (var co in coroutines.ToArray()) co.Stop(); }
 
-        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
     }
 }

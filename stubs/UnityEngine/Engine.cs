@@ -29,7 +29,7 @@ namespace UnityEngine
         static float fixedAccumulator;
 
         internal static Scene CurrentScene;
-        internal static readonly Scene DontDestroyScene = new Scene(-1, "DontDestroyOnLoad", -1);
+        internal static readonly Scene DontDestroyScene = new Scene(-1, "DontDestroyOnLoad");
 
         /// <summary>Frame time the host steps with (seconds of unscaled time per frame).</summary>
         public static float FrameTime = 1f / 60f;

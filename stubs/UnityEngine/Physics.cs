@@ -122,11 +122,8 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point { get; set; }
         public Vector3 normal { get; set; }
         public float distance { get; set; }
-        public Collider collider { get; internal set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     // Joints keep their settings only; nothing is solved.
@@ -188,7 +185,7 @@ namespace UnityEngine
                 if ((layerMask & (1 << c.gameObject.layer)) == 0 || c.isTrigger && !hitTriggers) continue;
                 if (RayBox(origin, dir, c.bounds, out float dist, out Vector3 normal) && dist <= maxDistance && (!found || dist < hitInfo.distance))
                 {
-                    hitInfo = new RaycastHit { point = origin + dir * dist, normal = normal, distance = dist, collider = c };
+                    hitInfo = new RaycastHit { normal = normal, distance = dist };
                     found = true;
                 }
             }

@@ -86,15 +86,7 @@ namespace UnityEngine
         internal override Vector2 LocalSize { get { return size; } }
     }
 
-    public class Collision2D
-    {
-        internal Collision2D(Collider2D self, Collider2D other) { otherCollider = self; collider = other; }
-        public Collider2D collider { get; }
-        public Collider2D otherCollider { get; }
-        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
-        public GameObject gameObject { get { var rb = rigidbody; return rb != null ? rb.gameObject : collider.gameObject; } }
-        public Transform transform { get { return gameObject.transform; } }
-    }
+    public class Collision2D { }
 
     public partial class Physics2D
     {
@@ -163,7 +155,7 @@ namespace UnityEngine
         static void Send(Collider2D self, Collider2D other, string message, bool trigger)
         {
             if (self.destroyed || self.gameObject == null || self.gameObject.destroyed) return;
-            object arg = trigger ? (object)other : new Collision2D(self, other);
+            object arg = trigger ? (object)other : new Collision2D();
             var rb = self.attachedRigidbody;
             Physics.SendTo(self.gameObject, message, arg);
             if (rb != null && rb.gameObject != self.gameObject) Physics.SendTo(rb.gameObject, message, arg);

@@ -14,8 +14,7 @@ namespace UnityEngine.SceneManagement
     {
         readonly int handleValue;
         readonly string nameValue;
-        readonly int indexValue;
-        internal Scene(int handle, string name, int buildIndex) { handleValue = handle; nameValue = name; indexValue = buildIndex; }
+        internal Scene(int handle, string name) { handleValue = handle; nameValue = name; }
         public int handle { get { return handleValue; } }
         public string name { get { return nameValue; } }
         public bool IsValid() { return handleValue != 0; }
@@ -95,10 +94,9 @@ namespace UnityEngine.SceneManagement
             Scene old = active;
             Engine.DestroyTrees(Engine.Roots().Where(go => go.scene.handle != Engine.DontDestroyScene.handle).ToList());
             if (old.IsValid()) sceneUnloaded?.Invoke(old);
-            var scene = new Scene(nextHandle++, buildList[index].name, index);
+            var scene = new Scene(nextHandle++, buildList[index].name);
             active = scene;
             Engine.CurrentScene = scene;
-            Time.SceneLoaded();
             Engine.Build(buildList[index].build);
             activeSceneChanged?.Invoke(old, scene);
             sceneLoaded?.Invoke(scene, LoadSceneMode.Single);

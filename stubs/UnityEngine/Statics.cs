@@ -20,7 +20,6 @@ namespace UnityEngine
         public static float fixedTime { get; internal set; }
         public static int frameCount { get; private set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
-        static float levelLoadTime;
 
         internal static void Advance(float dt)
         {
@@ -30,10 +29,9 @@ namespace UnityEngine
             deltaTime = dt * timeScale;
             time += deltaTime;
         }
-        internal static void SceneLoaded() { levelLoadTime = time; }
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = fixedTime = levelLoadTime = 0;
+            time = deltaTime = unscaledTime = unscaledDeltaTime = fixedTime = 0;
             timeScale = 1f; fixedDeltaTime = 0.02f; frameCount = 0;
         }
     }
@@ -77,8 +75,6 @@ namespace UnityEngine
             foreach (var go in Engine.AllGameObjects()) go.SendMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
             quitting?.Invoke();
         }
-        public static void Quit(int exitCode) { Quit(); }
-        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
     }
 
     public static class PlayerPrefs
@@ -115,47 +111,30 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out var v) ? v : defaultValue; }
     }
 
-    public partial class TextAsset : Object
-    {
-        public TextAsset() { }
-        public TextAsset(string text) { this.text = text; }
-        public string text { get; private set; } = "";
-    }
-
     public static class Resources
     {
         static string Root { get { return Path.Combine(Application.dataPath, "Resources"); } }
 
-        /// <summary>Text files under the shipped Resources folder load as TextAssets, .wav files as AudioClips of
-        /// their length; art that is not there loads as null.</summary>
+        /// <summary>.wav files under the shipped Resources folder load as AudioClips of their length; art that
+        /// is not there loads as null.</summary>
         public static Object Load(string path, Type systemTypeInstance)
         {
             var placedAsset = placed.FirstOrDefault(p => p.path == path && p.asset != null && systemTypeInstance.IsInstanceOfType(p.asset)).asset;
             if (placedAsset != null) return placedAsset;
-            bool audio = systemTypeInstance == typeof(AudioClip);
-            if (!audio && !systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
+            if (systemTypeInstance != typeof(AudioClip)) return null;
             string dir = Path.GetDirectoryName(Path.Combine(Root, path));
             if (!Directory.Exists(dir)) return null;
-            string file = Directory.GetFiles(dir, Path.GetFileName(path) + (audio ? ".wav" : ".*")).FirstOrDefault();
+            string file = Directory.GetFiles(dir, Path.GetFileName(path) + ".wav").FirstOrDefault();
             if (file == null) return null;
-            if (audio)
-            {
-                // PCM WAV: the byte rate sits at offset 28, the samples follow the 44-byte header.
-                byte[] wav = File.ReadAllBytes(file);
-                return new AudioClip { name = Path.GetFileName(path), length = (float)(wav.Length - 44) / BitConverter.ToInt32(wav, 28) };
-            }
-            return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
+            // PCM WAV: the byte rate sits at offset 28, the samples follow the 44-byte header.
+            byte[] wav = File.ReadAllBytes(file);
+            return new AudioClip { name = Path.GetFileName(path), length = (float)(wav.Length - 44) / BitConverter.ToInt32(wav, 28) };
         }
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
         public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
         public static Object[] LoadAll(string path, Type systemTypeInstance)
         {
-            var assets = placed.Where(p => p.path == path && p.asset != null && systemTypeInstance.IsInstanceOfType(p.asset)).Select(p => p.asset);
-            string dir = Path.Combine(Root, path);
-            if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) || !Directory.Exists(dir)) return assets.ToArray();
-            return Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal)
-                .Select(f => (Object)new TextAsset(File.ReadAllText(f)) { name = Path.GetFileNameWithoutExtension(f) }).Concat(assets).ToArray();
+            return placed.Where(p => p.path == path && p.asset != null && systemTypeInstance.IsInstanceOfType(p.asset)).Select(p => p.asset).ToArray();
         }
 
         static readonly List<(string path, Object asset)> placed = new List<(string, Object)>();
@@ -195,13 +174,11 @@ namespace UnityEngine
     public partial class AudioListener : Behaviour
     {
         public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 
     public static class RenderSettings
     {
         public static Color ambientLight { get; set; } = new Color(0.2f, 0.2f, 0.2f, 1f);
-        public static bool fog { get; set; }
         public static float fogDensity { get; set; } = 0.01f;
         public static Color fogColor { get; set; } = Color.gray;
     }

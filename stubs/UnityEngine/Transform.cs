@@ -17,8 +17,6 @@ namespace UnityEngine
         Quaternion localRotationValue = Quaternion.identity;
         Vector3 localScaleValue = Vector3.one;
 
-        public bool hasChanged { get; set; }
-
         internal void CopyFrom(Transform old)
         {
             parentValue = old.parentValue;
@@ -64,9 +62,9 @@ namespace UnityEngine
             return t;
         }
 
-        public Vector3 localPosition { get { return localPositionValue; } set { localPositionValue = value; hasChanged = true; } }
-        public Quaternion localRotation { get { return localRotationValue; } set { localRotationValue = value; hasChanged = true; } }
-        public Vector3 localScale { get { return localScaleValue; } set { localScaleValue = value; hasChanged = true; } }
+        public Vector3 localPosition { get { return localPositionValue; } set { localPositionValue = value; } }
+        public Quaternion localRotation { get { return localRotationValue; } set { localRotationValue = value; } }
+        public Vector3 localScale { get { return localScaleValue; } set { localScaleValue = value; } }
         public Vector3 localEulerAngles { get { return localRotationValue.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
         public Vector3 position
@@ -106,8 +104,6 @@ namespace UnityEngine
             if (relativeTo == Space.Self) localRotation = localRotationValue * q;
             else rotation = q * rotation;
         }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-        public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
         public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
         public void Rotate(Vector3 axis, float angle, Space relativeTo)
         {

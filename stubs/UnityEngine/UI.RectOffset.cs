@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public partial class RectOffset
     {
-        public int left { get; set; }
         public int top { get; set; }
         public int bottom { get; set; }
 

@@ -2,7 +2,8 @@
 // own form, Application.dataPath + "/Resources/Dialogues/<name>.json" (see VD.cs for the form).
 using System.Collections.Generic;
 using System.IO;
-using SimpleJSON;
+using System.Text.Json;
+using System.Text.Json.Nodes;
 using UnityEngine;
 
 public class VIDE_Comment
@@ -26,7 +27,6 @@ public class VIDE_Node
 
 public class VIDE_Dialogue
 {
-    public string name = "";
     public string loadTag = "";
     public int startNode;
     public List<VIDE_Node> nodes = new List<VIDE_Node>();
@@ -60,7 +60,7 @@ public class VIDE_Dialogue
             Debug.LogError("VIDE: dialogue file not found: " + path);
             return null;
         }
-        dialogue = FromJson(name, File.ReadAllText(path));
+        dialogue = FromJson(File.ReadAllText(path));
         cache[path] = dialogue;
         return dialogue;
     }
@@ -74,59 +74,56 @@ public class VIDE_Dialogue
         {
             if (cache.ContainsKey(file))
                 continue;
-            var dialogue = FromJson(Path.GetFileNameWithoutExtension(file), File.ReadAllText(file));
+            var dialogue = FromJson(File.ReadAllText(file));
             if (dialogue.loadTag == tag)
                 cache[file] = dialogue;
         }
     }
 
-    static VIDE_Dialogue FromJson(string name, string json)
+    static VIDE_Dialogue FromJson(string json)
     {
-        JSONNode root = JSON.Parse(json);
+        JsonNode root = JsonNode.Parse(json);
         var dialogue = new VIDE_Dialogue();
-        dialogue.name = root["name"] != null ? root["name"].Value : name;
-        dialogue.loadTag = Str(root["loadTag"], "");
-        dialogue.startNode = root["startNode"] != null ? root["startNode"].AsInt : 0;
+        dialogue.loadTag = Str(root["loadTag"]);
+        dialogue.startNode = Int(root["startNode"], 0);
 
-        JSONNode nodes = root["nodes"];
-        if (nodes == null)
+        if (!(root["nodes"] is JsonArray nodes))
             return dialogue;
-        foreach (JSONNode n in nodes.Children)
+        foreach (JsonNode n in nodes)
         {
             var node = new VIDE_Node();
-            node.id = n["id"] != null ? n["id"].AsInt : dialogue.nodes.Count;
-            node.isPlayer = n["isPlayer"] != null && n["isPlayer"].AsBool;
-            node.tag = Str(n["tag"], "");
-            node.next = n["next"] != null ? n["next"].AsInt : -1;
-            node.pause = n["pause"] != null && n["pause"].AsBool;
+            node.id = Int(n["id"], dialogue.nodes.Count);
+            node.isPlayer = n["isPlayer"]?.GetValueKind() == JsonValueKind.True;
+            node.tag = Str(n["tag"]);
+            node.next = Int(n["next"], -1);
+            node.pause = n["pause"]?.GetValueKind() == JsonValueKind.True;
 
-            if (n["comments"] != null)
+            if (n["comments"] is JsonArray comments)
             {
-                foreach (JSONNode c in n["comments"].Children)
+                foreach (JsonNode c in comments)
                 {
                     var comment = new VIDE_Comment();
-                    if (c.IsObject)
+                    if (c is JsonObject)
                     {
-                        comment.text = Str(c["text"], "");
-                        comment.next = c["next"] != null ? c["next"].AsInt : -1;
+                        comment.text = Str(c["text"]);
+                        comment.next = Int(c["next"], -1);
                     }
                     else
                     {
-                        comment.text = c.Value;
+                        comment.text = Str(c);
                     }
                     node.comments.Add(comment);
                 }
             }
 
-            JSONNode vars = n["extraVars"];
-            if (vars != null)
+            if (n["extraVars"] is JsonObject vars)
             {
-                foreach (string key in vars.Keys)
+                foreach (var pair in vars)
                 {
-                    JSONNode v = vars[key];
-                    if (v.IsNumber) node.extraVars[key] = v.AsFloat;
-                    else if (v.IsBoolean) node.extraVars[key] = v.AsBool;
-                    else node.extraVars[key] = v.Value;
+                    JsonValueKind? kind = pair.Value?.GetValueKind();
+                    if (kind == JsonValueKind.Number) node.extraVars[pair.Key] = pair.Value.GetValue<float>();
+                    else if (kind == JsonValueKind.True || kind == JsonValueKind.False) node.extraVars[pair.Key] = kind == JsonValueKind.True;
+                    else node.extraVars[pair.Key] = Str(pair.Value);
                 }
             }
             dialogue.nodes.Add(node);
@@ -134,8 +131,13 @@ public class VIDE_Dialogue
         return dialogue;
     }
 
-    static string Str(JSONNode node, string fallback)
+    static string Str(JsonNode node)
     {
-        return node != null && !node.IsNull ? node.Value : fallback;
+        return node == null ? "" : node.GetValueKind() == JsonValueKind.String ? node.GetValue<string>() : node.ToJsonString();
+    }
+
+    static int Int(JsonNode node, int fallback)
+    {
+        return node?.GetValueKind() == JsonValueKind.Number ? (int)node.GetValue<double>() : fallback;
     }
 }

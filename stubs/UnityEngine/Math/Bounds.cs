@@ -30,9 +30,6 @@ namespace UnityEngine
         public bool Intersects(Bounds bounds)
             => min.x <= bounds.max.x && max.x >= bounds.min.x && min.y <= bounds.max.y && max.y >= bounds.min.y && min.z <= bounds.max.z && max.z >= bounds.min.z;
 
-        public static bool operator ==(Bounds lhs, Bounds rhs) => lhs.center == rhs.center && lhs.extents == rhs.extents;
-        public static bool operator !=(Bounds lhs, Bounds rhs) => !(lhs == rhs);
-
         public override bool Equals(object other) => other is Bounds b && Equals(b);
         public bool Equals(Bounds other) => center.Equals(other.center) && extents.Equals(other.extents);
         public override int GetHashCode() => center.GetHashCode() ^ (extents.GetHashCode() << 2);

@@ -20,7 +20,6 @@ namespace UnityEngine
         public static Color black => new Color(0F, 0F, 0F, 1F);
         public static Color cyan => new Color(0F, 1F, 1F, 1F);
         public static Color gray => new Color(.5F, .5F, .5F, 1F);
-        public static Color clear => new Color(0F, 0F, 0F, 0F);
 
         public static Color Lerp(Color a, Color b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
         public static Color LerpUnclamped(Color a, Color b, float t)
@@ -30,9 +29,6 @@ namespace UnityEngine
         public static Color operator -(Color a, Color b) => new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a);
         public static Color operator *(Color a, float b) => new Color(a.r * b, a.g * b, a.b * b, a.a * b);
         public static Color operator /(Color a, float b) => new Color(a.r / b, a.g / b, a.b / b, a.a / b);
-
-        public static bool operator ==(Color lhs, Color rhs) => (Vector4)lhs == (Vector4)rhs;
-        public static bool operator !=(Color lhs, Color rhs) => !(lhs == rhs);
 
         public static implicit operator Vector4(Color c) => new Vector4(c.r, c.g, c.b, c.a);
 

@@ -40,8 +40,6 @@ namespace UnityEngine
             }
         }
 
-        public void Set(float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
-
         public static Vector3 zero => new Vector3(0F, 0F, 0F);
         public static Vector3 one => new Vector3(1F, 1F, 1F);
         public static Vector3 up => new Vector3(0F, 1F, 0F);
@@ -133,7 +131,6 @@ namespace UnityEngine
         }
 
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-        public void Scale(Vector3 scale) { x *= scale.x; y *= scale.y; z *= scale.z; }
 
         public static Vector3 Project(Vector3 vector, Vector3 onNormal)
         {

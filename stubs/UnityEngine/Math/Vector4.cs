@@ -6,29 +6,12 @@ namespace UnityEngine
 {
     public partial struct Vector4 : IEquatable<Vector4>, IFormattable
     {
-        public const float kEpsilon = 0.00001F;
-
         public float x;
         public float y;
         public float z;
         public float w;
 
         public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-
-        public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
-
-        public static Vector4 one => new Vector4(1F, 1F, 1F, 1F);
-
-        public float sqrMagnitude => Dot(this, this);
-
-        public static float Dot(Vector4 a, Vector4 b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-
-        public static Vector4 Scale(Vector4 a, Vector4 b) => new Vector4(a.x * b.x, a.y * b.y, a.z * b.z, a.w * b.w);
-
-        public static Vector4 operator -(Vector4 a, Vector4 b) => new Vector4(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w);
-
-        public static bool operator ==(Vector4 lhs, Vector4 rhs) => (lhs - rhs).sqrMagnitude < kEpsilon * kEpsilon;
-        public static bool operator !=(Vector4 lhs, Vector4 rhs) => !(lhs == rhs);
 
         public override bool Equals(object other) => other is Vector4 v && Equals(v);
         public bool Equals(Vector4 other) => x == other.x && y == other.y && z == other.z && w == other.w;
