@@ -106,7 +106,6 @@ namespace Cinemachine
 
         public CinemachineBlend ActiveBlend { get; private set; }
 
-        public bool IsBlending { get { return ActiveBlend != null; } }
 
         // Highest priority wins; among equals, the one enabled last.
         public ICinemachineCamera ActiveVirtualCamera

@@ -16,7 +16,6 @@ namespace DG.Tweening
             if (instance == null)
             {
                 var go = new GameObject("[DOTween]");
-                go.hideFlags = HideFlags.HideInHierarchy;
                 DontDestroyOnLoad(go);
                 instance = go.AddComponent<DOTweenComponent>();
             }

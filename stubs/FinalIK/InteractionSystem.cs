@@ -55,11 +55,6 @@ namespace RootMotion.FinalIK
 
         private readonly Dictionary<FullBodyBipedEffector, Running> running = new Dictionary<FullBodyBipedEffector, Running>();
 
-        public bool IsInInteraction(FullBodyBipedEffector effectorType)
-        {
-            return running.ContainsKey(effectorType);
-        }
-
         public bool StartInteraction(FullBodyBipedEffector effectorType, InteractionObject interactionObject, bool interrupt)
         {
             if (interactionObject == null)

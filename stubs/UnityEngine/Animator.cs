@@ -23,7 +23,6 @@ namespace UnityEngine
         /// <summary>Seconds. Settable here: Unity reads it from the clip's curves.</summary>
         public float length { get; set; } = 1f;
         public AnimationEvent[] events { get { return eventList.ToArray(); } set { eventList.Clear(); eventList.AddRange(value); } }
-        public void AddEvent(AnimationEvent evt) { eventList.Add(evt); }
     }
 
     public abstract partial class StateMachineBehaviour : ScriptableObject
@@ -112,7 +111,6 @@ namespace UnityEngine
         }
 
         internal virtual RuntimeAnimatorController Definition { get { return this; } }
-        internal virtual AnimationClip Resolve(AnimationClip clip) { return clip; }
 
         internal IEnumerable<StateMachineBehaviour> AllBehaviours()
         {
@@ -129,26 +127,13 @@ namespace UnityEngine
 
     public partial class AnimatorOverrideController : RuntimeAnimatorController
     {
-        readonly Dictionary<AnimationClip, AnimationClip> overrides = new Dictionary<AnimationClip, AnimationClip>();
-
         public AnimatorOverrideController(RuntimeAnimatorController controller) { runtimeAnimatorController = controller; }
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
-        public AnimationClip this[AnimationClip clip]
-        {
-            get { return clip != null && overrides.TryGetValue(clip, out var o) ? o : null; }
-            set { if (value == null) overrides.Remove(clip); else overrides[clip] = value; }
-        }
-
         internal override RuntimeAnimatorController Definition
         {
             get { return runtimeAnimatorController != null ? runtimeAnimatorController.Definition : this; }
-        }
-        internal override AnimationClip Resolve(AnimationClip clip)
-        {
-            if (clip != null && overrides.TryGetValue(clip, out var o)) return o;
-            return runtimeAnimatorController != null ? runtimeAnimatorController.Resolve(clip) : clip;
         }
     }
 
@@ -247,8 +232,7 @@ namespace UnityEngine
             return template != null ? (T)Instance(template) : null;
         }
 
-        AnimationClip ClipOf(RuntimeAnimatorController.State s) { return s.clip != null ? controller.Resolve(s.clip) : null; }
-        float LengthOf(RuntimeAnimatorController.State s) { var c = ClipOf(s); return c != null ? c.length : s.length; }
+        float LengthOf(RuntimeAnimatorController.State s) { return s.clip != null ? s.clip.length : s.length; }
 
         AnimatorStateInfo Info(Layer l)
         {
@@ -337,7 +321,7 @@ namespace UnityEngine
 
         void FireEvents(Layer l, float to)
         {
-            var clip = ClipOf(l.state);
+            var clip = l.state.clip;
             float from = l.eventsDone;
             l.eventsDone = to;
             if (clip == null || clip.length <= 0 || to <= from) return;

@@ -8,12 +8,6 @@ namespace UnityEngine
     public partial class AudioClip : Object
     {
         public float length { get; set; } = 1f;
-        public int frequency { get; set; } = 44100;
-        public int channels { get; set; } = 1;
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            return new AudioClip { name = name, frequency = frequency, channels = channels, length = (float)lengthSamples / frequency };
-        }
     }
 
     public partial class AudioSource : Behaviour

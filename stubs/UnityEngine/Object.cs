@@ -9,8 +9,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
     public partial class Object
     {
         static int nextId = 1;
@@ -21,7 +19,6 @@ namespace UnityEngine
         public string name { get { return NameOf(); } set { SetName(value); } }
         internal virtual string NameOf() { return objectName; }
         internal virtual void SetName(string value) { objectName = value ?? ""; }
-        public HideFlags hideFlags { get; set; }
         public int GetInstanceID() { return instanceId; }
         public override int GetHashCode() { return instanceId; }
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }

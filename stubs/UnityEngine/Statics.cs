@@ -167,7 +167,6 @@ namespace UnityEngine
         static int level = 2;
         public static string[] names { get; } = { "Low", "Medium", "High" };
         public static int vSyncCount { get; set; } = 1;
-        public static int GetQualityLevel() { return level; }
         public static void SetQualityLevel(int index) { level = Mathf.Clamp(index, 0, names.Length - 1); }
     }
 
