@@ -292,9 +292,7 @@ namespace UnityEngine
                 after.y = top.Value - offset;
                 if (v.y < 0) v.y = 0;
                 // Ground friction (Unity's default 0.6): the speed along the ground that nothing drives any more dies away.
-                Vector3 flat = new Vector3(v.x, 0, v.z);
-                float speed = flat.magnitude, drop = Friction * -gravity.y * dt;
-                flat = speed > drop ? flat * ((speed - drop) / speed) : Vector3.zero;
+                Vector3 flat = Vector3.MoveTowards(new Vector3(v.x, 0, v.z), Vector3.zero, Friction * -gravity.y * dt);
                 v = new Vector3(flat.x, v.y, flat.z);
             }
             rb.velocity = v;

@@ -164,10 +164,10 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        static int level = 2;
         public static string[] names { get; } = { "Low", "Medium", "High" };
         public static int vSyncCount { get; set; } = 1;
-        public static void SetQualityLevel(int index) { level = Mathf.Clamp(index, 0, names.Length - 1); }
+        // Nothing is drawn, so the level changes nothing.
+        public static void SetQualityLevel(int index) { }
     }
 
     public partial class AudioListener : Behaviour
