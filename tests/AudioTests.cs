@@ -246,7 +246,7 @@ public class AudioTests
             var onMove = rolling.AddComponent<SoundOnMove>();
             onMove.rigidbodiesToWatch = new[] { body };
             var dust = new GameObject("Dust").AddComponent<ParticleSystem>();
-            dust.Stop();
+            dust.Stop(true);
             var particles = dust.gameObject.AddComponent<ParticlesOnMove>();
             particles.rigidbodiesToWatch = new[] { body };
             particles.particlesToTrigger = new[] { dust };

@@ -12,20 +12,22 @@ public class MenuTests
         {
             Db.Query(s, "UPDATE Settings SET SettingValue = '14' WHERE SettingName = 'Resolution'");
             Db.Query(s, "UPDATE Settings SET SettingValue = '2' WHERE SettingName = 'ScreenMode'");
-            Db.Query(s, "UPDATE Settings SET SettingValue = '1' WHERE SettingName = 'Quality'");
+            Db.Query(s, "UPDATE Settings SET SettingValue = '0' WHERE SettingName = 'Quality'");
             Db.Query(s, "UPDATE Settings SET SettingValue = '0' WHERE SettingName = 'Sound'");
+            Db.Query(s, "UPDATE Settings SET SettingValue = '0' WHERE SettingName = 'Language'");
             AudioListener.volume = 1;
             s.Start();
             Assert.Equal("menu_gui", s.Scene);
-            Assert.Equal("New game", s.Text("NewGameText"));
+            Assert.Equal("Nowa gra", s.Text("NewGameText"));
             Assert.Equal((1280, 720), (Screen.width, Screen.height));
             Assert.Equal(FullScreenMode.Windowed, Screen.fullScreenMode);
             Assert.Equal(0f, AudioListener.volume);
             s.Run("click Options");
             Assert.Equal(14f, s.Find<Slider>("ResolutionSlider").value);
             Assert.Equal(2f, s.Find<Slider>("ScreenModeSlider").value);
-            Assert.Equal(QualitySettings.names[1], s.Text("QualityValue"));
-            Assert.Equal("Windowed", s.Text("ScreenModeValue"));
+            Assert.Equal(QualitySettings.names[0], s.Text("QualityValue"));
+            Assert.Equal("Polski", s.Text("LanguageValue"));
+            Assert.Equal("W oknie", s.Text("ScreenModeValue"));
             s.Run("click Back");
             Assert.NotNull(GameObject.Find("ContinueTextOff"));
             Assert.Null(GameObject.Find("ContinueTextOn"));

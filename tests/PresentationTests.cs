@@ -289,7 +289,7 @@ public class PresentationTests
         {
             var light = new GameObject("Lamp").AddComponent<Light>();
             var sparks = new GameObject("Sparks").AddComponent<ParticleSystem>();
-            sparks.Stop();
+            sparks.Stop(true);
             var main = sparks.main;
             main.loop = false;
             main.duration = 1f;

@@ -46,8 +46,12 @@ static class MenuScene
         var resolutionValue = Ui.Text("ResolutionValue", optionsPanel);
         var quality = Ui.Slider("QualitySlider", optionsPanel, 0, 2, v => loader.CheckSelectedQuality());
         var qualityLabel = Ui.Text("QualityLabel", optionsPanel);
-        var qualityValue = Ui.Text("QualityValue", optionsPanel);
-        var language = Ui.Slider("LanguageSlider", optionsPanel, 0, 9, v => loader.CheckSelectedLanguage());
+        // A slider's value label shows the value the slider starts at.
+        var qualityValue = Ui.Text("QualityValue", optionsPanel, QualitySettings.names[(int)quality.value]);
+        // The language slider stands at 1, English, the language the localization library starts in.
+        var language = Ui.Slider("LanguageSlider", optionsPanel, 0, 9, null);
+        language.value = 1;
+        language.onValueChanged.AddListener(v => loader.CheckSelectedLanguage());
         var languageLabel = Ui.Text("LanguageLabel", optionsPanel);
         var languageValue = Ui.Text("LanguageValue", optionsPanel);
         var voices = Ui.Slider("VoicesSlider", optionsPanel, 0, 1, v => loader.CheckSelectedVoices());

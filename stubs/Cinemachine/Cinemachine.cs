@@ -32,8 +32,6 @@ namespace Cinemachine
         public int m_Priority = 10;
 
         public int Priority { get { return m_Priority; } set { m_Priority = value; } }
-        public abstract Transform LookAt { get; set; }
-        public abstract Transform Follow { get; set; }
         public GameObject VirtualCameraGameObject { get { return this == null ? null : gameObject; } }
         public bool PreviousStateInvalid { get; set; }
 
@@ -54,8 +52,8 @@ namespace Cinemachine
         public Transform m_LookAt;
         public Transform m_Follow;
 
-        public override Transform LookAt { get { return m_LookAt; } set { m_LookAt = value; } }
-        public override Transform Follow { get { return m_Follow; } set { m_Follow = value; } }
+        public Transform LookAt { get { return m_LookAt; } set { m_LookAt = value; } }
+        public Transform Follow { get { return m_Follow; } set { m_Follow = value; } }
 
         public T GetCinemachineComponent<T>() where T : CinemachineComponentBase
         {
@@ -105,7 +103,6 @@ namespace Cinemachine
         private ICinemachineCamera activeCamera;
 
         public CinemachineBlend ActiveBlend { get; private set; }
-
 
         // Highest priority wins; among equals, the one enabled last.
         public ICinemachineCamera ActiveVirtualCamera

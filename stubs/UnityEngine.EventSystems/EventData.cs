@@ -4,7 +4,6 @@ namespace UnityEngine.EventSystems
 {
     public abstract class AbstractEventData
     {
-        public virtual void Reset() { }
     }
 
     public class BaseEventData : AbstractEventData

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Component, Behaviour and MonoBehaviour (coroutines, Invoke),
+// Stand-in for the Unity engine: Component, Behaviour and MonoBehaviour (coroutines),
 // with the lifecycle messages called by the frame loop in Engine.cs.
 using System;
 using System.Collections;

@@ -51,6 +51,12 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             if (type == typeof(Transform)) return transform;
+            // One Rigidbody an object, as in Unity: a second is refused with an error.
+            if (typeof(Rigidbody).IsAssignableFrom(type) && GetComponent(typeof(Rigidbody)) != null)
+            {
+                Debug.LogError("The component " + type.Name + " can't be added because " + name + " already contains the same component.");
+                return null;
+            }
             Component c = (Component)Activator.CreateInstance(type, true);
             if (c is Transform t)
             {

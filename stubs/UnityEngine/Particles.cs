@@ -23,12 +23,10 @@ namespace UnityEngine
         public float time { get; set; }
         public bool isEmitting { get { return emitting; } }
 
-        public void Play() { Play(true); }
         public void Play(bool withChildren)
         {
             foreach (var ps in Systems(withChildren)) { if (!ps.emitting) ps.time = 0; ps.emitting = true; }
         }
-        public void Stop() { Stop(true); }
         public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior = ParticleSystemStopBehavior.StopEmitting)
         {
             foreach (var ps in Systems(withChildren)) ps.emitting = false;

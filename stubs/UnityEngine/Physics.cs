@@ -87,10 +87,11 @@ namespace UnityEngine
         // Where the last step left the body: a transform found elsewhere was moved since (a teleport).
         internal Vector3 stepPosition;
 
-        // A kinematic body gets there at the next fixed step; any other is put there at once, as in Unity.
+        // A kinematic body gets there at the next fixed step; any other is put there at once, as in Unity,
+        // unless its transform was moved since the last step: that move is synced over it at the step.
         public void MovePosition(Vector3 position)
         {
-            if (!isKinematic) { transform.position = position; return; }
+            if (!isKinematic) { if (transform.position == stepPosition) transform.position = stepPosition = position; return; }
             movePosition = position;
             hasMove = true;
         }

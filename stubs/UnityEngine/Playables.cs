@@ -47,7 +47,6 @@ namespace UnityEngine.Playables
 
     public struct FrameData
     {
-        public float deltaTime { get; internal set; }
     }
 
     public struct PlayableGraph
@@ -146,21 +145,21 @@ namespace UnityEngine.Playables
         {
             if (R.entries == null) return;
             state = PlayState.Paused;
-            PauseClips(0f);
+            PauseClips();
             R.entries = null;
             time = 0;
         }
 
-        void PauseClips(float dt)
+        void PauseClips()
         {
             foreach (var e in R.entries.Where(e => e.active).ToList())
             {
                 e.active = false;
-                e.playable.behaviour?.OnBehaviourPause(e.playable, new FrameData { deltaTime = dt });
+                e.playable.behaviour?.OnBehaviourPause(e.playable, new FrameData());
             }
         }
 
-        void Evaluate(float dt)
+        void Evaluate()
         {
             foreach (var e in R.entries.ToList())
             {
@@ -168,7 +167,7 @@ namespace UnityEngine.Playables
                 bool inside = time >= e.clip.start && time < e.clip.end;
                 if (inside == e.active) continue;
                 e.active = inside;
-                var info = new FrameData { deltaTime = dt };
+                var info = new FrameData();
                 if (inside) e.playable.behaviour?.OnBehaviourPlay(e.playable, info);
                 else e.playable.behaviour?.OnBehaviourPause(e.playable, info);
             }
@@ -197,12 +196,12 @@ namespace UnityEngine.Playables
             double end = duration;
             if (time >= end)
             {
-                if (extrapolationMode == DirectorWrapMode.None) { Evaluate(dt); Stop(); return; }
+                if (extrapolationMode == DirectorWrapMode.None) { Evaluate(); Stop(); return; }
                 if (extrapolationMode == DirectorWrapMode.Hold) time = end;
-                else if (end > 0) { time %= end; PauseClips(dt); }
+                else if (end > 0) { time %= end; PauseClips(); }
                 else time = 0;
             }
-            Evaluate(dt);
+            Evaluate();
         }
     }
 }

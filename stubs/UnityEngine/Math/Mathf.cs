@@ -35,12 +35,6 @@ namespace UnityEngine
             else if (value > max) value = max;
             return value;
         }
-        public static int Clamp(int value, int min, int max)
-        {
-            if (value < min) value = min;
-            else if (value > max) value = max;
-            return value;
-        }
         public static float Clamp01(float value)
         {
             if (value < 0f) return 0f;

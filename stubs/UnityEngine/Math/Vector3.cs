@@ -123,11 +123,12 @@ namespace UnityEngine
             return lhs - Mathf.Min(-delta, clampedDelta);
         }
 
-        // A unit vector orthogonal to n.
+        // A unit vector orthogonal to the unit vector n: the nearest to up (so a level vector turns about the vertical), or
+        // to right when n is near vertical.
         internal static Vector3 OrthoNormal(Vector3 n)
         {
-            Vector3 other = Mathf.Abs(n.x) < 0.9f ? right : up;
-            return Normalize(Cross(n, other));
+            Vector3 other = Mathf.Abs(n.y) < 0.9f ? up : right;
+            return Normalize(other - n * Dot(n, other));
         }
 
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
