@@ -52,7 +52,7 @@ namespace UnityEngine
         {
             if (type == typeof(Transform)) return transform;
             // One Rigidbody an object, as in Unity: a second is refused with an error.
-            if (typeof(Rigidbody).IsAssignableFrom(type) && GetComponent(typeof(Rigidbody)) != null)
+            if (typeof(Rigidbody).IsAssignableFrom(type) && GetComponent<Rigidbody>() != null)
             {
                 Debug.LogError("The component " + type.Name + " can't be added because " + name + " already contains the same component.");
                 return null;
