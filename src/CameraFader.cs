@@ -34,8 +34,8 @@ public class CameraFader : MonoBehaviourSingleton<CameraFader>
 
 	void OnGUI()
 	{
-		// fadeDelay holds an absolute Time.time value; stepping starts only after it.
-		if(isFading && Time.time >= fadeDelay)
+		// fadeDelay holds an absolute Time.time value; stepping starts only after it, once a frame.
+		if(isFading && Time.time >= fadeDelay && Event.current.type == EventType.Repaint)
 		{
 			if(currentScreenOverlayColor.a != targetScreenOverlayColor.a)
 			{

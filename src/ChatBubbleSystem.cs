@@ -134,17 +134,19 @@ public class ChatBubbleSystem : MonoBehaviourSingleton<ChatBubbleSystem>
                         ChatMouthpiece chatMouthpiece = currentMessage.owner.transform.GetComponentInChildren<ChatMouthpiece>();
                         // The last argument is the clip length, or -1 when there is no clip. Apart
                         // from AddMessage, only this callback returns currentMessage to null, so
-                        // the next message waits for it.
+                        // the next message waits for it. The callback ends its own message; a
+                        // newer message that has started since is left playing.
+                        Message message = currentMessage;
                         chatMouthpiece.Speak (Language.Get (currentMessage.l_message, "Speech"), () => 
                         {
                             // The source is looked up again when speech ends, so the one stopped
                             // is whatever the owner carries at that moment.
-                            AudioSource characterSource = currentMessage.owner != null && currentMessage.owner.transform != null ? currentMessage.owner.transform.GetComponent<AudioSource>() : null;
+                            AudioSource characterSource = message.owner != null && message.owner.transform != null ? message.owner.transform.GetComponent<AudioSource>() : null;
 
                             //Fire the OnEnd method
-                            if (currentMessage.OnEnd != null) 
+                            if (message.OnEnd != null) 
                             {
-                                currentMessage.OnEnd();
+                                message.OnEnd();
                             }
 
                             //Stop sound clip
@@ -152,14 +154,15 @@ public class ChatBubbleSystem : MonoBehaviourSingleton<ChatBubbleSystem>
                             {
                                 characterSource.Stop();
                             }
-                            else
+                            else if (currentMessage == message)
                             {
                                 audioSource.Stop();
                             }
 
                             //Go to next message
 
-                            currentMessage = null;
+                            if (currentMessage == message)
+                                currentMessage = null;
                         }, currentMessage.clip != null ? currentMessage.clip.length : -1);
                     }
                     //If there is no transform, then there is a problem!

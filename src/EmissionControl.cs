@@ -25,6 +25,7 @@ public class EmissionControl : MonoBehaviour
             _isAlarm = value;
             if (_isAlarm && !_isTween)
             {
+                _isTween = true;
                 _isOn = !_isOn;
                 if (startAtRandomValue) material.SetFloat("_EmissionStrength", UnityEngine.Random.value * (onEmission - offEmission) + offEmission);
                 material.DOFloat(!_isOn ? offEmission : onEmission, "_EmissionStrength", !_isOn ? offTime : onTime).OnComplete(OnEnd);

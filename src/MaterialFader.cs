@@ -76,6 +76,7 @@ public class MaterialFader : MonoBehaviour {
 
             isFadedIn = false;
             shouldFadeIn = false;
+            fade = 0;
 
             foreach ( GameObject g in objectsToFade ) {
 

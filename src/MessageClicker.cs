@@ -6,6 +6,7 @@ public class MessageClicker : MonoBehaviour
 {
     Image image;
     Sequence s;
+    Tweener fadeIn;
 
     public float fadeInTime = 0.165f;
     public float pulseTime = 0.33f;
@@ -22,7 +23,7 @@ public class MessageClicker : MonoBehaviour
 
         // Fades in from 0 to maxPulseAlpha, then pulses down to minPulseAlpha and back. One full
         // pulse takes pulseTime.
-        image.DOFade(maxPulseAlpha, fadeInTime).OnComplete(() =>
+        fadeIn = image.DOFade(maxPulseAlpha, fadeInTime).OnComplete(() =>
         {
             s = DOTween.Sequence();
             s.Append(image.DOFade(minPulseAlpha, pulseTime / 2));
@@ -32,8 +33,11 @@ public class MessageClicker : MonoBehaviour
         });
     }
 
+    // The pulse loops forever, so it is killed rather than completed.
     void OnDisable()
     {
-        s.Complete();
+        fadeIn.Kill();
+        if (s != null)
+            s.Kill();
     }
 }

@@ -20,4 +20,9 @@ public class SimpleSSAA : MonoBehaviour
         ssaaRenderer.renderMaterial.SetTexture("_MainTex", rt);
     }
 
+    public void OnDestroy()
+    {
+        Destroy(rt);
+    }
+
 }

@@ -251,6 +251,13 @@ public class PresentationTests
             screen.gameObject.AddComponent<FrameAnimation>().frames = frames;
             var face = Part<SkinnedMeshRenderer>("Face");
             face.gameObject.AddComponent<BlinkScript>().skinnedMesh = face;
+            var ghostPart = Part<MeshRenderer>("Ghost", glow);
+            var ghostFader = new GameObject("GhostFader");
+            ghostFader.SetActive(false);
+            var ghost = ghostFader.AddComponent<MaterialFader>();
+            ghost.startFadedOut = true;
+            ghost.objectsToFade = new[] { ghostPart.gameObject };
+            ghostFader.SetActive(true);
 
             fader.FadeOut();
             s.Run("wait 0.5");
@@ -265,14 +272,19 @@ public class PresentationTests
             Assert.Same(frames[(shown + 1) % 4], projector.material.GetTexture("_ShadowTex"));
 
             fader.FadeIn();
+            ghost.FadeIn();
             emission.SetOn(false);
             emission.ToggleColor();
             float closed = 0;
+            bool ghostHalfway = false;
             for (int i = 0; i < 180; i++)
             {
                 s.Run("wait 0.05");
                 closed = Mathf.Max(closed, face.GetBlendShapeWeight(0));
+                ghostHalfway |= ghostPart.material.GetFloat("_Fade") > 0.1f && ghostPart.material.GetFloat("_Fade") < 0.9f;
             }
+            Assert.True(ghostHalfway);
+            Assert.Equal(1f, ghostPart.material.GetFloat("_Fade"));
             Assert.Equal(1f, fadedPart.material.GetFloat("_Fade"));
             Assert.Equal("RetroAA/Standard", fadedPart.material.shader.name);
             Assert.Equal(0f, lamp.material.GetFloat("_EmissionStrength"));

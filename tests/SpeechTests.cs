@@ -83,7 +83,9 @@ public class SpeechTests
         {
             Sheet(s, "Speech", "HELLO", "Hello there");
             Sheet(s, "Speech", "BYE", "Bye");
+            Sheet(s, "Speech", "LATER", "See you later");
             Voice(s, "HELLO", 2f);
+            Voice(s, "LATER", 3f);
             NewGame(s);
             var anna = Speaker("Anna");
             var eyes = anna.transform.GetComponent<RandomEyes3D>();
@@ -121,6 +123,18 @@ public class SpeechTests
             Assert.Equal("Bye", me.transform.GetComponentInChildren<ChatMouthpiece>().CurrentText);
             s.Run("wait 1.5");
             Assert.False(Running(line));
+
+            // Anna's line ends while Ben's, said after it, goes on.
+            var ben = Speaker("Ben");
+            hello = Trigger(Say(anna, "HELLO"));
+            s.Run("wait 0.5");
+            var later = Trigger(Say(ben, "LATER"));
+            s.Run("wait 1.6");
+            Assert.False(Running(hello));
+            Assert.True(Running(later));
+            Assert.True(ben.transform.GetComponent<AudioSource>().isPlaying);
+            s.Run("wait 1.5");
+            Assert.False(Running(later));
         }
     }
 
@@ -156,6 +170,16 @@ public class SpeechTests
             Assert.InRange(pulse.color.a, 0.45f, 0.5f);
             s.Run("wait 0.15");
             Assert.InRange(pulse.color.a, 0.75f, 0.8f);
+
+            // Hidden, a clicker stops pulsing, and one hidden while it fades in stops fading.
+            var fresh = new GameObject("Clicker").AddComponent<Image>();
+            fresh.gameObject.AddComponent<MessageClicker>();
+            s.Run("wait 0.05");
+            bubble.gameObject.SetActive(false);
+            fresh.gameObject.SetActive(false);
+            var hidden = (pulse.color.a, fresh.color.a);
+            s.Run("wait 0.3");
+            Assert.Equal(hidden, (pulse.color.a, fresh.color.a));
         }
     }
 

@@ -137,7 +137,7 @@ namespace CamSwap
 
         /// <summary>
         /// Assumes percents rise along the points. Vector3.Lerp clamps, so a percent below the
-        /// first point's value returns the first point.
+        /// first point's value returns the first point, and one above the last point's value the last point.
         /// </summary>
         public Vector3 GetPositionAt(float percent)
         {
@@ -149,7 +149,7 @@ namespace CamSwap
                     return transform.TransformPoint(Vector3.Lerp(points[i].position, points[i + 1].position, normalized));
                 }
             }
-            return transform.TransformPoint(points[1].position);
+            return transform.TransformPoint(points[points.Count - 1].position);
         }
 
         public Vector3 GetPositionAt(Vector3 point)

@@ -435,14 +435,17 @@ namespace SelveFen
             StopAllAmbient(isFade, fadeTime);
 
             // Every slot is now fading out but still playing. A saved clip that is still audible
-            // is therefore found by PlayAmbient and faded back in, not restarted, while the others
-            // take a silent or fading-out slot. Running StopAllAmbient after this loop would undo
-            // these fade-ins.
-            for (int i = 0; i < sourceBackground.Length; i++)
+            // is therefore found by PlayAmbient and faded back in, not restarted; these go first,
+            // then the others take a silent or fading-out slot. Running StopAllAmbient after this
+            // loop would undo these fade-ins.
+            for (int pass = 0; pass < 2; pass++)
             {
-                if (savedBackground[i] != null)
+                for (int i = 0; i < sourceBackground.Length; i++)
                 {
-                    PlayAmbient(savedBackground[i], savedBackgroundVolume[i], isFade, fadeTime);
+                    if (savedBackground[i] != null && System.Array.Exists(sourceBackground, source => source.clip == savedBackground[i] && source.isPlaying) == (pass == 0))
+                    {
+                        PlayAmbient(savedBackground[i], savedBackgroundVolume[i], isFade, fadeTime);
+                    }
                 }
             }
         }

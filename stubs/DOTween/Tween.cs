@@ -206,6 +206,12 @@ namespace DG.Tweening
         }
     }
 
+    public static class TweenExtensions
+    {
+        // Stops the tween where it is; its OnComplete is not called.
+        public static void Kill(this Tween t) { t.Kill(); }
+    }
+
     public static class TweenSettingsExtensions
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.easeType = ease; return t; }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: assets and rendering components (textures, shaders, materials,
 // renderers, blend shapes, camera, light, gizmos, IMGUI). Values are stored; nothing is drawn.
-// IMGUI buttons are "clicked" by the host through GUI.Click and listed by GUI.Drawn.
+// IMGUI buttons are "clicked" by the host through GUI.Click (true in the MouseUp event) and listed by GUI.Drawn.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -155,6 +155,12 @@ namespace UnityEngine
     }
     public class GUIStyleState { public Texture2D background; }
     public sealed class GUILayoutOption { }
+    public enum EventType { MouseUp = 1, Repaint = 7, Layout = 8 }
+    public class Event
+    {
+        public static Event current { get; internal set; }
+        public EventType type { get; internal set; }
+    }
 
     public static class GUI
     {
@@ -165,12 +171,12 @@ namespace UnityEngine
         public static readonly List<string> Drawn = new List<string>();
         internal static readonly List<string> drawing = new List<string>();
         internal static void EndFrame() { Drawn.Clear(); Drawn.AddRange(drawing); drawing.Clear(); Click = null; Slide = null; }
-        internal static bool Button(string text) { drawing.Add("[" + text + "]"); return text == Click; }
+        internal static bool Button(string text) { drawing.Add("[" + text + "]"); return text == Click && Event.current.type == EventType.MouseUp; }
         internal static float Slider(float value, float leftValue, float rightValue)
         {
             string label = drawing.Count > 0 ? drawing[drawing.Count - 1] : "";
             drawing.Add("<" + label + ">");
-            return label == Slide ? Mathf.Clamp(SlideValue, Mathf.Min(leftValue, rightValue), Mathf.Max(leftValue, rightValue)) : value;
+            return label == Slide && Event.current.type == EventType.MouseUp ? Mathf.Clamp(SlideValue, Mathf.Min(leftValue, rightValue), Mathf.Max(leftValue, rightValue)) : value;
         }
 
         public static int depth { get; set; }

@@ -402,7 +402,13 @@ namespace UnityEngine
             TickCoroutines(false);
             Animating?.Invoke();
             CallAll(Running().Where(c => c.started).ToList(), "LateUpdate");
-            CallAll(Running().Where(c => c.started).ToList(), "OnGUI");
+            // OnGUI runs once an event: layout, the host's click or slide, then repaint.
+            foreach (var type in GUI.Click != null || GUI.Slide != null ? new[] { EventType.Layout, EventType.MouseUp, EventType.Repaint } : new[] { EventType.Layout, EventType.Repaint })
+            {
+                Event.current = new Event { type = type };
+                GUI.drawing.Clear();
+                CallAll(Running().Where(c => c.started).ToList(), "OnGUI");
+            }
             GUI.EndFrame();
             TickCoroutines(true);
             foreach (var d in destroyQueue.ToList())
