@@ -126,6 +126,12 @@ public class ActionTests
             player.transform.position = Vector3.zero;
             s.Run("wait 0.1");
             Assert.True(Get(global, "Left"));
+            // Its actions are for the character alone: with a follower they do not start.
+            player.characterObject.SetFollower(Asset<InteractiveObjectCharacter>("Follower"));
+            DataStorage.Instance.SetCondition(global, "Entered", false);
+            player.transform.position = new Vector3(10, 0, 0);
+            s.Run("wait 0.1");
+            Assert.False(Get(global, "Entered"));
         }
     }
 

@@ -653,6 +653,9 @@ public class PlayerTests
             Assert.Equal("FadeOut Lever", PromptState(lever));
             Assert.Equal("FadeIn Box", PromptState(box));
             Assert.Equal("Select Door", PromptState(door));
+            box.isActive = false;
+            s.Run("wait 0.1");
+            Assert.Equal("FadeOut Box", PromptState(box));
             PlayerObject.TeleportTo(new Vector3(8.5f, 0, 0));
             s.Run("wait 0.1");
             Assert.Equal("Deselect Door", PromptState(door));

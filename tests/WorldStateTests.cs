@@ -169,6 +169,11 @@ public class WorldStateTests
             Assert.False(door.gameObject.activeSelf);
             Run(s, Set(global, "B", Option.False));
             Assert.True(door.gameObject.activeSelf);
+            // Another object with the same id sets the same state.
+            var twin = Global("B");
+            twin.id = global.id;
+            Run(s, Set(twin, "B"));
+            Assert.False(door.gameObject.activeSelf);
 
             var hotspotObject = (InteractiveObjectHotspot)hotspot.GetInteractiveObject();
             Assert.True(hotspotObject.isActive);
@@ -216,10 +221,10 @@ public class WorldStateTests
             Engine.Build(() =>
             {
                 hotspot = new GameObject("Hotspot").AddComponent<InteractiveEntityHotspot>();
-                hotspot.GetInteractiveObject();
                 Unset(hotspot.GetComponent<ConditionalHotspotDisabler>());
             });
             var hotspotObject = (InteractiveObjectHotspot)hotspot.GetInteractiveObject();
+            Assert.True(hotspotObject.isActive);
             Run(s, Step<SubActionSetHotspotEnabled>(x => { x.hotspotObject = hotspot.gameObject; x.enabledType = SubActionSetHotspotEnabled.EnabledType.Disable; }));
             Assert.False(hotspotObject.isActive);
             Run(s, Step<SubActionSetHotspotEnabled>(x => x.hotspotObject = hotspot.gameObject));

@@ -65,9 +65,7 @@ namespace SelveFen
                 if ((characterType == CharacterType.Player && character == InteractiveSystem.playerEntity.GetInteractiveObject()) ||
                 characterType == CharacterType.Chosen && character == chosenCharacter || characterType == CharacterType.Anyone && character != null)
                 {
-                    // With followerType Alone this passes whatever follower is given.
-                    if (followerType == FollowerType.Alone ||
-                    followerType == FollowerType.ChosenFollower && follower == chosenFollower ||
+                    if (followerType == FollowerType.ChosenFollower && follower == chosenFollower ||
                     followerType == FollowerType.Anyone && follower != null || followerType == FollowerType.Alone && follower == null)
                     {
                         return true;

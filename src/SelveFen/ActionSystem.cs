@@ -15,7 +15,7 @@ namespace SelveFen
 		private List<int> currentSubActionsIndex = new List<int>();
 		private List<int> currentIdents = new List<int>();
 		/// <summary>
-		/// Steps started from Update. Each gets Update every frame until it reports ended.
+		/// Steps started so far. Each gets Update every frame until it reports ended.
 		/// </summary>
 		private List<SubAction> processedSubActions = new List<SubAction>();
 		private List<List<SubAction>> currentSubActions = new List<List<SubAction>>();

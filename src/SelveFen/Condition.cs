@@ -43,7 +43,7 @@ namespace SelveFen
                 return false;
             }
 
-            if (o as Condition == null)
+            if (!(o is Condition))
             {
                 return false;
             }

@@ -37,9 +37,9 @@ namespace SelveFen
         {
             Debug.Log("Condition check on " + name);
 
-            // Matching uses Condition == on names plus the parent, so the bool value does not
-            // affect it.
-            if (condition == conditionReference.condition && parent == conditionReference.parent)
+            // Matching uses Condition == on names plus the parent's id, so the bool value
+            // does not affect it.
+            if (condition == conditionReference.condition && parent.id == conditionReference.parent.id)
             {
                 bool check = isNegated ? !condition.condition : condition.condition;
 
@@ -66,7 +66,7 @@ namespace SelveFen
 
                 Debug.Log("Primary set enabled to " + check + " on " + name);
             }
-            else if (condition == secondaryReference.condition && parent == secondaryReference.parent)
+            else if (condition == secondaryReference.condition && parent.id == secondaryReference.parent.id)
             {
                 bool check = secondaryIsNegated ? !condition.condition : condition.condition;
 

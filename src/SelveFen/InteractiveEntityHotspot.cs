@@ -25,6 +25,7 @@ namespace SelveFen
 
         public void OnEnable()
         {
+            GetInteractiveObject();
             hotspotObject.isActive = true;
         }
 

@@ -63,6 +63,7 @@ namespace SelveFen {
 
         public void RemoveEntity ( InteractiveObjectHotspot entity ) {
             entities.Remove( entity );
+            if ( entitiesInRange.Remove( entity ) && OnEntityExitDisplayRange != null ) OnEntityExitDisplayRange( entity );
         }
 
         /// <summary>

@@ -42,7 +42,7 @@ namespace SelveFen
                 return false;
             }
 
-            if (o as Value == null)
+            if (!(o is Value))
             {
                 return false;
             }
