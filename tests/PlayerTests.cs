@@ -283,6 +283,10 @@ public class PlayerTests
             Assert.True(seconds > 0.1f);
             Near(Vector3.left, Player.transform.forward, 0.01f);
             Assert.Equal(Vector3.zero, Player.transform.position);
+            // A target that is neither a hotspot nor a GameObject turns to targetPosition; no movable ends at once.
+            Run(s, Action(Step<SubActionRotateTo>(r => { r.movableObject = PlayerObject; r.targetObject = new GameObject("Mark").transform; r.targetPosition = new Vector3(3, 1, 0); }),
+                Step<SubActionRotateTo>()));
+            Near(Vector3.right, Player.transform.forward, 0.01f);
         }
     }
 
@@ -322,6 +326,15 @@ public class PlayerTests
             s.Run("wait 1.1");
             Assert.Equal(new Vector3(2, 0, 0), box.transform.position);
             Assert.False(ActionSystem.Instance.IsAction(action));
+            // Instant, with rotation: the angle is set, not added; a target that is not a GameObject gives targetPosition.
+            box.transform.eulerAngles = new Vector3(0, 30, 0);
+            ActionSystem.Instance.Trigger(Action(Step<SubActionSimpleMove>(m =>
+            {
+                m.movableObject = box; m.isInstant = m.withRotate = true; m.targetRotate = new Vector3(0, 90, 0);
+                m.targetObject = new GameObject("Mark").transform; m.targetPosition = Vector3.forward;
+            })));
+            Assert.Equal(Vector3.forward, box.transform.position);
+            Assert.Equal(90f, box.transform.eulerAngles.y, 2);
         }
     }
 
@@ -567,6 +580,15 @@ public class PlayerTests
             Assert.True(ActionSystem.Instance.IsAction(action));
             s.Run("wait 0.6");
             Assert.False(ActionSystem.Instance.IsAction(action));
+            // A chosen NPC whose hand is still busy: the stop raised as its next interaction starts ends the step.
+            var npc = Npc("Npc", new Vector3(3, 0, 0)).GetComponent<EntityCharacter>().characterObject;
+            var first = Action(Step<SubActionInteract>(i => { i.actorType = SubActionInteract.InteractionActorType.Chosen; i.chosenActor = npc; }));
+            var second = Action(Step<SubActionInteract>(i => { i.actorType = SubActionInteract.InteractionActorType.Chosen; i.chosenActor = npc; }));
+            ActionSystem.Instance.Trigger(first);
+            s.Run("wait 0.5");
+            ActionSystem.Instance.Trigger(second);
+            s.Run("wait 0.05");
+            Assert.False(Running(first) || Running(second));
         }
     }
 
@@ -601,6 +623,7 @@ public class PlayerTests
             var joint = slot.GetComponent<ConfigurableJoint>();
             Assert.Same(hand, joint.connectedBody);
             Assert.Equal(new Vector3(-1.2f, -0.7f, -0.2f), joint.connectedAnchor);
+            Assert.False(joint.autoConfigureConnectedAnchor);
             Assert.Same(slot.GetComponent<Rigidbody>(), helper.GetComponents<CharacterJoint>()[1].connectedBody);
             Run(s, Action(Step<SubActionAddJointToHand>(j => j.character = PlayerObject)));
             Assert.Null(props.rightHand.GetComponent<Rigidbody>());

@@ -329,6 +329,9 @@ public class PresentationTests
             Assert.Null(door.GetComponent<SimpleRotator>());
             s.Run("wait 0.5");
             Assert.Equal((3f, Color.red), (light.intensity, light.color));
+            // The steps after the light wait for it.
+            Assert.False(sparks.isEmitting);
+            s.Run("wait 0.6");
             Assert.Equal(90f, Vector3.Angle(Vector3.up, lid.transform.localRotation * Vector3.up), 1);
             Assert.True(sparks.isEmitting);
             s.Run("wait 1");

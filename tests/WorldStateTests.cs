@@ -70,6 +70,8 @@ public class WorldStateTests
             Assert.Equal(3, Count(global));
             Run(s, SetValue(global, SetOperator.Set, -7), SetValue(global, SetOperator.Divide, 2));
             Assert.Equal(-3, Count(global));
+            Run(s, SetValue(global, SetOperator.Divide, 0));
+            Assert.Equal(-3, Count(global));
             Run(s, Step<SubActionSetValue>(x =>
             {
                 x.objectToSet = global; x.valueToSet = new Value("Count", 0); x.operatorToSet = SetOperator.Add;
@@ -140,6 +142,12 @@ public class WorldStateTests
             s.Run("wait 0.05");
             Assert.Equal(2, Count(global));
             Assert.False(ActionSystem.Instance.IsAction(unclosed));
+            // Two checks are joined by the operator shown between them: the first one's.
+            var either = If(global, "Missing");
+            either.conditionChecks[0].nextOperator = ConditionCheck.ConditionOperator.OR;
+            either.conditionChecks.Add(new ConditionCheck { objectToCheck = global, conditionToCheck = new Condition("A", false) });
+            either.Execute();
+            Assert.True(either.GetResult());
         }
     }
 

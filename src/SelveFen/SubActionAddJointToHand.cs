@@ -264,6 +264,7 @@ namespace SelveFen
                         charJointsRight[1].connectedBody = rightslot.GetComponent<Rigidbody>();
 
                         rightslot.connectedBody = rightB.GetComponent<Rigidbody>();
+                        rightslot.autoConfigureConnectedAnchor = false;
 
                         rightslot.anchor = Vector3.zero;
                         rightslot.connectedAnchor = Vector3.zero.WithX(SecondConAnchorX).WithY(SecondConAnchorY).WithZ(SecondConAnchorZ);

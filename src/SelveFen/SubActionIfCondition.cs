@@ -94,9 +94,9 @@ namespace SelveFen
                         }
                         else
                         {
-                            // Each later check is joined by its own nextOperator; the first
-                            // check's operator is never used here.
-                            if (conditionCheck.nextOperator == ConditionCheck.ConditionOperator.AND)
+                            // Each later check is joined by the nextOperator of the check before
+                            // it, the operator shown between them; the last check's is never used.
+                            if (conditionChecks[i - 1].nextOperator == ConditionCheck.ConditionOperator.AND)
                             {
                                 // AND: a false running result stays false.
                                 result = result == true ? conditionResult : false;

@@ -34,8 +34,8 @@ namespace SelveFen
             if (actorType == InteractionActorType.Player)
             {
                 PlayerControls pc = InteractiveSystem.playerEntity.transform.GetComponent<PlayerControls>();
-                // For the player, the handler is subscribed before InteractWith, so a stop raised
-                // during that call is still caught.
+                // The handler is subscribed before InteractWith, so a stop raised during that call
+                // is still caught.
                 pc.OnInteractionStop += OnStop;
                 pc.InteractWith(hand, interactPosition, additionalPosition);
             }
@@ -52,14 +52,14 @@ namespace SelveFen
                         isEnded = true;
                         return;
                     }
-                    pc.InteractWith(hand, interactPosition, additionalPosition);
                     pc.OnInteractionStop += OnStop;
+                    pc.InteractWith(hand, interactPosition, additionalPosition);
 
                 }
                 else
                 {
-                    nc.InteractWith(hand, interactPosition, additionalPosition);
                     nc.OnInteractionStop += OnStop;
+                    nc.InteractWith(hand, interactPosition, additionalPosition);
                 }
             }
         }

@@ -31,11 +31,11 @@ namespace SelveFen
 			{
 				if(changeColor)
                 {
-					lights[i].DOColor(targetColor, time).SetEase(easeType);
+					lightSeq.Join(lights[i].DOColor(targetColor, time).SetEase(easeType));
 				}
 				if(changeIntensity)
                 {
-					lights[i].DOIntensity(targetIntensity, time).SetEase(easeType);
+					lightSeq.Join(lights[i].DOIntensity(targetIntensity, time).SetEase(easeType));
 				}
 			}
 

@@ -26,14 +26,14 @@ namespace SelveFen
         }
 
         /// <summary>
-        /// Same movable lookup as SubActionMoveTo. isEnded is set only in OnStop, so even an
-        /// instant rotation waits for OnStopMove.
+        /// Same movable lookup as SubActionMoveTo. Without a movable the step ends at once;
+        /// otherwise isEnded is set only in OnStop, so even an instant rotation waits for OnStopMove.
         /// </summary>
         protected override void OnStart()
         {
             IMovable movable = movableObject as IMovable;
 
-            if (movable == null)
+            if (movable == null && (movableObject as GameObject) != null)
             {
                 movable = (movableObject as GameObject).GetComponent<IMovable>();
             }
@@ -62,7 +62,7 @@ namespace SelveFen
             {
                 InteractiveObjectHotspot hotspot = targetObject as InteractiveObjectHotspot;
 
-                if (hotspot == null)
+                if (hotspot == null && (targetObject as GameObject) != null)
                 {
                     InteractiveObjectContainer container = (targetObject as GameObject).GetComponent<InteractiveObjectContainer>();
 

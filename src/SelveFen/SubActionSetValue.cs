@@ -152,8 +152,13 @@ namespace SelveFen
                 }
                 else if (operatorToSet == ValueSetOperator.Divide)
                 {
-                    // Integer division truncates toward zero: 7 / 2 gives 3, -7 / 2 gives -3.
-                    valueToSetValue /= GetValue();
+                    // Integer division truncates toward zero: 7 / 2 gives 3, -7 / 2 gives -3. A zero
+                    // operand leaves the value unchanged.
+                    int divisor = GetValue();
+                    if (divisor != 0)
+                    {
+                        valueToSetValue /= divisor;
+                    }
                 }
                 // The result is written back for every operator, Set included.
                 MonoBehaviourSingleton<DataStorage>.Instance.SetValue(interactiveObject, valueToSet, valueToSetValue);

@@ -44,9 +44,8 @@ namespace SelveFen
                 if (withRotate == true)
                 {
                     goMovable.position = GetMoveToPosition();
-                    // Rotate adds targetRotate to the current rotation, while the tweened path
-                    // below treats it as an absolute world angle.
-                    goMovable.Rotate(targetRotate);
+                    // targetRotate is an absolute world angle, as on the tweened path below.
+                    goMovable.eulerAngles = targetRotate;
                     isEnded = true;
                 }
                 else if (withRotate == false)
@@ -83,7 +82,7 @@ namespace SelveFen
             {
                 InteractiveObjectHotspot hotspot = targetObject as InteractiveObjectHotspot;
 
-                if (hotspot == null)
+                if (hotspot == null && (targetObject as GameObject) != null)
                 {
                     InteractiveObjectContainer container = (targetObject as GameObject).GetComponent<InteractiveObjectContainer>();
 
