@@ -234,6 +234,9 @@ public class PlayerTests
             Assert.Equal(target, Player.transform.position);
             Near(-target, npc.transform.position);
             Assert.True(seconds > 4f && seconds < 8f, seconds.ToString());
+            // A component as target leaves the target position; a step with nothing to move ends.
+            Run(s, Action(Step<SubActionMoveTo>(m => { m.movableObject = PlayerObject; m.targetObject = npc.GetComponent<EntityCharacter>(); m.targetPosition = Vector3.zero; }), Step<SubActionMoveTo>()));
+            Assert.Equal(Vector3.zero, Player.transform.position);
         }
     }
 
@@ -386,6 +389,8 @@ public class PlayerTests
 
             Run(s, Action(Step<SubActionUnspawnCharacter>(u => u.customName = "Npc(Clone)")));
             Assert.True(clone == null);
+            // A name that finds nothing ends the step too.
+            Run(s, Action(Step<SubActionUnspawnCharacter>(u => u.customName = "Npc(Clone)")));
             s.Run("wait 0.5");
             Assert.Equal(Vector3.zero, leaf.localPosition);
         }
@@ -440,7 +445,7 @@ public class PlayerTests
         using (var s = Chapter())
         {
             var lane = Lane("Lane", new Vector3(-5, 0, 2), new Vector3(5, 0, 2));
-            Run(s, Action(Step<SubActionSetWalkableZone>(w => { w.walkableZone = lane; w.isWalkTo = true; })));
+            Run(s, Action(Step<SubActionSetWalkableZone>(w => w.isWalkTo = true), Step<SubActionSetWalkableZone>(w => { w.walkableZone = lane; w.isWalkTo = true; })));
             Assert.Same(lane, Player.GetComponent<WalkableActor>().currentZone);
             Assert.True(Condition(lane));
             Assert.Equal(new Vector3(0, 0, 2), Player.transform.position);
@@ -487,7 +492,8 @@ public class PlayerTests
                 Step<SubActionControllerOverride>(o => o.character = PlayerObject),
                 Step<SubActionSetCollisions>(c => { c.enabled = true; c.layerB = (LayerMask)1024; }),
                 Step<SubActionSetKinematic>(k => { k.movableObject = PlayerObject; k.isKinematic = false; }),
-                Step<SubActionEditSpeedCharacter>()));
+                Step<SubActionEditSpeedCharacter>(),
+                Step<SubActionSetKinematic>()));
             Assert.Same(baseController, animator.runtimeAnimatorController);
             Assert.False(Physics.GetIgnoreLayerCollision(9, 10));
             // Back on its body, the player walks on along the ground.

@@ -219,6 +219,9 @@ public class PresentationTests
             Assert.Equal((4f, 0f), (b.material.GetFloat("_UnlitStrength"), shared.GetFloat("_UnlitStrength")));
             Assert.Equal(1.5f, body.material.GetFloat("_Blend"));
             Assert.Equal((100f, 50f, 80f), (mask.GetBlendShapeWeight(0), mask.GetBlendShapeWeight(1), face.GetBlendShapeWeight(0)));
+            Trigger(Step<SubActionBlendShapeByName>(x => { x.character = actor; x.targetName = "Face"; x.blendTime = 0; x.targetShapeValues = new[] { 20f }; }));
+            s.Run("wait 0.1");
+            Assert.Equal(20f, face.GetBlendShapeWeight(0));
 
             Trigger(Step<SubActionChangeMaterialOnObject>(x => { x.target = a.gameObject; x.newMaterial = red; }));
             Assert.Same(red, a.sharedMaterial);

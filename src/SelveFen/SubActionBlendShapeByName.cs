@@ -49,7 +49,7 @@ namespace SelveFen
       timer = Mathf.Min(blendTime, timer + Time.deltaTime);
       for (int j = 0; j < targetShapeValues.Length; j++)
       {
-        renderer.SetBlendShapeWeight(j, Mathf.Lerp(initialShapeValues[j], targetShapeValues[j], timer / blendTime));
+        renderer.SetBlendShapeWeight(j, Mathf.Lerp(initialShapeValues[j], targetShapeValues[j], blendTime > 0 ? timer / blendTime : 1f));
       }
       if (timer == blendTime)
       {

@@ -14,7 +14,7 @@ namespace SelveFen
 		{
 			if (actionToCall == null)
 				return "Call action...";
-			return "Call " + objectToCall.name + "." + actionToCall.actionName;
+			return "Call " + (objectToCall != null ? objectToCall.name : "NULL") + "." + actionToCall.actionName;
 		}
 
 		protected override void OnStart()

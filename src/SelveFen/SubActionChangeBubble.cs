@@ -46,7 +46,7 @@ namespace SelveFen
 					
 					// Only a bubble that is already attached is moved, and only when
 					// updatePositionBubble is set.
-					chatMouth.ChatAnchor.AttachedBubble.rectTransform.SetPositionAndRotation(new Vector3(posX_Update, posY_Update), new Quaternion(0f, 0f, 0f, 0f));
+					chatMouth.ChatAnchor.AttachedBubble.rectTransform.SetPositionAndRotation(new Vector3(posX_Update, posY_Update), Quaternion.identity);
 				}
 
 				if (newPrefab != null) {
@@ -56,7 +56,7 @@ namespace SelveFen
 				// posX and posY both zero keep the prefab where it is. This moves the newPrefab
 				// object itself, not a spawned bubble.
 				if (newPrefab != null && (posX != 0 || posY != 0)) {
-					newPrefab.rectTransform.SetPositionAndRotation(new Vector3(posX, posY), new Quaternion(0f, 0f, 0f, 0f));
+					newPrefab.rectTransform.SetPositionAndRotation(new Vector3(posX, posY), Quaternion.identity);
 				}
 				
 			}

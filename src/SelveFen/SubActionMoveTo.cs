@@ -38,7 +38,7 @@ namespace SelveFen
 
             if (movable == null)
             {
-                movable = (movableObject as GameObject).GetComponent<IMovable>();
+                movable = (movableObject as GameObject)?.GetComponent<IMovable>();
             }
 
             if (movable != null)
@@ -76,7 +76,7 @@ namespace SelveFen
 
                 if (hotspot == null)
                 {
-                    InteractiveObjectContainer container = (targetObject as GameObject).GetComponent<InteractiveObjectContainer>();
+                    InteractiveObjectContainer container = (targetObject as GameObject)?.GetComponent<InteractiveObjectContainer>();
 
                     if (container != null)
                     {

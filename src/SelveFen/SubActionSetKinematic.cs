@@ -25,12 +25,12 @@ namespace SelveFen
 
             if (movable == null)
             {
-                movable = (movableObject as GameObject).GetComponent<IMovable>();
+                movable = (movableObject as GameObject)?.GetComponent<IMovable>();
             }
 
             if (movable == null)
             {
-                var rigidbody = (movableObject as GameObject).GetComponent<Rigidbody>();
+                var rigidbody = (movableObject as GameObject)?.GetComponent<Rigidbody>();
 
                 if (rigidbody != null)
                 {

@@ -34,17 +34,19 @@ namespace SelveFen
 
             player.walkable.currentZone = walkableZone;
 
-            if (player.walkable.currentZone.conditionReference.parent != null)
+            if (player.walkable.currentZone != null && player.walkable.currentZone.conditionReference.parent != null)
             {
                 MonoBehaviourSingleton<DataStorage>.Instance.SetCondition(player.walkable.currentZone.conditionReference.parent, player.walkable.currentZone.conditionReference.condition, true);
             }
 
-            // With isWalkTo, the step ends only from OnStop, once the player reaches the path
-            // point GetPositionAt returns for the player's position.
+            // With isWalkTo and a zone, the step ends only from OnStop, once the player reaches the
+            // path point GetPositionAt returns for the player's position.
             if (isWalkTo == true)
             {
                 if (walkableZone != null)
                     player.MoveTo(walkableZone.path.GetPositionAt(player.transform.position), OnStop, isSlowDownAtEnd, false);
+                else
+                    isEnded = true;
             }
             else
             {

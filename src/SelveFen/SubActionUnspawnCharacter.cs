@@ -23,7 +23,7 @@ namespace SelveFen
 			findObject = GameObject.Find(customName);
 			MonoBehaviour.Destroy(findObject);
 			// Destroy is deferred to the end of the frame, so findObject is still valid here.
-			Debug.Log("Unspawn object: " + findObject.ToString());
+			Debug.Log("Unspawn object: " + findObject);
 			isEnded = true;
 		}
 
