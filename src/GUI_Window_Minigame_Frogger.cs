@@ -36,6 +36,7 @@ public class GUI_Window_Minigame_Frogger : GUIWindow
 
     private bool able = true;
     private bool updating;
+    private Tween moveFade;
     
     [System.Serializable]
     public struct Obstacle{
@@ -190,9 +191,10 @@ public class GUI_Window_Minigame_Frogger : GUIWindow
                 }
                 else
                 {
-                    if (move.isPlaying)
+                    if (move.isPlaying && moveFade == null)
                     {
-                        move.DOFade(0f, 0.5f);
+                        float volume = move.volume;
+                        moveFade = move.DOFade(0f, 0.5f).OnComplete(() => { move.Stop(); move.volume = volume; moveFade = null; });
                     }
                 }
 

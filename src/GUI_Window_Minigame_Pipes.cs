@@ -290,7 +290,7 @@ public class GUI_Window_Minigame_Pipes : GUIWindow
 					SingleSideCheck(pipeIndex, 3);
                     SetImage(true, pipeIndex);
                 } else if (arot == 3){
-					SingleSideCheck(pipeIndex, 2);
+					SingleSideCheck(pipeIndex, 1);
                     SetImage(true, pipeIndex);
                 } else {
                     SetImage(false, pipeIndex);
@@ -372,7 +372,7 @@ public class GUI_Window_Minigame_Pipes : GUIWindow
 					SingleSideCheck(pipeIndex, 3);
                     SetImage(true, pipeIndex);
                 } else if (arot == 2){
-					SingleSideCheck(pipeIndex, 0);
+					SingleSideCheck(pipeIndex, 2);
 					SingleSideCheck(pipeIndex, 1);
                     SetImage(true, pipeIndex);
                 } else {
@@ -398,11 +398,14 @@ public class GUI_Window_Minigame_Pipes : GUIWindow
             } else if (ver1[pipeIndex].ver == 4){
             	if (rot != 0){
 					SingleSideCheck(pipeIndex, 2);
-				} else if (rot != 1){
+				}
+				if (rot != 1){
 					SingleSideCheck(pipeIndex, 3);
-				} else if (rot != 2){
+				}
+				if (rot != 2){
 					SingleSideCheck(pipeIndex, 0);
-				} else if (rot != 3){
+				}
+				if (rot != 3){
 					SingleSideCheck(pipeIndex, 1);
 				}       
             	SetImage(true, pipeIndex);

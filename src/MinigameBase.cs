@@ -68,6 +68,8 @@ public abstract class MinigameBase : MonoBehaviour {
                 WireframeHighlighter.Instance.ResetToCurrentEntity();
 
             } else if (isCancelable && canCancelNow && input.Back.WasPressed) {
+                isEnded = true;
+                OnCancel();
                 if (OnEnd != null) OnEnd.Invoke(result);
 
                 if (isSlowMotion) SlowMotionManager.Instance.TurnSlowMotionOff();

@@ -31,13 +31,12 @@ public class QTEMashPrompt : QTEPrompt
     {
         if (animator.GetCurrentAnimatorStateInfo(0).IsName("Mash"))
         {
-            // Advances by fixedDeltaTime once per frame. With fixedDeltaTime 0.02 and duration 5,
-            // it ends after 250 frames.
-            currentTime = Mathf.Min(1.0f, currentTime + Time.fixedDeltaTime / duration);
+            // Advances by the frame's deltaTime, so with duration 5 it ends after 5 seconds.
+            currentTime = Mathf.Min(1.0f, currentTime + Time.deltaTime / duration);
 
             if (currentPercent > 0)
             {
-                currentPercent = Mathf.Max(0.0f, currentPercent - percentDecay * Time.fixedDeltaTime);
+                currentPercent = Mathf.Max(0.0f, currentPercent - percentDecay * Time.deltaTime);
                 // Max clamps the value to exactly 0, so OnStop fires when the drain empties the
                 // bar.
                 if (currentPercent == 0)

@@ -25,6 +25,7 @@ public abstract class QTEPrompt : MonoBehaviour
     protected PlayerInputActions input;
 
     Vector3 worldPosition = Vector3.zero;
+    bool hasResult;
 
     void Awake()
     {
@@ -82,6 +83,8 @@ public abstract class QTEPrompt : MonoBehaviour
     {
         // OnResult fires before the result animation. The object is destroyed after the length
         // layer 0 reports right after the trigger is set.
+        if (hasResult) return;
+        hasResult = true;
         OnResult?.Invoke(false);
         animator.SetTrigger("fail");
         Destroy(this.gameObject, animator.GetCurrentAnimatorStateInfo(0).length);
@@ -89,6 +92,8 @@ public abstract class QTEPrompt : MonoBehaviour
 
     protected void Success()
     {
+        if (hasResult) return;
+        hasResult = true;
         OnResult?.Invoke(true);
         animator.SetTrigger("success");
         Destroy(this.gameObject, animator.GetCurrentAnimatorStateInfo(0).length);

@@ -36,6 +36,7 @@ public class SubActionMinigameFrogger : SubActionIf
 
     public void OnFrogEnd(bool success)
     {
+        frog.OnEnd -= OnFrogEnd;
         isEnded = true;
         result = success;
     }

@@ -87,8 +87,8 @@ public class MinigameTests
             Assert.True(started.activeSelf);
             Assert.Equal(0.5f, fill.fillAmount, 2);
             s.Run("wait 0.5");
-            Assert.True(fill.fillAmount < 0.4f);
-            s.Run("wait 1");
+            Assert.Equal(0.35f, fill.fillAmount, 2);
+            s.Run("wait 1.2");
             Assert.True(stopped.activeSelf);
             Assert.False(branch.activeSelf);
             s.Run("key Space", "wait 0.05", "key Space", "wait 0.05", "key Space", "wait 0.2");
@@ -101,7 +101,11 @@ public class MinigameTests
     {
         using (var s = Chapter())
         {
-            Assert.False(RunIf(s, Mash(Marker("Started"), Marker("Stopped")), "wait 0.3", "hold Space", "wait 3.5"));
+            var step = Mash(Marker("Started"), Marker("Stopped"));
+            Assert.False(RunIf(s, step, "wait 0.3", "hold Space", "wait 3.5"));
+            Assert.False(step.IsEnded());
+            s.Run("wait 0.5");
+            Assert.True(step.IsEnded());
         }
     }
 
@@ -196,6 +200,18 @@ public class MinigameTests
             Assert.False(RunIf(s, step, "wait 0.1", "key DownArrow", "key Return", "wait 4", "key I"));
             Assert.Same(step.minigame.ver1_B, step.minigame.ver1[8].pipe.GetComponent<Image>().sprite);
             Assert.Same(Gui.windowGameplay, Gui.currentWindow);
+
+            // Four-way 4 sends the flow into corner 8, out to the left, and round corners 5, 9 and
+            // 10 into three-way 6, down through 2.
+            step = Pipes();
+            var p = step.minigame;
+            foreach (var (i, sprite, rot) in new[] { (4, p.ver4_A, 0), (8, p.ver2_A, 3), (5, p.ver2_A, 2), (9, p.ver2_A, 0), (10, p.ver2_A, 3), (6, p.ver3_A, 2), (2, p.ver1_A, 0) })
+            {
+                p.ver1[i].pipe.GetComponent<Image>().sprite = sprite;
+                p.ver1[i].rot = rot;
+            }
+            p.exitVectors = new[] { new Vector2(8, 1), new Vector2(2, 2) }.ToList();
+            Assert.True(RunIf(s, step, "wait 0.1", "key DownArrow", "key Return", "wait 3.5"));
         }
     }
 
@@ -214,6 +230,9 @@ public class MinigameTests
             ActionSystem.Instance.Trigger(Action(step, Enable(branch), ScriptableObject.CreateInstance<SubActionEndIf>()));
             s.Run("wait 0.1");
             var pawn = step.frog.Pawn.transform;
+            var move = step.frog.move;
+            move.clip = new AudioClip { length = 1f };
+            move.loop = true;
             Assert.Same(step.frog, Gui.currentWindow);
             Assert.Equal(-500f, pawn.localPosition.x, 1);
             s.Run("hold UpArrow", "wait 0.2", "release UpArrow");
@@ -231,10 +250,12 @@ public class MinigameTests
             Assert.Equal(0f, pawn.localPosition.y, 1);
 
             // Set off as the first column's gap comes down to the pawn's lane.
-            s.Run("release RightArrow");
+            s.Run("release RightArrow", "wait 0.6");
+            Assert.False(move.isPlaying);
             for (int i = 0; i < 300 && (step.frog.obstacles[0].obstacle_Pos < 4.1f || step.frog.obstacles[0].obstacle_Pos > 4.3f); i++) s.Run("wait 0.02");
             s.Run("hold RightArrow", "wait 3.5");
             Assert.True(pawn.localPosition.x > 435f);
+            Assert.Equal((true, 1f), (move.isPlaying, move.volume));
             Assert.False(branch.activeSelf);
             s.Run("wait 2");
             Assert.True(branch.activeSelf);
@@ -262,7 +283,10 @@ public class MinigameTests
             var global = ScriptableObject.CreateInstance<InteractiveObjectGlobal>();
             global.initialValues.Add(new Value("Choice", 0));
             Resources.Place("SelveFenGlobal/globalVariables", global);
-            Selectable(options);
+            var game = Selectable(options);
+            typeof(MinigameBase).GetField("isCancelable", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(game, true);
+            int ends = 0;
+            game.OnEnd = r => ends++;
             s.Run("wait 0.1", "click Play");
             Assert.Same(Gui.windowLeftRight, Gui.currentWindow);
             Assert.True(Gui.windowLeftRight.gameObject.activeSelf);
@@ -272,6 +296,8 @@ public class MinigameTests
             s.Run("key RightArrow", "wait 0.02", "key RightArrow", "wait 0.02", "key RightArrow");
             Assert.Same(options[2], WireframeHighlighter.Instance.current);
             Assert.Equal(2, DataStorage.Instance.GetValue(global, global.initialValues[0]));
+            s.Run("key Escape", "wait 0.02", "key Escape");
+            Assert.Equal(1, ends);
         }
     }
 
