@@ -59,6 +59,7 @@ public class SubActionMinigameKnobs : SubActionIf
     /// </summary>
     public void OnKnobsEnd(bool success)
     {   
+        Knob.OnEnd -= OnKnobsEnd;
         isEnded = true;
         result = success;
     }

@@ -32,6 +32,7 @@ public class SubActionMinigamePipes : SubActionIf
 
     public void OnEndPipes(bool isSuccess)
     {
+        minigame.OnEnd -= OnEndPipes;
         isEnded = true;
         result = isSuccess;
     }
