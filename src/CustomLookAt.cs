@@ -161,6 +161,7 @@ public class CustomLookAt : MonoBehaviour
         lookAtPoint.parent = target;
         lookAtPoint.localPosition = Vector3.zero;
         shouldCleanLookAt = false;
+        isPositionOverride = false;
 
         DOTween.To(() => ik.solver.IKPositionWeight, x => ik.solver.IKPositionWeight = x, 1.0f, 1.0f);
 
@@ -205,6 +206,7 @@ public class CustomLookAt : MonoBehaviour
         lookAtPoint.position = transform.position + transform.forward * LOOK_AT_DISTANCE + transform.up * LOOK_AT_HEIGHT;
         lookAtPosition = lookAtPoint.position;
         ik.solver.IKPosition = lookAtPoint.position;
+        isPositionOverride = false;
     }
 
     void CurrentEntityChanged(InteractiveObjectHotspot entity)

@@ -118,7 +118,10 @@ public class NPCControls : MonoBehaviour
             pathfindingPosition = transform.position;
             // Distances are measured at the waypoint's height, so a height gap between the
             // character and the path doesn't keep a waypoint unreached.
-            pathfindingPosition.y = path[currentWaypoint].y;
+            if (currentWaypoint < path.Count)
+            {
+                pathfindingPosition.y = path[currentWaypoint].y;
+            }
 
             float nextDistSqr = nextWaypointDistance * nextWaypointDistance;
 
@@ -292,6 +295,7 @@ public class NPCControls : MonoBehaviour
             {
                 currentCallback();
             }
+            currentCallback = null;
         }
         else
         {
@@ -321,6 +325,7 @@ public class NPCControls : MonoBehaviour
         {
             Debug.Log("There was an old callback");
             currentCallback();
+            currentCallback = null;
         }
 
         rotationTarget = lookAtTarget;

@@ -594,9 +594,16 @@ public class PlayerControls : MonoBehaviour
 
     private void OnPathFound(Path p)
     {
+        // A failed search ends the move as the path's end would, so the caller and input are released.
         if (p.error)
         {
             Debug.Log("Error while searching for path!");
+            PlayerControls.isFollowingPath = false;
+            if (this.currentCallback != null)
+            {
+                this.currentCallback();
+            }
+            this.currentCallback = null;
             return;
         }
 
@@ -621,11 +628,13 @@ public class PlayerControls : MonoBehaviour
 
         this.currentCallback = callback;
 
-        // Within endReachedDistance (0.15, so sqrMagnitude < 0.0225) the callback fires at once
-        // and no path is started.
+        // Within endReachedDistance (0.15, so sqrMagnitude < 0.0225) the callback fires at once,
+        // no path is started and input is not blocked.
         if ((transform.position - targetPosition).sqrMagnitude < endReachedDistance * endReachedDistance)
         {
+            PlayerControls.isFollowingPath = false;
             this.currentCallback();
+            this.currentCallback = null;
         }
         else
         {
@@ -643,6 +652,8 @@ public class PlayerControls : MonoBehaviour
             }
             else
             {
+                // An old path is not walked while the new one is searched for.
+                path = null;
                 seeker.StartPath(transform.position, targetPosition, OnPathFound);
             }
         }
@@ -653,6 +664,7 @@ public class PlayerControls : MonoBehaviour
         if (this.currentCallback != null)
         {
             this.currentCallback();
+            this.currentCallback = null;
         }
 
         this.rotationTarget = lookAtTarget;

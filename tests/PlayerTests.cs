@@ -203,6 +203,10 @@ public class PlayerTests
             s.Run("key UpArrow", "wait 0.5");
             Assert.Same(top, walkable.currentZone);
             Assert.Equal(Vector3.zero, Player.transform.position);
+            // Down to a lane point the player already stands on switches without blocking input.
+            s.Run("key DownArrow", "wait 0.5");
+            Assert.Same(diagonal, walkable.currentZone);
+            Assert.False(PlayerControls.IsInputBlocked());
             // On a lane the player keeps to its path: Right walks along the diagonal.
             walkable.currentZone = diagonal;
             s.Run("hold RightArrow", "wait 3", "release RightArrow", "wait 0.5");
@@ -237,6 +241,18 @@ public class PlayerTests
             // A component as target leaves the target position; a step with nothing to move ends.
             Run(s, Action(Step<SubActionMoveTo>(m => { m.movableObject = PlayerObject; m.targetObject = npc.GetComponent<EntityCharacter>(); m.targetPosition = Vector3.zero; }), Step<SubActionMoveTo>()));
             Assert.Equal(Vector3.zero, Player.transform.position);
+            // So does an NPC's.
+            var npcObject = npc.GetComponent<NPCControls>().characterObject;
+            var stay = Step<SubActionMoveTo>(m => { m.movableObject = npcObject; m.targetPosition = npc.transform.position; });
+            stay.Execute();
+            Assert.True(stay.IsEnded());
+            stay.targetPosition = new Vector3(-2, 0, 0);
+            stay.Execute();
+            Assert.False(stay.IsEnded());
+            Step<SubActionRotateTo>(r => { r.movableObject = npcObject; r.targetPosition = Vector3.left; r.isInstant = true; }).Execute();
+            Assert.True(stay.IsEnded());
+            stay.Execute();
+            Assert.False(stay.IsEnded());
         }
     }
 
@@ -253,8 +269,17 @@ public class PlayerTests
         using (var s = Chapter())
         {
             // A target closer than endReachedDistance ends the move at once, without walking.
-            Assert.True(MoveTo(new Vector3(0.1f, 0, 0)).IsEnded());
+            var near = MoveTo(new Vector3(0.1f, 0, 0));
+            Assert.True(near.IsEnded());
             Assert.False(PlayerControls.IsInputBlocked());
+            // Run again, after ending at once or by an instant turn, the same step waits for its walk.
+            near.targetPosition = new Vector3(0, 0, -2);
+            near.Execute();
+            Assert.False(near.IsEnded());
+            Step<SubActionRotateTo>(r => { r.movableObject = PlayerObject; r.targetPosition = Vector3.left; r.isInstant = true; }).Execute();
+            Assert.True(near.IsEnded());
+            near.Execute();
+            Assert.False(near.IsEnded());
             // Walking blocks input; a new move first ends the one under way.
             var first = MoveTo(new Vector3(0, 0, 4));
             s.Run("wait 0.5");
@@ -527,6 +552,8 @@ public class PlayerTests
             var solver = Player.GetComponent<LookAtIK>().solver;
             var target = new GameObject("Lamp").transform;
             target.position = new Vector3(3, CustomLookAt.LOOK_AT_HEIGHT, 3);
+            var away = Step<SubActionLookAt>(l => { l.character = PlayerObject; l.targetPosition = new Vector3(-3, CustomLookAt.LOOK_AT_HEIGHT, 3); });
+            Run(s, Action(away));
             Run(s, Action(Step<SubActionLookAt>(l => { l.character = PlayerObject; l.targetObject = target; l.lookType = LookAtType.Head; })));
             s.Run("wait 3");
             Assert.Same(target, look.lookAtPoint.parent);
@@ -537,6 +564,12 @@ public class PlayerTests
             s.Run("wait 0.1");
             Assert.Same(Player.transform, look.lookAtPoint.parent);
             Near(new Vector3(0, CustomLookAt.LOOK_AT_HEIGHT, CustomLookAt.LOOK_AT_DISTANCE), look.lookAtPoint.position);
+
+            // A teleport snaps the look back ahead of the player.
+            Run(s, Action(away));
+            PlayerObject.TeleportTo(new Vector3(0, 0, 2));
+            s.Run("wait 0.1");
+            Near(new Vector3(0, CustomLookAt.LOOK_AT_HEIGHT, 2 + CustomLookAt.LOOK_AT_DISTANCE), solver.IKPosition);
 
             Run(s, Action(Step<SubActionEnableLookAt>(e => { e.character = PlayerObject; e.enable = false; })));
             Assert.False(look.enabled || Player.GetComponent<LookAtIK>().enabled);
