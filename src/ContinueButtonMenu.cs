@@ -15,11 +15,11 @@ public class ContinueButtonMenu : MonoBehaviour {
 
 		// With fewer than two chapters the off text is shown; otherwise the on text is shown.
 		if (chapterManager.ChaptersCount () < 2) {
-			continueButton.enabled = !continueButton.enabled;
+			continueButton.enabled = false;
 			textOff.SetActive (true);
 			textOn.SetActive (false);
 		} else {
-			continueButton.enabled = continueButton.enabled;
+			continueButton.enabled = true;
 			textOff.SetActive (false);
 			textOn.SetActive (true);
 		}

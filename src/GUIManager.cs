@@ -153,11 +153,11 @@ public class GUIManager : MonoBehaviourSingleton<GUIManager> {
             InputManager.ClearInputState();
         }
 
-        // The countdown uses scaled Time.deltaTime, so it does not advance while Time.timeScale is
+        // The countdown uses unscaled time, so it also runs out while a menu has Time.timeScale at
         // 0. Vibration stops on the first frame the remaining time is at or below zero.
         if (isVibrating) {
             if (vibrationTime > 0f) {
-                vibrationTime -= Time.deltaTime;
+                vibrationTime -= Time.unscaledDeltaTime;
             } else {
                 InputManager.ActiveDevice.StopVibration();
                 isVibrating = false;

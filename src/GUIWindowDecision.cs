@@ -36,11 +36,11 @@ public class GUIWindowDecision : GUIWindow {
     }
 
     public void Update() {
-        leftOption.text = options.Length >= 1 ? Language.Get(options[0], "Decisions") : string.Empty;
+        leftOption.text = options.Length >= 1 ? Language.Get(options[0], "Decisions") : "!!! NO DECISIONS ERROR !!!";
         rightOption.text = options.Length >= 2 ? Language.Get(options[1], "Decisions") : string.Empty;
 
         if (input.QTELeft.WasPressed) {
-            DecisionSystem.Instance.ChooseOption(options[0]);
+            DecisionSystem.Instance.ChooseOption(options.Length >= 1 ? options[0] : string.Empty);
             manager.BackToGameplay();
         }
         else if (input.QTERight.WasPressed && rightOption.text != string.Empty) {

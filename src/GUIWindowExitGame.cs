@@ -44,7 +44,7 @@ public class GUIWindowExitGame : GUIWindow
             buttonSelected = false;
         }
 
-        if (this.input.Left.WasPressed && this.input.Right.WasPressed && !buttonSelected)
+        if ((this.input.Left.WasPressed || this.input.Right.WasPressed) && !buttonSelected)
         {
             if (moveTimer <= 0f)
             {

@@ -75,7 +75,7 @@ public class GUIWindowGameMenu : GUIWindow
             chatOutput.SetActive(true);
         }
 
-        if (this.input.Down.WasPressed && this.input.Up.WasPressed)
+        if (this.input.Down.WasPressed || this.input.Up.WasPressed)
         {
             if (moveTimer <= 0f)
             {

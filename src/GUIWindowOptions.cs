@@ -78,7 +78,7 @@ public class GUIWindowOptions : GUIWindow
 			MonoBehaviourSingleton<GUIManager>.Instance.windowGameMenu.GetComponent<GUIWindowGameMenu>().chatOutput.SetActive(true);
 		}
 
-		if (input.Down.WasPressed && input.Up.WasPressed && !buttonSelected)
+		if ((input.Down.WasPressed || input.Up.WasPressed) && !buttonSelected)
 		{
 			if (moveTimer <= 0.0f)
 			{

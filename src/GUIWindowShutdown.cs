@@ -36,7 +36,8 @@ public class GUIWindowShutdown : MonoBehaviour {
 			return;
 		}
 
-		// buttonSelected is only reset in Start, so this selection happens once per enable cycle.
+		// buttonSelected is reset in Start and OnDisable, so this selection happens once per enable
+		// cycle.
 		if ( Input.GetAxisRaw("Vertical") != 0 && !buttonSelected){          
             eventSystem.SetSelectedGameObject(selectedObject);
             objectSelected = selectedObject;
@@ -46,6 +47,7 @@ public class GUIWindowShutdown : MonoBehaviour {
 
 	void OnDisable()
 	{
+		buttonSelected = false;
 	}
 
     public void Exit()

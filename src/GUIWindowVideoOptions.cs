@@ -55,7 +55,7 @@ public class GUIWindowVideoOptions : GUIWindow
 			manager.VibrateButton();
 		}
 
-		if (input.Down.WasPressed && input.Up.WasPressed && !buttonSelected)
+		if ((input.Down.WasPressed || input.Up.WasPressed) && !buttonSelected)
 		{
 			if(moveTimer <= 0.0f)
 			{

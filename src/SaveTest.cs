@@ -107,9 +107,9 @@ public class SaveTest : MonoBehaviourSingleton<SaveTest>
 
         Debug.Log("Fade ended - swap to new scene now...");
         operation.allowSceneActivation = true;
-        // One frame after activation lets the new scene's objects wake and register their
-        // OnLoadScene handlers.
-        yield return new WaitForEndOfFrame();
+        // Waiting for the activation to finish lets the new scene's objects wake and register
+        // their OnLoadScene handlers.
+        yield return operation;
         Debug.Log("...and start fade in...");
         CameraEffectsSystem.Instance.FadeIn(1.0f, () =>
         {

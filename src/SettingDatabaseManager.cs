@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.IO;
 using System.Data;
+using System.Globalization;
 using Mono.Data.Sqlite;
 
 /// <summary>
@@ -32,7 +33,7 @@ public class SettingDatabaseManager : MonoBehaviour
     {
         IDbDataParameter parameter = cmd.CreateParameter();
         parameter.ParameterName = "@value";
-        parameter.Value = value.ToString();
+        parameter.Value = System.Convert.ToString(value, CultureInfo.InvariantCulture);
         cmd.Parameters.Add(parameter);
     }
 
@@ -136,7 +137,7 @@ public class SettingDatabaseManager : MonoBehaviour
 
                 string prepSettingValue = cmd.ExecuteScalar().ToString();
 
-                value = float.Parse(prepSettingValue);
+                value = float.Parse(prepSettingValue, CultureInfo.InvariantCulture);
 
                 dbConnection.Close();
 
@@ -162,7 +163,7 @@ public class SettingDatabaseManager : MonoBehaviour
 
                 string prepSettingValue = cmd.ExecuteScalar().ToString();
 
-                value = float.Parse(prepSettingValue);
+                value = float.Parse(prepSettingValue, CultureInfo.InvariantCulture);
 
                 dbConnection.Close();
 
@@ -304,7 +305,7 @@ public class SettingDatabaseManager : MonoBehaviour
 
                 string prepSettingValue = cmd.ExecuteScalar().ToString();
 
-                value = float.Parse(prepSettingValue);
+                value = float.Parse(prepSettingValue, CultureInfo.InvariantCulture);
 
                 dbConnection.Close();
 

@@ -3,6 +3,7 @@ using System.IO;
 using SelveFen;
 using Steamworks;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using static Steps;
@@ -30,6 +31,16 @@ public class GuiTests
         using (var s = new Session())
         {
             NewGame(s);
+            // The shutdown window focuses its first button on vertical input each time it is shown.
+            var shutdown = GameObject.Find("GUI").transform.Find("Shutdown").gameObject;
+            for (int i = 0; i < 2; i++)
+            {
+                Run(s, Step<SubActionSetEnabled>(e => { e.enabledType = SubActionSetEnabled.EnabledType.Enable; e.chosenObject = shutdown; }));
+                EventSystem.current.SetSelectedGameObject(null);
+                s.Run("key DownArrow");
+                Assert.Equal("BtnShutdownMenu", EventSystem.current.currentSelectedGameObject?.name);
+                Run(s, Step<SubActionSetEnabled>(e => e.chosenObject = shutdown));
+            }
             s.Run("key Escape");
             Assert.True(Shown("WindowGameMenu"));
             Assert.Equal(0f, Time.timeScale);
@@ -189,6 +200,10 @@ public class GuiTests
             Assert.Equal("1", Db.Query(s, "SELECT COUNT(*) FROM InfoQuests WHERE InfoQuestText = 'INFO_QUEST_3'"));
             s.Run("key Escape", "click BtnJournal", "wait 0.05");
             Assert.Equal("Chapter 1, note 2", s.Text("ChapterDescription").Trim());
+            string error = null;
+            Application.logMessageReceived += (text, stack, type) => { if (type == LogType.Exception) error = text; };
+            s.Run("key DownArrow", "wait 0.05", "key UpArrow");
+            Assert.Null(error);
             s.Run("key Escape", "wait 0.1");
 
             s.Run("key Escape", "click BtnExitGame", "click BtnExitYes", "wait 0.1", "click Continue", "wait 3");
@@ -203,6 +218,21 @@ public class GuiTests
             Assert.Equal("Chapter 2, note 1", s.Text("ChapterDescription").Trim());
             s.Run("key Escape");
             Assert.False(Shown("WindowJournal"));
+
+            // Of seven chapters five are shown: the list scrolls to the selection, Down at the last
+            // one keeps the view, and the journal opens again on the first five.
+            s.Run("wait 0.1", "key Escape", "click BtnExitGame", "click BtnExitYes", "wait 0.1");
+            Db.Query(s, "INSERT INTO Chapters VALUES (7, 'CHAPTER_3', 1)");
+            s.Run("click Chapters", "click Chapter2", "wait 3", "key Escape", "click BtnJournal");
+            for (int i = 0; i < 11; i++) s.Run(i < 7 ? "key DownArrow" : "key UpArrow", "wait 0.05");
+            Assert.True(!Shown("Chapter (1)") && Shown("Chapter (2)") && !Shown("Chapter (7)"));
+            for (int i = 0; i < 4; i++) s.Run("key DownArrow", "wait 0.05");
+            s.Run("key Escape", "wait 0.1", "key Escape", "click BtnJournal");
+            Assert.True(Shown("Chapter (1)") && !Shown("Chapter (6)") && !Shown("JournalArrowUp"));
+            Assert.Equal((Color)new Color32(226, 26, 26, 255), GameObject.Find("Chapter (1)").GetComponentInChildren<Text>().color);
+            for (int i = 0; i < 9; i++) s.Run(i < 5 ? "key DownArrow" : "key UpArrow", "wait 0.05");
+            Assert.True(Shown("Chapter (1)") && !Shown("JournalArrowUp"));
+            Assert.Null(error);
         }
     }
 
