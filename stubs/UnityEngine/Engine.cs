@@ -402,8 +402,8 @@ namespace UnityEngine
             TickCoroutines(false);
             Animating?.Invoke();
             CallAll(Running().Where(c => c.started).ToList(), "LateUpdate");
-            // OnGUI runs once an event: layout, the host's click or slide, then repaint.
-            foreach (var type in GUI.Click != null || GUI.Slide != null ? new[] { EventType.Layout, EventType.MouseUp, EventType.Repaint } : new[] { EventType.Layout, EventType.Repaint })
+            // OnGUI runs once an event: layout, the host's click or slide (if any), then repaint.
+            foreach (var type in new[] { EventType.Layout, EventType.MouseUp, EventType.Repaint })
             {
                 Event.current = new Event { type = type };
                 GUI.drawing.Clear();
