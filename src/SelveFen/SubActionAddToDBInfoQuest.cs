@@ -24,8 +24,7 @@ public class SubActionAddToDBInfoQuest : SubAction
 
 		// Duplicate text is only logged as an error and is not inserted again. The step ends
 		// either way.
-		bool a = infoQuestManager.CheckIsItInfoQuest(infoQuestText);
-		if(a == true)
+		if(infoQuestManager.CheckIsItInfoQuest(infoQuestText) == true)
 		{
 			Debug.LogError("PODANY INFO QUEST JUZ ISTNIEJE");
 		}

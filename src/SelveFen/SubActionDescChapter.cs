@@ -20,9 +20,7 @@ public class SubActionDescChapter : SubAction
 /// </summary>
 public int DescQueueCount ()
 	{
-		int d = descQueue;
-
-		return d;
+		return descQueue;
 	}
 	
 	#region Public methods

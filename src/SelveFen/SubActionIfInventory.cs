@@ -40,9 +40,7 @@ namespace SelveFen
                 return "If Inventory item...";
             }
 
-            string s = "If " + ((ownerType == SelveFenItemOwnerType.Player || chosenOwner == null) ? "Player" : chosenOwner.l_name) + (!equalsToCheck ? " doesn't have " : " has ") + chosenItem.l_name;
-
-            return s;
+            return "If " + ((ownerType == SelveFenItemOwnerType.Player || chosenOwner == null) ? "Player" : chosenOwner.l_name) + (!equalsToCheck ? " doesn't have " : " has ") + chosenItem.l_name;
         }
 
         #endregion

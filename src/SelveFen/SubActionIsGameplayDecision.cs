@@ -50,8 +50,7 @@ namespace SelveFen
         public bool IsGameplayDecision(bool isDecisionGameplay)
         {
 
-            bool b = isDecisionGameplay;
-            return b;
+            return isDecisionGameplay;
 
 
 
