@@ -89,8 +89,8 @@ namespace SelveFen
                         if (value == valueToCheck)
                         {
                             // equalsToCheck is also the fallback in Value mode. If objectToCompare
-                            // does not resolve or lacks valueToCompare, k stays equalsToCheck.
-                            int k = equalsToCheck;
+                            // does not resolve or lacks valueToCompare, comparedValue stays equalsToCheck.
+                            int comparedValue = equalsToCheck;
 
                             if (typeToCheck == ValueIfType.Value)
                             {
@@ -104,38 +104,38 @@ namespace SelveFen
                                     {
                                         if (valueCompare == valueToCompare)
                                         {
-                                            k = valueCompare.value;
+                                            comparedValue = valueCompare.value;
                                             break;
                                         }
                                     }
                                 }
                             }
 
-                            // Stored 5 with Grater and k 3 gives true; with SmallerOrEqual it
+                            // Stored 5 with Grater and comparedValue 3 gives true; with SmallerOrEqual it
                             // gives false.
                             if (operatorToCheck == ValueIfOperator.Equal)
                             {
-                                result = value.value == k;
+                                result = value.value == comparedValue;
                             }
                             else if (operatorToCheck == ValueIfOperator.NotEqual)
                             {
-                                result = value.value != k;
+                                result = value.value != comparedValue;
                             }
                             else if (operatorToCheck == ValueIfOperator.Grater)
                             {
-                                result = value.value > k;
+                                result = value.value > comparedValue;
                             }
                             else if (operatorToCheck == ValueIfOperator.Smaller)
                             {
-                                result = value.value < k;
+                                result = value.value < comparedValue;
                             }
                             else if (operatorToCheck == ValueIfOperator.GraterOrEqual)
                             {
-                                result = value.value >= k;
+                                result = value.value >= comparedValue;
                             }
                             else if (operatorToCheck == ValueIfOperator.SmallerOrEqual)
                             {
-                                result = value.value <= k;
+                                result = value.value <= comparedValue;
                             }
 
                             // Only the first matching entry is compared.
