@@ -136,11 +136,11 @@ namespace SelveFen
         {
         }
 
-        private void OnAnimationAction(int g, int a)
+        private void OnAnimationAction(int groupId, int animationId)
         {
             // Other pairs are ignored and the subscription stays. It is removed on the match so
             // later actions no longer reach this step.
-            if (g == cutsceneGroupID && a == cutsceneAnimationID)
+            if (groupId == cutsceneGroupID && animationId == cutsceneAnimationID)
             {
                 isEnded = true;
                 MonoBehaviourSingleton<AnimationActionManager>.Instance.OnAnimationAction -= OnAnimationAction;
