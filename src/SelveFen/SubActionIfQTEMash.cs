@@ -39,13 +39,13 @@ namespace SelveFen
 
         protected override void OnStart()
         {
-            QTEMashPrompt qTEMashPrompt = MonoBehaviourSingleton<PromptManager>.Instance.CreateMashPrompt(position, duration, increment, decay);
-            qTEMashPrompt.OnStart += OnStartMash;
+            QTEMashPrompt mashPrompt = MonoBehaviourSingleton<PromptManager>.Instance.CreateMashPrompt(position, duration, increment, decay);
+            mashPrompt.OnStart += OnStartMash;
 
-            qTEMashPrompt.OnStop += OnStopMash;
+            mashPrompt.OnStop += OnStopMash;
 
             // The step stays running until this handler sets isEnded.
-            qTEMashPrompt.OnResult += (v) =>
+            mashPrompt.OnResult += (v) =>
             {
                 isEnded = true;
                 result = v;
