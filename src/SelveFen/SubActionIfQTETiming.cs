@@ -31,10 +31,10 @@ namespace SelveFen
 
         protected override void OnStart()
         {
-            QTEPressPrompt qTETimingPrompt = MonoBehaviourSingleton<PromptManager>.Instance.CreateTimingPrompt(position, duration);
+            QTEPressPrompt timingPrompt = MonoBehaviourSingleton<PromptManager>.Instance.CreateTimingPrompt(position, duration);
 
             // Until this handler runs, the step never ends.
-            qTETimingPrompt.OnResult += (v) =>
+            timingPrompt.OnResult += (v) =>
             {
                 isEnded = true;
                 result = v;
