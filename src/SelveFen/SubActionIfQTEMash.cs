@@ -45,10 +45,10 @@ namespace SelveFen
             mashPrompt.OnStop += OnStopMash;
 
             // The step stays running until this handler sets isEnded.
-            mashPrompt.OnResult += (v) =>
+            mashPrompt.OnResult += (succeeded) =>
             {
                 isEnded = true;
-                result = v;
+                result = succeeded;
             };
         }
 

@@ -34,10 +34,10 @@ namespace SelveFen
             QTEPressPrompt timingPrompt = MonoBehaviourSingleton<PromptManager>.Instance.CreateTimingPrompt(position, duration);
 
             // Until this handler runs, the step never ends.
-            timingPrompt.OnResult += (v) =>
+            timingPrompt.OnResult += (succeeded) =>
             {
                 isEnded = true;
-                result = v;
+                result = succeeded;
             };
         }
 
