@@ -74,10 +74,10 @@ namespace SelveFen
             pc.OnInteractionStop -= OnStop;
         }
 
-        void OnStop(NPCControls pc)
+        void OnStop(NPCControls npc)
         {
             isEnded = true;
-            pc.OnInteractionStop -= OnStop;
+            npc.OnInteractionStop -= OnStop;
         }
 
         protected override void OnUpdate() { }
