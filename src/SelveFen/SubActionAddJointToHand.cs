@@ -86,9 +86,9 @@ namespace SelveFen
                     if (FirstJointSlot != null)
                     {
                         
-                        GameObject leftB = prop.leftHand;
-                        leftB.AddComponent(typeof(Rigidbody));
-                        Rigidbody leftRgb = leftB.GetComponent<Rigidbody>();
+                        GameObject leftHand = prop.leftHand;
+                        leftHand.AddComponent(typeof(Rigidbody));
+                        Rigidbody leftRgb = leftHand.GetComponent<Rigidbody>();
                         // A kinematic body is moved by its transform, so the animated hand is not
                         // pushed around by the joint it anchors.
                         leftRgb.isKinematic = true;
@@ -108,7 +108,7 @@ namespace SelveFen
 
                         charJointsLeft[1].connectedBody = leftslot.GetComponent<Rigidbody>();
 
-                        leftslot.connectedBody = leftB.GetComponent<Rigidbody>();
+                        leftslot.connectedBody = leftHand.GetComponent<Rigidbody>();
                         leftslot.autoConfigureConnectedAnchor = false;
 
                         leftslot.anchor = Vector3.zero;
@@ -149,11 +149,11 @@ namespace SelveFen
 
                     if (FirstJointSlot != null && SecondJointSLot != null)
                     { 
-                    GameObject leftB = prop.leftHand;
+                    GameObject leftHand = prop.leftHand;
                     GameObject rightB = prop.rightHand;
-                    leftB.AddComponent(typeof(Rigidbody));
+                    leftHand.AddComponent(typeof(Rigidbody));
                     rightB.AddComponent(typeof(Rigidbody));
-                    Rigidbody leftRgb = leftB.GetComponent<Rigidbody>();
+                    Rigidbody leftRgb = leftHand.GetComponent<Rigidbody>();
                     leftRgb.isKinematic = true;
                     leftRgb.useGravity = true;
 
@@ -181,7 +181,7 @@ namespace SelveFen
                     charJointsLeft[1].connectedBody = leftslot.GetComponent<Rigidbody>();
                     charJointsRight[1].connectedBody = rightslot.GetComponent<Rigidbody>();
 
-			        leftslot.connectedBody = leftB.GetComponent<Rigidbody>();
+			        leftslot.connectedBody = leftHand.GetComponent<Rigidbody>();
 			        rightslot.connectedBody = rightB.GetComponent<Rigidbody>();
 
 
