@@ -150,14 +150,14 @@ namespace SelveFen
                     if (FirstJointSlot != null && SecondJointSLot != null)
                     { 
                     GameObject leftHand = prop.leftHand;
-                    GameObject rightB = prop.rightHand;
+                    GameObject rightHand = prop.rightHand;
                     leftHand.AddComponent(typeof(Rigidbody));
-                    rightB.AddComponent(typeof(Rigidbody));
+                    rightHand.AddComponent(typeof(Rigidbody));
                     Rigidbody leftRgb = leftHand.GetComponent<Rigidbody>();
                     leftRgb.isKinematic = true;
                     leftRgb.useGravity = true;
 
-                    Rigidbody rightRgb = rightB.GetComponent<Rigidbody>();
+                    Rigidbody rightRgb = rightHand.GetComponent<Rigidbody>();
                     rightRgb.isKinematic = true;
                     rightRgb.useGravity = true;
 
@@ -182,7 +182,7 @@ namespace SelveFen
                     charJointsRight[1].connectedBody = rightslot.GetComponent<Rigidbody>();
 
 			        leftslot.connectedBody = leftHand.GetComponent<Rigidbody>();
-			        rightslot.connectedBody = rightB.GetComponent<Rigidbody>();
+			        rightslot.connectedBody = rightHand.GetComponent<Rigidbody>();
 
 
 			        // Turning automatic configuration off keeps Unity from recomputing
@@ -240,13 +240,13 @@ namespace SelveFen
                     if (SecondJointSLot != null)
                     {
                      
-                        GameObject rightB = prop.rightHand;
+                        GameObject rightHand = prop.rightHand;
 
 
-                        rightB.AddComponent(typeof(Rigidbody));
+                        rightHand.AddComponent(typeof(Rigidbody));
 
 
-                        Rigidbody rightRgb = rightB.GetComponent<Rigidbody>();
+                        Rigidbody rightRgb = rightHand.GetComponent<Rigidbody>();
 
                         rightRgb.isKinematic = true;
                         rightRgb.useGravity = true;
@@ -263,7 +263,7 @@ namespace SelveFen
 
                         charJointsRight[1].connectedBody = rightslot.GetComponent<Rigidbody>();
 
-                        rightslot.connectedBody = rightB.GetComponent<Rigidbody>();
+                        rightslot.connectedBody = rightHand.GetComponent<Rigidbody>();
                         rightslot.autoConfigureConnectedAnchor = false;
 
                         rightslot.anchor = Vector3.zero;
