@@ -86,9 +86,9 @@ namespace SelveFen
                     if (FirstJointSlot != null)
                     {
                         
-                        GameObject leftB = prop.leftHand;
-                        leftB.AddComponent(typeof(Rigidbody));
-                        Rigidbody leftRgb = leftB.GetComponent<Rigidbody>();
+                        GameObject leftHand = prop.leftHand;
+                        leftHand.AddComponent(typeof(Rigidbody));
+                        Rigidbody leftRgb = leftHand.GetComponent<Rigidbody>();
                         // A kinematic body is moved by its transform, so the animated hand is not
                         // pushed around by the joint it anchors.
                         leftRgb.isKinematic = true;
@@ -108,7 +108,7 @@ namespace SelveFen
 
                         charJointsLeft[1].connectedBody = leftslot.GetComponent<Rigidbody>();
 
-                        leftslot.connectedBody = leftB.GetComponent<Rigidbody>();
+                        leftslot.connectedBody = leftHand.GetComponent<Rigidbody>();
                         leftslot.autoConfigureConnectedAnchor = false;
 
                         leftslot.anchor = Vector3.zero;
@@ -149,15 +149,15 @@ namespace SelveFen
 
                     if (FirstJointSlot != null && SecondJointSLot != null)
                     { 
-                    GameObject leftB = prop.leftHand;
-                    GameObject rightB = prop.rightHand;
-                    leftB.AddComponent(typeof(Rigidbody));
-                    rightB.AddComponent(typeof(Rigidbody));
-                    Rigidbody leftRgb = leftB.GetComponent<Rigidbody>();
+                    GameObject leftHand = prop.leftHand;
+                    GameObject rightHand = prop.rightHand;
+                    leftHand.AddComponent(typeof(Rigidbody));
+                    rightHand.AddComponent(typeof(Rigidbody));
+                    Rigidbody leftRgb = leftHand.GetComponent<Rigidbody>();
                     leftRgb.isKinematic = true;
                     leftRgb.useGravity = true;
 
-                    Rigidbody rightRgb = rightB.GetComponent<Rigidbody>();
+                    Rigidbody rightRgb = rightHand.GetComponent<Rigidbody>();
                     rightRgb.isKinematic = true;
                     rightRgb.useGravity = true;
 
@@ -181,8 +181,8 @@ namespace SelveFen
                     charJointsLeft[1].connectedBody = leftslot.GetComponent<Rigidbody>();
                     charJointsRight[1].connectedBody = rightslot.GetComponent<Rigidbody>();
 
-			        leftslot.connectedBody = leftB.GetComponent<Rigidbody>();
-			        rightslot.connectedBody = rightB.GetComponent<Rigidbody>();
+			        leftslot.connectedBody = leftHand.GetComponent<Rigidbody>();
+			        rightslot.connectedBody = rightHand.GetComponent<Rigidbody>();
 
 
 			        // Turning automatic configuration off keeps Unity from recomputing
@@ -240,13 +240,13 @@ namespace SelveFen
                     if (SecondJointSLot != null)
                     {
                      
-                        GameObject rightB = prop.rightHand;
+                        GameObject rightHand = prop.rightHand;
 
 
-                        rightB.AddComponent(typeof(Rigidbody));
+                        rightHand.AddComponent(typeof(Rigidbody));
 
 
-                        Rigidbody rightRgb = rightB.GetComponent<Rigidbody>();
+                        Rigidbody rightRgb = rightHand.GetComponent<Rigidbody>();
 
                         rightRgb.isKinematic = true;
                         rightRgb.useGravity = true;
@@ -263,7 +263,7 @@ namespace SelveFen
 
                         charJointsRight[1].connectedBody = rightslot.GetComponent<Rigidbody>();
 
-                        rightslot.connectedBody = rightB.GetComponent<Rigidbody>();
+                        rightslot.connectedBody = rightHand.GetComponent<Rigidbody>();
                         rightslot.autoConfigureConnectedAnchor = false;
 
                         rightslot.anchor = Vector3.zero;

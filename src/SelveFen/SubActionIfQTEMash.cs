@@ -39,16 +39,16 @@ namespace SelveFen
 
         protected override void OnStart()
         {
-            QTEMashPrompt qTEMashPrompt = MonoBehaviourSingleton<PromptManager>.Instance.CreateMashPrompt(position, duration, increment, decay);
-            qTEMashPrompt.OnStart += OnStartMash;
+            QTEMashPrompt mashPrompt = MonoBehaviourSingleton<PromptManager>.Instance.CreateMashPrompt(position, duration, increment, decay);
+            mashPrompt.OnStart += OnStartMash;
 
-            qTEMashPrompt.OnStop += OnStopMash;
+            mashPrompt.OnStop += OnStopMash;
 
             // The step stays running until this handler sets isEnded.
-            qTEMashPrompt.OnResult += (v) =>
+            mashPrompt.OnResult += (succeeded) =>
             {
                 isEnded = true;
-                result = v;
+                result = succeeded;
             };
         }
 

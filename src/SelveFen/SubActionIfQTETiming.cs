@@ -31,13 +31,13 @@ namespace SelveFen
 
         protected override void OnStart()
         {
-            QTEPressPrompt qTETimingPrompt = MonoBehaviourSingleton<PromptManager>.Instance.CreateTimingPrompt(position, duration);
+            QTEPressPrompt timingPrompt = MonoBehaviourSingleton<PromptManager>.Instance.CreateTimingPrompt(position, duration);
 
             // Until this handler runs, the step never ends.
-            qTETimingPrompt.OnResult += (v) =>
+            timingPrompt.OnResult += (succeeded) =>
             {
                 isEnded = true;
-                result = v;
+                result = succeeded;
             };
         }
 
