@@ -37,7 +37,7 @@ namespace SelveFen
 
         protected override void OnStart()
         {
-            Transform goMovable = (Transform)movableObject.transform;
+            Transform goMovable = movableObject.transform;
 
             if (isInstant == true)
             {
