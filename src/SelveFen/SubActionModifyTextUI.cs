@@ -42,8 +42,7 @@ namespace SelveFen
                 {
 					val -= value;
 				}
-				string str = val.ToString();
-				text.text = str;
+				text.text = val.ToString();
 			}
 			isEnded = true;
 		}

@@ -104,8 +104,7 @@ namespace SelveFen
             {
                 // Integer Range excludes its max, so the +1 makes both ends inclusive: min 1, max
                 // 6 yields 1 to 6.
-                int result = UnityEngine.Random.Range(equalsMinToSet, equalsMaxToSet + 1);
-                return result;
+                return UnityEngine.Random.Range(equalsMinToSet, equalsMaxToSet + 1);
             }
 
             // In Value mode the lookup is by name. A missing value or object gives 0, so Add and

@@ -48,8 +48,7 @@ namespace SelveFen
 				wndOptions.volume = newVolume;
 				wndOptions.volumeSlider.value = newVolume;
 				// A volume of 40 gives AudioListener.volume 0.4, inside its 0 to 1 range.
-				float refreshVolume = newVolume / 100;
-				AudioListener.volume = refreshVolume;
+				AudioListener.volume = newVolume / 100;
 				
 			} 
 			isEnded = true;

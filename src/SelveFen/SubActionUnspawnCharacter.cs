@@ -13,8 +13,7 @@ namespace SelveFen
 
 		public override string GetName()
 		{
-			string cName = customName != null ? customName : "NULL";
-			return "Unspawn " + cName;
+			return "Unspawn " + (customName != null ? customName : "NULL");
 		}
 
 		protected override void OnStart()
