@@ -31,7 +31,7 @@ namespace SelveFen
             {
                 if (action == SoundActionExtended.Play)
                 {
-                    MonoBehaviourSingleton<AudioSystem>.Instance.PlayMusic(clip, volume, isFade, 1f);
+                    MonoBehaviourSingleton<AudioSystem>.Instance.PlayMusic(clip, volume, isFade, AudioSystem.DEFAULT_FADE_TIME);
                 }
                 else if (action == SoundActionExtended.Stop)
                 {
