@@ -54,11 +54,11 @@ namespace SelveFen
         {
         }
 
-        private void OnAnimationAction(int g, int a)
+        private void OnAnimationAction(int groupId, int animationId)
         {
             // Only the matching pair ends the step. Other actions are ignored and the subscription
             // stays.
-            if (g == overlayGroupID && a == overlayAnimationID)
+            if (groupId == overlayGroupID && animationId == overlayAnimationID)
             {
                 isEnded = true;
                 MonoBehaviourSingleton<AnimationActionManager>.Instance.OnAnimationAction -= OnAnimationAction;
