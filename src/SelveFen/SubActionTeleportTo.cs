@@ -14,9 +14,9 @@ namespace SelveFen
 
 		public override string GetName()
 		{
-			InteractiveObjectCharacter go = movableObject as InteractiveObjectCharacter;
+			InteractiveObjectCharacter character = movableObject as InteractiveObjectCharacter;
 
-			string n = go != null ? go.l_name : (movableObject != null ? movableObject.name : "NULL");
+			string n = character != null ? character.l_name : (movableObject != null ? movableObject.name : "NULL");
 			return (n + " teleport to " + (customName != string.Empty ? customName : (targetObject != null ? targetObject.name : targetPosition.ToString())));
 		}
 
