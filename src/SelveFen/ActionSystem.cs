@@ -95,16 +95,16 @@ namespace SelveFen
 					subActions.AddRange(action.subActions);
 					if (action.executionType == ExecutionInteractType.AtTarget && hotspot != null)
 					{
-						SubActionRotateTo bt = ScriptableObject.CreateInstance<SubActionRotateTo>();
-						bt.movableObject = InteractiveSystem.playerEntity.characterObject;
-						bt.targetObject = hotspot;
-						SubActionMoveTo bt2 = ScriptableObject.CreateInstance<SubActionMoveTo>();
-						bt2.movableObject = InteractiveSystem.playerEntity.characterObject;
-						bt2.targetObject = hotspot;
+						SubActionRotateTo rotateToHotspot = ScriptableObject.CreateInstance<SubActionRotateTo>();
+						rotateToHotspot.movableObject = InteractiveSystem.playerEntity.characterObject;
+						rotateToHotspot.targetObject = hotspot;
+						SubActionMoveTo moveToHotspot = ScriptableObject.CreateInstance<SubActionMoveTo>();
+						moveToHotspot.movableObject = InteractiveSystem.playerEntity.characterObject;
+						moveToHotspot.targetObject = hotspot;
 						// Two inserts at 0 give the order MoveTo, RotateTo, then the action's own
 						// steps.
-						subActions.Insert(0, bt);
-						subActions.Insert(0, bt2);
+						subActions.Insert(0, rotateToHotspot);
+						subActions.Insert(0, moveToHotspot);
 					}
 					currentSubActions.Add(subActions);
 					currentActions.Add(action);
