@@ -242,22 +242,22 @@ namespace SelveFen
                 // The new track always goes on the other source, and a track still fading out
                 // there is cut off and replaced. With fadeTime 2, after 0.5 s the old track is at
                 // 75% of its start volume and the new one at 25% of its target.
-                int a = (activeSourceMusic == 0 ? 1 : 0);
-                sourceMusic[a].clip = clip;
-                sourceMusicFades[a] = Fade.FadeIn;
-                sourceMusicFadeTimers[a] = isFade ? 0f : fadeTime;
-                sourceMusicFadeTimes[a] = fadeTime;
-                sourceMusicSourceVolumes[a] = 0f;
-                sourceMusicTargetVolumes[a] = volume;
+                int nextSourceMusic = (activeSourceMusic == 0 ? 1 : 0);
+                sourceMusic[nextSourceMusic].clip = clip;
+                sourceMusicFades[nextSourceMusic] = Fade.FadeIn;
+                sourceMusicFadeTimers[nextSourceMusic] = isFade ? 0f : fadeTime;
+                sourceMusicFadeTimes[nextSourceMusic] = fadeTime;
+                sourceMusicSourceVolumes[nextSourceMusic] = 0f;
+                sourceMusicTargetVolumes[nextSourceMusic] = volume;
 
                 // Save last music volume.
                 lastTargetMusicVolume = volume;
                 
-                sourceMusic[a].volume = 0f;
-                sourceMusic[a].Play();
+                sourceMusic[nextSourceMusic].volume = 0f;
+                sourceMusic[nextSourceMusic].Play();
 
                 // The swap comes last, so later calls treat the new track as active.
-                activeSourceMusic = a;
+                activeSourceMusic = nextSourceMusic;
             }
         }
 
