@@ -483,7 +483,7 @@ namespace SelveFen
                         // The fade kind is captured and the state cleared before the callback. A
                         // handler may then start a new fade on this source without it being
                         // overwritten.
-                        Fade temp = sourceMusicFades[i];
+                        Fade endedFade = sourceMusicFades[i];
                         var clip = sourceMusic[i].clip;
                         if (sourceMusicFades[i] == Fade.FadeOut)
                         {
@@ -499,7 +499,7 @@ namespace SelveFen
                         sourceMusicFades[i] = Fade.None;
 
                         if (OnMusicFadeEnded != null)
-                            OnMusicFadeEnded.Invoke((temp == Fade.FadeIn) ? true : false, clip);
+                            OnMusicFadeEnded.Invoke((endedFade == Fade.FadeIn) ? true : false, clip);
                     }
                 }
             }
@@ -518,7 +518,7 @@ namespace SelveFen
                     sourceBackground[i].volume = Mathf.Lerp(sourceBackgroundSourceVolumes[i], sourceBackgroundTargetVolumes[i], Mathf.Min(1f, Mathf.Max(0f, sourceBackgroundFadeTimers[i] / sourceBackgroundFadeTimes[i])));
                     if (sourceBackgroundFadeTimers[i] >= sourceBackgroundFadeTimes[i])
                     {
-                        Fade temp = sourceBackgroundFades[i];
+                        Fade endedFade = sourceBackgroundFades[i];
                         var clip = sourceBackground[i].clip;
                         if (sourceBackgroundFades[i] == Fade.FadeOut)
                         {
@@ -527,7 +527,7 @@ namespace SelveFen
                         sourceBackgroundFades[i] = Fade.None;
 
                         if (OnAmbientFadeEnded != null)
-                            OnAmbientFadeEnded.Invoke((temp == Fade.FadeIn) ? true : false, clip);
+                            OnAmbientFadeEnded.Invoke((endedFade == Fade.FadeIn) ? true : false, clip);
                     }
                 }
             }
