@@ -169,14 +169,14 @@ namespace SelveFen
         }
         public void SetValue(InteractiveObject obj, string name, int v)
         {
-            Value storedCondition = GetStoredValue(obj, name);
-            if (storedCondition != null)
+            Value storedValue = GetStoredValue(obj, name);
+            if (storedValue != null)
             {
-                storedCondition.value = v;
+                storedValue.value = v;
                 Debug.Log("SET " + name + " to " + v);
                 if (notificationsEnabled && OnValueChange != null)
                 {
-                    OnValueChange(obj, storedCondition);
+                    OnValueChange(obj, storedValue);
                 }
             }
             else
@@ -233,8 +233,8 @@ namespace SelveFen
         }
         public int GetValue(InteractiveObject obj, string name)
         {
-            Value storedCondition = GetStoredValue(obj, name);
-            if (storedCondition == null)
+            Value storedValue = GetStoredValue(obj, name);
+            if (storedValue == null)
             {
                 Debug.LogWarning("Trying to get value '" + name + "' in object '" + obj.name +
                     "' but the value doesn't exist. Returning -1 instead.");
@@ -242,7 +242,7 @@ namespace SelveFen
             }
             else
             {
-                return storedCondition.value;
+                return storedValue.value;
             }
         }
 
