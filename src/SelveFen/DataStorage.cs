@@ -188,12 +188,12 @@ namespace SelveFen
 
         private Value GetStoredValue(InteractiveObject obj, string name)
         {
-            List<Value> conditions = GetValues(obj);
+            List<Value> values = GetValues(obj);
 
-            foreach (Value c in conditions)
+            foreach (Value value in values)
             {
-                if (c.valueName == name)
-                    return c;
+                if (value.valueName == name)
+                    return value;
             }
             return null;
         }
