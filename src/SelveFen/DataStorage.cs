@@ -163,9 +163,9 @@ namespace SelveFen
         }
 
 
-        public void SetValue(InteractiveObject obj, Value c, int v)
+        public void SetValue(InteractiveObject obj, Value value, int v)
         {
-            SetValue(obj, c.valueName, v);
+            SetValue(obj, value.valueName, v);
         }
         public void SetValue(InteractiveObject obj, string name, int v)
         {
@@ -227,9 +227,9 @@ namespace SelveFen
             return GetValue(r.parent, r.value.valueName);
         }
 
-        public int GetValue(InteractiveObject obj, Value c)
+        public int GetValue(InteractiveObject obj, Value value)
         {
-            return GetValue(obj, c.valueName);
+            return GetValue(obj, value.valueName);
         }
         public int GetValue(InteractiveObject obj, string name)
         {
