@@ -19,11 +19,9 @@ namespace SelveFen
         public override string GetDefaultName()
         {
             // Example: Player, OnEnter and follower Anyone give "Player enters while with Anyone".
-            string name = executionType == ExecutionCollisionType.CalledByOtherAction ? "Called by other action" :
+            return executionType == ExecutionCollisionType.CalledByOtherAction ? "Called by other action" :
                 (GetCharacterName() + (executionType == ExecutionCollisionType.OnEnter ? " enters" : " exits") +
                 (followerType == FollowerType.Alone ? string.Empty : " while " + GetFollowerName()));
-
-            return name;
         }
 
         public string GetFollowerName()

@@ -26,12 +26,10 @@ namespace SelveFen
         {
             // Example: ChosenItem with no item set, Alone and Conditional give "Used NULL (at
             // target)".
-            string name = executionType == ExecutionInteractType.CalledByOtherAction ? "Called by other action" :
+            return executionType == ExecutionInteractType.CalledByOtherAction ? "Called by other action" :
                 ((itemType == SelveFenInventoryItemType.Nothing ? "Interacted" : ("Used " + GetItemName())) +
                     (followerType == FollowerType.Alone ? string.Empty : " while " + GetFollowerName()) +
                     (executionType == ExecutionInteractType.Conditional ? " (at target)" : " (immediate)"));
-
-            return name;
         }
 
         public string GetFollowerName()

@@ -14,12 +14,9 @@ namespace SelveFen
 
         public override string GetDefaultName()
         {
-            string name =
-                executionType == ExecutionSceneType.CalledByOtherAction ? "Called by other action" :
+            return executionType == ExecutionSceneType.CalledByOtherAction ? "Called by other action" :
                 (executionType == ExecutionSceneType.OnSceneEnter ? "On scene enter" :
                 "On scene exit");
-
-            return name;
         }
 
         /// <summary>
