@@ -242,22 +242,22 @@ namespace SelveFen
                 // The new track always goes on the other source, and a track still fading out
                 // there is cut off and replaced. With fadeTime 2, after 0.5 s the old track is at
                 // 75% of its start volume and the new one at 25% of its target.
-                int a = (activeSourceMusic == 0 ? 1 : 0);
-                sourceMusic[a].clip = clip;
-                sourceMusicFades[a] = Fade.FadeIn;
-                sourceMusicFadeTimers[a] = isFade ? 0f : fadeTime;
-                sourceMusicFadeTimes[a] = fadeTime;
-                sourceMusicSourceVolumes[a] = 0f;
-                sourceMusicTargetVolumes[a] = volume;
+                int nextSourceMusic = (activeSourceMusic == 0 ? 1 : 0);
+                sourceMusic[nextSourceMusic].clip = clip;
+                sourceMusicFades[nextSourceMusic] = Fade.FadeIn;
+                sourceMusicFadeTimers[nextSourceMusic] = isFade ? 0f : fadeTime;
+                sourceMusicFadeTimes[nextSourceMusic] = fadeTime;
+                sourceMusicSourceVolumes[nextSourceMusic] = 0f;
+                sourceMusicTargetVolumes[nextSourceMusic] = volume;
 
                 // Save last music volume.
                 lastTargetMusicVolume = volume;
                 
-                sourceMusic[a].volume = 0f;
-                sourceMusic[a].Play();
+                sourceMusic[nextSourceMusic].volume = 0f;
+                sourceMusic[nextSourceMusic].Play();
 
                 // The swap comes last, so later calls treat the new track as active.
-                activeSourceMusic = a;
+                activeSourceMusic = nextSourceMusic;
             }
         }
 
@@ -483,7 +483,7 @@ namespace SelveFen
                         // The fade kind is captured and the state cleared before the callback. A
                         // handler may then start a new fade on this source without it being
                         // overwritten.
-                        Fade temp = sourceMusicFades[i];
+                        Fade endedFade = sourceMusicFades[i];
                         var clip = sourceMusic[i].clip;
                         if (sourceMusicFades[i] == Fade.FadeOut)
                         {
@@ -499,7 +499,7 @@ namespace SelveFen
                         sourceMusicFades[i] = Fade.None;
 
                         if (OnMusicFadeEnded != null)
-                            OnMusicFadeEnded.Invoke((temp == Fade.FadeIn) ? true : false, clip);
+                            OnMusicFadeEnded.Invoke((endedFade == Fade.FadeIn) ? true : false, clip);
                     }
                 }
             }
@@ -518,7 +518,7 @@ namespace SelveFen
                     sourceBackground[i].volume = Mathf.Lerp(sourceBackgroundSourceVolumes[i], sourceBackgroundTargetVolumes[i], Mathf.Min(1f, Mathf.Max(0f, sourceBackgroundFadeTimers[i] / sourceBackgroundFadeTimes[i])));
                     if (sourceBackgroundFadeTimers[i] >= sourceBackgroundFadeTimes[i])
                     {
-                        Fade temp = sourceBackgroundFades[i];
+                        Fade endedFade = sourceBackgroundFades[i];
                         var clip = sourceBackground[i].clip;
                         if (sourceBackgroundFades[i] == Fade.FadeOut)
                         {
@@ -527,7 +527,7 @@ namespace SelveFen
                         sourceBackgroundFades[i] = Fade.None;
 
                         if (OnAmbientFadeEnded != null)
-                            OnAmbientFadeEnded.Invoke((temp == Fade.FadeIn) ? true : false, clip);
+                            OnAmbientFadeEnded.Invoke((endedFade == Fade.FadeIn) ? true : false, clip);
                     }
                 }
             }

@@ -163,20 +163,20 @@ namespace SelveFen
         }
 
 
-        public void SetValue(InteractiveObject obj, Value c, int v)
+        public void SetValue(InteractiveObject obj, Value value, int v)
         {
-            SetValue(obj, c.valueName, v);
+            SetValue(obj, value.valueName, v);
         }
         public void SetValue(InteractiveObject obj, string name, int v)
         {
-            Value storedCondition = GetStoredValue(obj, name);
-            if (storedCondition != null)
+            Value storedValue = GetStoredValue(obj, name);
+            if (storedValue != null)
             {
-                storedCondition.value = v;
+                storedValue.value = v;
                 Debug.Log("SET " + name + " to " + v);
                 if (notificationsEnabled && OnValueChange != null)
                 {
-                    OnValueChange(obj, storedCondition);
+                    OnValueChange(obj, storedValue);
                 }
             }
             else
@@ -188,12 +188,12 @@ namespace SelveFen
 
         private Value GetStoredValue(InteractiveObject obj, string name)
         {
-            List<Value> conditions = GetValues(obj);
+            List<Value> values = GetValues(obj);
 
-            foreach (Value c in conditions)
+            foreach (Value value in values)
             {
-                if (c.valueName == name)
-                    return c;
+                if (value.valueName == name)
+                    return value;
             }
             return null;
         }
@@ -227,14 +227,14 @@ namespace SelveFen
             return GetValue(r.parent, r.value.valueName);
         }
 
-        public int GetValue(InteractiveObject obj, Value c)
+        public int GetValue(InteractiveObject obj, Value value)
         {
-            return GetValue(obj, c.valueName);
+            return GetValue(obj, value.valueName);
         }
         public int GetValue(InteractiveObject obj, string name)
         {
-            Value storedCondition = GetStoredValue(obj, name);
-            if (storedCondition == null)
+            Value storedValue = GetStoredValue(obj, name);
+            if (storedValue == null)
             {
                 Debug.LogWarning("Trying to get value '" + name + "' in object '" + obj.name +
                     "' but the value doesn't exist. Returning -1 instead.");
@@ -242,7 +242,7 @@ namespace SelveFen
             }
             else
             {
-                return storedCondition.value;
+                return storedValue.value;
             }
         }
 
