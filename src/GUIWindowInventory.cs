@@ -48,8 +48,8 @@ public class GUIWindowInventory : GUIWindow
 	{
 		// The hotspot name only shows while nobody is speaking.
 		txtHotspotName.gameObject.SetActive(MonoBehaviourSingleton<ChatBubbleSystem>.Instance.GetCurrentMessage() == null);
-        InteractiveObjectHotspot current2 = InteractiveSystem.GetCurrentEntity();
-		txtHotspotName.text = (current2 == null)? string.Empty : Language.Get(current2.l_name, "Hotspots");
+        InteractiveObjectHotspot current = InteractiveSystem.GetCurrentEntity();
+		txtHotspotName.text = (current == null)? string.Empty : Language.Get(current.l_name, "Hotspots");
 
         // Repeated every frame so the description icon disappears once the first slot empties.
         Sprite colorImg = this.items[0].transform.GetChild(0).GetComponent<Image>().sprite;
