@@ -268,17 +268,17 @@ public class GUIWindowInventory : GUIWindow
 	private void SetItem()
 	{
         // Slot position of the cursor inside the window. Example: index 6, offset 3 gives slot 3.
-        int placeholder = Mathf.Max(0, Mathf.Min(items.Length, currentItemIndex - currentOffset));
+        int slotIndex = Mathf.Max(0, Mathf.Min(items.Length, currentItemIndex - currentOffset));
 
 		if (lastItem != null)
 		{
 			lastItem.localScale = new Vector3(0.5f, 0.5f, 0.5f);
 		}
 		
-		lastItem = items[placeholder];
+		lastItem = items[slotIndex];
 		lastItem.localScale = new Vector3(0.66f, 0.66f, 0.66f);
 		
-		Vector2 pos = items[placeholder].anchoredPosition;
+		Vector2 pos = items[slotIndex].anchoredPosition;
 
 		// Strips stop 94 units either side of the selected slot's anchored x. Example: x = 200
 		// ends the left strip at 106 and starts the right one at 294.
@@ -286,15 +286,15 @@ public class GUIWindowInventory : GUIWindow
 		stripRight.offsetMin = new Vector2(pos.x + 94, stripRight.offsetMin.y);
 
 		// These use world position, while the strips above use anchored position.
-		stripSelected.position = new Vector2(items[placeholder].position.x, stripSelected.position.y);
+		stripSelected.position = new Vector2(items[slotIndex].position.x, stripSelected.position.y);
 
-		frameSelected.position = new Vector2(items[placeholder].position.x, frameSelected.position.y);
+		frameSelected.position = new Vector2(items[slotIndex].position.x, frameSelected.position.y);
 		
-		lastItem = items[placeholder];
+		lastItem = items[slotIndex];
 		
 		// An empty inventory gives a null item. The texts are cleared, and currentItem null makes
 		// TryUse play the error sound.
-		var item = MonoBehaviourSingleton<DataStorage>.Instance.GetItems(InteractiveSystem.playerEntity.characterObject).Count != 0? MonoBehaviourSingleton<DataStorage>.Instance.GetItems(InteractiveSystem.playerEntity.characterObject)[placeholder + currentOffset] : null;
+		var item = MonoBehaviourSingleton<DataStorage>.Instance.GetItems(InteractiveSystem.playerEntity.characterObject).Count != 0? MonoBehaviourSingleton<DataStorage>.Instance.GetItems(InteractiveSystem.playerEntity.characterObject)[slotIndex + currentOffset] : null;
 		
 		txtItemName.text = (item == null)? string.Empty : Language.Get(item.l_name, "Inventory");
 		txtItemDescription.text = (item == null)? string.Empty : Language.Get(item.l_description, "Inventory");
