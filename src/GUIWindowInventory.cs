@@ -36,11 +36,9 @@ public class GUIWindowInventory : GUIWindow
 	{
         // Requires at least one slot whose first child has an Image. An empty first slot makes the
         // description icon transparent.
-        Sprite colorImg = this.items[0].transform.GetChild(0).GetComponent<Image>().sprite;
-        if (colorImg == null)
+        if (this.items[0].transform.GetChild(0).GetComponent<Image>().sprite == null)
         {
-            Color c = new Color(0,0,0,0);
-            this.iconDescription.color = c;
+            this.iconDescription.color = new Color(0,0,0,0);
         }
 	}
 
@@ -52,11 +50,9 @@ public class GUIWindowInventory : GUIWindow
 		txtHotspotName.text = (current == null)? string.Empty : Language.Get(current.l_name, "Hotspots");
 
         // Repeated every frame so the description icon disappears once the first slot empties.
-        Sprite colorImg = this.items[0].transform.GetChild(0).GetComponent<Image>().sprite;
-        if (colorImg == null)
+        if (this.items[0].transform.GetChild(0).GetComponent<Image>().sprite == null)
         {
-            Color c = new Color(0, 0, 0, 0);
-            this.iconDescription.color = c;
+            this.iconDescription.color = new Color(0, 0, 0, 0);
         }
 
 
@@ -244,11 +240,9 @@ public class GUIWindowInventory : GUIWindow
                 iconDescription.color = Color.white;
                 iconDescription.sprite = null;
 
-                Sprite colorImg = this.items[0].transform.GetChild(0).GetComponent<Image>().sprite;
-                if (colorImg == null)
+                if (this.items[0].transform.GetChild(0).GetComponent<Image>().sprite == null)
                 {
-                    Color c = new Color(0, 0, 0, 0);
-                    this.iconDescription.color = c;
+                    this.iconDescription.color = new Color(0, 0, 0, 0);
                 }
 			}
 			else
