@@ -102,8 +102,8 @@ public class GUIWindowOptions : GUIWindow
 		// after saving. Example: a slider at 73.6 rounds to 74, giving an ambient grey of 0.74.
 		settingDB.SetSettingBrightness(brightness);
 		brightness = Mathf.Round(brightnessSlider.value);
-		var temp1 = brightness / 100f;
-		RenderSettings.ambientLight = new Color(temp1, temp1, temp1, 1f);
+		var grey = brightness / 100f;
+		RenderSettings.ambientLight = new Color(grey, grey, grey, 1f);
 		
 		settingDB.SetSettingSound(volume);
 		volume = Mathf.Round(volumeSlider.value);
