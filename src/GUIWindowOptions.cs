@@ -108,8 +108,7 @@ public class GUIWindowOptions : GUIWindow
 		settingDB.SetSettingSound(volume);
 		volume = Mathf.Round(volumeSlider.value);
 		// Example: a volume of 50 gives a listener volume of 0.5.
-		var temp = volume / 100f;
-		AudioListener.volume = temp;
+		AudioListener.volume = volume / 100f;
 	}
 
 	public void VoiceSliderChanged(){

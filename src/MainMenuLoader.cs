@@ -64,8 +64,7 @@ public class MainMenuLoader : MonoBehaviour {
         settingDB.SetSettingSound (volume);
         // Expects a 0–100 slider. For example, 73.4 rounds to 73 and sets AudioListener.volume to
         // 0.73.
-        float setVolume = volume / 100f;
-        AudioListener.volume = setVolume;
+        AudioListener.volume = volume / 100f;
     }
     public void NewGame () // Zamiana sceny z MENU
     {
