@@ -73,13 +73,13 @@ public class GUIWindowVideoOptions : GUIWindow
 			buttonSelected = true;
 		}
 		
-		var temp = contrastSlider.value;
+		var sliderValue = contrastSlider.value;
 		// Rounds to two decimals. Example: 0.456 becomes 0.46.
-		contrast = Mathf.Round(temp * 100f) / 100f;
+		contrast = Mathf.Round(sliderValue * 100f) / 100f;
 
 
-        temp = brightnessSlider.value;
-		brightness = Mathf.Round(temp * 100f) / 100f;
+        sliderValue = brightnessSlider.value;
+		brightness = Mathf.Round(sliderValue * 100f) / 100f;
 		
         // Brightness goes into red, green and blue, and contrast goes into the alpha channel of
         // the ambient colour.
