@@ -210,23 +210,23 @@ public class GUIWindowJournal : GUIWindow
         // Only recolours when lastChapter is the current chapter, as SetChapter leaves it just
         // before this call. Red 226,26,26 marks the selection.
         if(lastChapter == Chapters[currentChapterIndex]){
-            var tempButton = Chapters[currentChapterIndex].GetComponent<Button>();
-                var tempColor = tempButton.colors;
-                tempColor.normalColor = new Color32(226, 26, 26, 255);
-                tempButton.colors = tempColor;
+            var selectedButton = Chapters[currentChapterIndex].GetComponent<Button>();
+                var selectedColors = selectedButton.colors;
+                selectedColors.normalColor = new Color32(226, 26, 26, 255);
+                selectedButton.colors = selectedColors;
 
-            var tempText = Chapters[currentChapterIndex].GetComponentInChildren<Text>(true);
-                tempText.color = new Color32(226, 26, 26, 255);
+            var selectedText = Chapters[currentChapterIndex].GetComponentInChildren<Text>(true);
+                selectedText.color = new Color32(226, 26, 26, 255);
 
             
 
-            var tempButton1 = Chapters[indexButton].GetComponent<Button>();
-                var tempColor1 = tempButton1.colors;
-                tempColor1.normalColor = new Color32(255, 255, 255, 255);
-                tempButton1.colors = tempColor1;
+            var previousButton = Chapters[indexButton].GetComponent<Button>();
+                var previousColors = previousButton.colors;
+                previousColors.normalColor = new Color32(255, 255, 255, 255);
+                previousButton.colors = previousColors;
 
-            var tempText1 = Chapters[indexButton].GetComponentInChildren<Text>(true);
-                tempText1.color = new Color32(255, 255, 255, 255);
+            var previousText = Chapters[indexButton].GetComponentInChildren<Text>(true);
+                previousText.color = new Color32(255, 255, 255, 255);
         }
     }
 
