@@ -215,7 +215,6 @@ public class GUIManager : MonoBehaviourSingleton<GUIManager> {
     }
 
     public void ShowGameMenu() {
-        GUIWindowGameMenu gameMenu = windowGameMenu.GetComponent<GUIWindowGameMenu>();
         ShowWindow(windowGameMenu);
         // Pauses game time. Only BackToGameplay sets timeScale back to 1.
         Time.timeScale = 0;
