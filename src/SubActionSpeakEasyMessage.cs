@@ -27,8 +27,8 @@ public class SubActionSpeakEasyMessage : SubAction
         if (iclip == null)
         {
             // windowOptions must carry a GUIWindowOptions component.
-            var vol = ((GUIWindowOptions)MonoBehaviourSingleton<GUIManager>.Instance.windowOptions.
-                GetComponent<GUIWindowOptions>()).settingDB.GetSettingVoiceActing();
+            var vol = MonoBehaviourSingleton<GUIManager>.Instance.windowOptions.
+                GetComponent<GUIWindowOptions>().settingDB.GetSettingVoiceActing();
 
             if (vol == 0)
             {
