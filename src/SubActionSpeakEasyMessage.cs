@@ -27,10 +27,10 @@ public class SubActionSpeakEasyMessage : SubAction
         if (iclip == null)
         {
             // windowOptions must carry a GUIWindowOptions component.
-            var vol = MonoBehaviourSingleton<GUIManager>.Instance.windowOptions.
+            var voiceActing = MonoBehaviourSingleton<GUIManager>.Instance.windowOptions.
                 GetComponent<GUIWindowOptions>().settingDB.GetSettingVoiceActing();
 
-            if (vol == 0)
+            if (voiceActing == 0)
             {
                 // The message text is the resource name: "Hello" loads Speech/EN/Hello.
                 // Resources.Load gives null when nothing matches.
