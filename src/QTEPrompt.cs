@@ -63,8 +63,8 @@ public abstract class QTEPrompt : MonoBehaviour
         // any case, and Xbox otherwise. Any other source shows the PC icon.
         if (input.LastInputType == BindingSourceType.DeviceBindingSource)
         {
-            string name = InControl.InputManager.ActiveDevice.Name.ToLower();
-            if (name.Contains("playstation"))
+            string deviceName = InControl.InputManager.ActiveDevice.Name.ToLower();
+            if (deviceName.Contains("playstation"))
             {
                 iconPlaystation.SetActive(true);
             }
