@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class MessageClicker : MonoBehaviour
 {
     Image image;
-    Sequence s;
+    Sequence pulse;
     Tweener fadeIn;
 
     public float fadeInTime = 0.165f;
@@ -25,11 +25,11 @@ public class MessageClicker : MonoBehaviour
         // pulse takes pulseTime.
         fadeIn = image.DOFade(maxPulseAlpha, fadeInTime).OnComplete(() =>
         {
-            s = DOTween.Sequence();
-            s.Append(image.DOFade(minPulseAlpha, pulseTime / 2));
-            s.Append(image.DOFade(maxPulseAlpha, pulseTime / 2));
+            pulse = DOTween.Sequence();
+            pulse.Append(image.DOFade(minPulseAlpha, pulseTime / 2));
+            pulse.Append(image.DOFade(maxPulseAlpha, pulseTime / 2));
             // -1 loops the sequence forever.
-            s.SetLoops(-1);
+            pulse.SetLoops(-1);
         });
     }
 
@@ -37,7 +37,7 @@ public class MessageClicker : MonoBehaviour
     void OnDisable()
     {
         fadeIn.Kill();
-        if (s != null)
-            s.Kill();
+        if (pulse != null)
+            pulse.Kill();
     }
 }
