@@ -1,20 +1,20 @@
 using UnityEngine;
 
 public class SpaceshipProjectile : MonoBehaviour {
-	Rigidbody r;
+	Rigidbody body;
 
 	public float speed = 15f;
 
 	// Use this for initialization
 	void Start () {
-		r = GetComponent<Rigidbody> ();
+		body = GetComponent<Rigidbody> ();
 	}
 
 	void FixedUpdate() {
 		Vector3 pos = transform.position;
 		// Moves along world y each physics step, e.g. 15 × 0.02 = 0.3 units.
 		pos.y += speed * Time.fixedDeltaTime;
-		r.MovePosition (pos);
+		body.MovePosition (pos);
 	}
 
 	void OnCollisionEnter(Collision collision) {
