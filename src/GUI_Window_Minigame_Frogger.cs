@@ -34,7 +34,7 @@ public class GUI_Window_Minigame_Frogger : GUIWindow
 
     private float obstaclePos;
 
-    private bool able = true;
+    private bool inputEnabled = true;
     private bool updating;
     private Tween moveFade;
     
@@ -62,7 +62,7 @@ public class GUI_Window_Minigame_Frogger : GUIWindow
 	/// left over.
 	/// </summary>
 	public void Restart() {
-		able = true;
+		inputEnabled = true;
 		horizontal = 0;
 		vertical = 0;
 		Pawn.GetComponent<RectTransform>().DOLocalMoveX(-500f, 0f);
@@ -71,11 +71,11 @@ public class GUI_Window_Minigame_Frogger : GUIWindow
 	}
 
 	/// <summary>
-	/// Clearing able first stops Update from reading input and from starting this coroutine again
+	/// Clearing inputEnabled first stops Update from reading input and from starting this coroutine again
 	/// on later frames. OnEnd(true) follows after two seconds.
 	/// </summary>
 	IEnumerator Finish() {
-		able = false;
+		inputEnabled = false;
 		finish.Play();
 		yield return new WaitForSeconds(1f);
 		yield return new WaitForSeconds(1f);
@@ -144,7 +144,7 @@ public class GUI_Window_Minigame_Frogger : GUIWindow
             horizontal = 0;
             vertical = 0;
 
-            if(able) {
+            if(inputEnabled) {
                 if (input.Down.IsPressed) {
 
                     // Movement toward a bound is dropped once past it: y stays near -350..350 and
@@ -199,7 +199,7 @@ public class GUI_Window_Minigame_Frogger : GUIWindow
                 }
 
 					
-                // Inside the able block, so Finish starts once; it clears able on its first step.
+                // Inside the inputEnabled block, so Finish starts once; it clears inputEnabled on its first step.
                 if(Pawn.transform.localPosition.x > 435) {
                     StartCoroutine(Finish());
                 }

@@ -44,7 +44,7 @@ public class GUI_Window_Minigame_Pipes : GUIWindow
 	// Internal variables
 	// --------------------------------------------------------------------------
 	private int index;
-	private bool able = true;
+	private bool inputEnabled = true;
 
 
 	// Inputs
@@ -60,7 +60,7 @@ public class GUI_Window_Minigame_Pipes : GUIWindow
 	/// Puts the cursor on tile 0, refreshes each panel and forgets reached exits.
 	/// </summary>
 	public void Restart() {
-		able = true;
+		inputEnabled = true;
 		index = 0;
 		highlights();
 		foreach(Pipe_Panel pp in ver1) {
@@ -70,11 +70,11 @@ public class GUI_Window_Minigame_Pipes : GUIWindow
 	}
 
 	/// <summary>
-	/// Clearing able first stops Update, so no tile can be turned while the three-second finish
+	/// Clearing inputEnabled first stops Update, so no tile can be turned while the three-second finish
 	/// runs.
 	/// </summary>
 	IEnumerator Finish() {
-		able = false;
+		inputEnabled = false;
 		yield return new WaitForSeconds(1f);
 		fin.Play();
 		yield return new WaitForSeconds(1f);
@@ -434,8 +434,8 @@ public class GUI_Window_Minigame_Pipes : GUIWindow
     // --------------------------------------------------------------------------
     void Update()
     {
-        // Input is read only while able, which Finish clears.
-        if(this.enabled && able)
+        // Input is read only while inputEnabled, which Finish clears.
+        if(this.enabled && inputEnabled)
         {
 
             // Input form unity class
