@@ -181,8 +181,7 @@ public class GUI_Window_Minigame_Frogger : GUIWindow
 
                 // The step sound starts while any direction is held and fades out over 0.5 s once
                 // none is.
-                var sound = horizontal != 0 || vertical != 0;
-                if (sound)
+                if (horizontal != 0 || vertical != 0)
                 {
                     if (!move.isPlaying)
                     {
