@@ -140,8 +140,7 @@ public class GUI_Window_Minigame_Pipes : GUIWindow
 	public void RotatePanel() {
 		rotate.Play();
 		// Each quarter turn is shown as -90 degrees on z, so rot 3 rotates to -270.
-		var rotation = new Vector3 (0f, 0f, -ver1[index].rot*90f);
-		ver1[index].pipe.transform.DOLocalRotate(rotation,0.5f).SetEase(Ease.OutBack).OnComplete(()=>{
+		ver1[index].pipe.transform.DOLocalRotate(new Vector3 (0f, 0f, -ver1[index].rot*90f),0.5f).SetEase(Ease.OutBack).OnComplete(()=>{
 		});
 	}
 
