@@ -25,7 +25,7 @@ public class BlinkScript : MonoBehaviour {
 	private void DoBlink() {
 		// Each blink waits a random 2 to 8 seconds, closes in 0.025 s and reopens over 0.2 s.
 		DOTween.To (() => skinnedMesh.GetBlendShapeWeight(blinkShapeIndex), x => skinnedMesh.SetBlendShapeWeight(blinkShapeIndex, x), 100f, EYE_CLOSE_DURATION)
-			.SetDelay(Random.value * 6 + 2)
+			.SetDelay(Random.value * (MAX_BLINK_INTERVAL - MIN_BLINK_INTERVAL) + MIN_BLINK_INTERVAL)
 			.OnComplete(OpenEyes);
 	}
 }
