@@ -7,9 +7,7 @@ public class AnimationActionCaller : MonoBehaviour
     /// </summary>
     public void TriggerAnimationAction(string s)
     {
-        string[] array = s.Split('#');
-
-        foreach (string action in array)
+        foreach (string action in s.Split('#'))
         {
             string[] stringValues = action.Split(';');
 
