@@ -58,8 +58,7 @@ public class CinemachineSwitcher : MonoBehaviourSingleton<CinemachineSwitcher>
 
         // Applies the new actor's current zone at once rather than waiting for its next zone
         // change.
-        var zone = followActor.GetActiveZone();
-        this.OnZoneChange(zone);
+        this.OnZoneChange(followActor.GetActiveZone());
     }
 
     public void ForceTransitionEnd()
