@@ -42,11 +42,11 @@ public class CustomLookAt : MonoBehaviour
     {
         var anim = GetComponent<Animator>();
         // look at cutscene behaviours if this is player character
-        var eyesBehaviour = anim.GetBehaviour<CutsceneStateBehaviour>();
-        if(eyesBehaviour != null)
+        var cutsceneBehaviour = anim.GetBehaviour<CutsceneStateBehaviour>();
+        if(cutsceneBehaviour != null)
         {
-            eyesBehaviour.OnCutsceneStart += OnCutsceneStart;
-            eyesBehaviour.OnCutsceneEnd += OnCutsceneEnd;
+            cutsceneBehaviour.OnCutsceneStart += OnCutsceneStart;
+            cutsceneBehaviour.OnCutsceneEnd += OnCutsceneEnd;
         }
         InteractiveSystem.OnCurrentEntityChanged += CurrentEntityChanged;
     }
@@ -55,11 +55,11 @@ public class CustomLookAt : MonoBehaviour
     {
         var anim = GetComponent<Animator>();
         // look at cutscene behaviours if this is player character
-        var eyesBehaviour = anim.GetBehaviour<CutsceneStateBehaviour>();
-        if (eyesBehaviour != null)
+        var cutsceneBehaviour = anim.GetBehaviour<CutsceneStateBehaviour>();
+        if (cutsceneBehaviour != null)
         {
-            eyesBehaviour.OnCutsceneStart -= OnCutsceneStart;
-            eyesBehaviour.OnCutsceneEnd -= OnCutsceneEnd;
+            cutsceneBehaviour.OnCutsceneStart -= OnCutsceneStart;
+            cutsceneBehaviour.OnCutsceneEnd -= OnCutsceneEnd;
         }
         InteractiveSystem.OnCurrentEntityChanged -= CurrentEntityChanged;
     }
@@ -72,11 +72,11 @@ public class CustomLookAt : MonoBehaviour
     {
         var anim = GetComponent<Animator>();
         // look at cutscene behaviours if this is player character
-        var eyesBehaviour = anim.GetBehaviour<CutsceneStateBehaviour>();
-        if (eyesBehaviour != null)
+        var cutsceneBehaviour = anim.GetBehaviour<CutsceneStateBehaviour>();
+        if (cutsceneBehaviour != null)
         {
-            eyesBehaviour.OnCutsceneStart -= OnCutsceneStart;
-            eyesBehaviour.OnCutsceneEnd -= OnCutsceneEnd;
+            cutsceneBehaviour.OnCutsceneStart -= OnCutsceneStart;
+            cutsceneBehaviour.OnCutsceneEnd -= OnCutsceneEnd;
         }
         InteractiveSystem.OnCurrentEntityChanged -= CurrentEntityChanged;
     }
