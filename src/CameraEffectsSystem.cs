@@ -398,7 +398,7 @@ public class CameraEffectsSystem : MonoBehaviourSingleton<CameraEffectsSystem>
     {
         Debug.Log("Start shake");
 
-        float f = 1f / frequency;
+        float interval = 1f / frequency;
         float fTimer = 0f;
         float originalFOV = Camera.main.fieldOfView;
         // For example, strength 4 at FOV 60 picks targets between 58 and 62.
@@ -409,9 +409,9 @@ public class CameraEffectsSystem : MonoBehaviourSingleton<CameraEffectsSystem>
             fTimer += Time.deltaTime;
             // A while loop is used so a long frame that spans several intervals consumes all of
             // them, not just one.
-            while (fTimer > f)
+            while (fTimer > interval)
             {
-                fTimer -= f;
+                fTimer -= interval;
                 targetFOV = UnityEngine.Random.Range(originalFOV - strength / 2f, originalFOV + strength / 2f);
             }
 
