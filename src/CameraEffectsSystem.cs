@@ -399,19 +399,19 @@ public class CameraEffectsSystem : MonoBehaviourSingleton<CameraEffectsSystem>
         Debug.Log("Start shake");
 
         float interval = 1f / frequency;
-        float fTimer = 0f;
+        float intervalTimer = 0f;
         float originalFOV = Camera.main.fieldOfView;
         // For example, strength 4 at FOV 60 picks targets between 58 and 62.
         float targetFOV = UnityEngine.Random.Range(originalFOV - strength / 2f, originalFOV + strength / 2f);
 
         for (float t = time; t > 0; t -= Time.deltaTime)
         {
-            fTimer += Time.deltaTime;
+            intervalTimer += Time.deltaTime;
             // A while loop is used so a long frame that spans several intervals consumes all of
             // them, not just one.
-            while (fTimer > interval)
+            while (intervalTimer > interval)
             {
-                fTimer -= interval;
+                intervalTimer -= interval;
                 targetFOV = UnityEngine.Random.Range(originalFOV - strength / 2f, originalFOV + strength / 2f);
             }
 
