@@ -13,7 +13,7 @@ public class ProximityToggle : MonoBehaviour
 
     private void Update ()
     {
-        bool log = false;
+        bool isNear = false;
         foreach (EntityCharacter actor in actors)
         {
             if (actor == null)
@@ -27,13 +27,13 @@ public class ProximityToggle : MonoBehaviour
             {
                 if ((actor.transform.position - transform.position).sqrMagnitude < distance * distance)
                 {
-                    log = true;
+                    isNear = true;
                     break;
                 }
             }
         }
 
-        toggable.SetOn(log);
+        toggable.SetOn(isNear);
     }
 
 }
