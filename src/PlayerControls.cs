@@ -483,16 +483,16 @@ public class PlayerControls : MonoBehaviour
                 // Matches the target's height so only the horizontal direction drives the turn.
                 this.pathfindingPosition.y = this.rotationTarget.y;
 
-                Vector3 toWaypoint = (this.rotationTarget - this.pathfindingPosition);
-                toWaypoint.Normalize();
+                Vector3 toTarget = (this.rotationTarget - this.pathfindingPosition);
+                toTarget.Normalize();
 
                 this.speed = 0f;
-                moveDirection = toWaypoint;
+                moveDirection = toTarget;
                 this.desiredPosition = transform.position;
 
                 // The scripted turn ends once the remaining turn amount is below 0.005. The
                 // callback then fires and is cleared.
-                if (Mathf.Abs(this.playerCharacter.GetTurnAmount(toWaypoint)) < 0.005f)
+                if (Mathf.Abs(this.playerCharacter.GetTurnAmount(toTarget)) < 0.005f)
                 {
                     deltaMove = lastDeltaMove = Vector2.zero;
                     this.lastTargetDirection = this.targetDirection = transform.forward;
