@@ -98,13 +98,13 @@ public class NPCControls : MonoBehaviour
 
             if (followTimer <= 0)
             {              
-                Vector3 topGroupDiff = (followTarget.position - transform.position);
-                topGroupDiff.y = 0;
+                Vector3 toFollowTarget = (followTarget.position - transform.position);
+                toFollowTarget.y = 0;
 
                 // The gap between startFollowDistance and endFollowDistance keeps the follower
                 // from re-pathing while it stands close. The timer is reset only when a path is
                 // started, so at most one request goes out per FOLLOW_STEP second.
-                if (topGroupDiff.sqrMagnitude > startFollowDistance * startFollowDistance)
+                if (toFollowTarget.sqrMagnitude > startFollowDistance * startFollowDistance)
                 {
                     followTimer = FOLLOW_STEP;
                     seeker.StartPath(transform.position, followTarget.position, OnPathFound);
@@ -143,10 +143,10 @@ public class NPCControls : MonoBehaviour
 
             if (followTarget != null)
             {
-                Vector3 topGroupDiff = (followTarget.position - transform.position);
-                topGroupDiff.y = 0;
+                Vector3 toFollowTarget = (followTarget.position - transform.position);
+                toFollowTarget.y = 0;
 
-                if (topGroupDiff.sqrMagnitude < endFollowDistance * endFollowDistance)
+                if (toFollowTarget.sqrMagnitude < endFollowDistance * endFollowDistance)
                 {
                     // Being inside endFollowDistance ends the path at once, and the path-end
                     // branch then fires the callback.
