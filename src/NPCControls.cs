@@ -167,9 +167,9 @@ public class NPCControls : MonoBehaviour
             else 
             {
                 Vector3 diff = path[currentWaypoint] - pathfindingPosition;
-                Vector3 topPathDiff = path[path.Count - 1] - pathfindingPosition;
+                Vector3 toPathEnd = path[path.Count - 1] - pathfindingPosition;
                 diff.y = 0;
-                topPathDiff.y = 0;
+                toPathEnd.y = 0;
 
                 var slowDownD = isSlowDown ? slowdownDistance : 0;
 
@@ -183,7 +183,7 @@ public class NPCControls : MonoBehaviour
                     // With slowdownDistance 0.6, 0.45 m left gives 0.75 and 0.3 m or less gives
                     // 0.5. With alwaysWalk the divisor is halved, and the cap below limits the
                     // result to 0.5 anyway.
-                    speed = Mathf.Clamp(topPathDiff.magnitude 
+                    speed = Mathf.Clamp(toPathEnd.magnitude 
                         / 
                         (alwaysWalk ? 
                             slowdownDistance / 2 
