@@ -134,8 +134,7 @@ public class NPCControls : MonoBehaviour
 
             // float.Epsilon as a squared distance means the last waypoint is consumed only when
             // the character stands essentially on it. Otherwise it keeps steering at that point.
-            float endDistToUse = float.Epsilon;
-            if (currentWaypoint == (path.Count - 1) && (pathfindingPosition - path[currentWaypoint]).sqrMagnitude < endDistToUse)
+            if (currentWaypoint == (path.Count - 1) && (pathfindingPosition - path[currentWaypoint]).sqrMagnitude < float.Epsilon)
             {
                 currentWaypoint++;
             }
