@@ -22,7 +22,6 @@ public class VHSCounter : MonoBehaviour
         int hours = Mathf.FloorToInt(timer / 3600);
         int minutes = Mathf.FloorToInt((timer - hours * 60 * 60) / 60);
         int seconds = Mathf.FloorToInt(timer - hours * 60 * 60 - minutes * 60);
-        string countUp = string.Format("{0:0}:{1:00}:{2:00}", hours, minutes, seconds);
-        text.text = countUp;
+        text.text = string.Format("{0:0}:{1:00}:{2:00}", hours, minutes, seconds);
     }
 }
