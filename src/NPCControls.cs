@@ -98,13 +98,13 @@ public class NPCControls : MonoBehaviour
 
             if (followTimer <= 0)
             {              
-                Vector3 topGroupDiff = (followTarget.position - transform.position);
-                topGroupDiff.y = 0;
+                Vector3 toFollowTarget = (followTarget.position - transform.position);
+                toFollowTarget.y = 0;
 
                 // The gap between startFollowDistance and endFollowDistance keeps the follower
                 // from re-pathing while it stands close. The timer is reset only when a path is
                 // started, so at most one request goes out per FOLLOW_STEP second.
-                if (topGroupDiff.sqrMagnitude > startFollowDistance * startFollowDistance)
+                if (toFollowTarget.sqrMagnitude > startFollowDistance * startFollowDistance)
                 {
                     followTimer = FOLLOW_STEP;
                     seeker.StartPath(transform.position, followTarget.position, OnPathFound);
@@ -134,8 +134,7 @@ public class NPCControls : MonoBehaviour
 
             // float.Epsilon as a squared distance means the last waypoint is consumed only when
             // the character stands essentially on it. Otherwise it keeps steering at that point.
-            float endDistToUse = float.Epsilon;
-            if (currentWaypoint == (path.Count - 1) && (pathfindingPosition - path[currentWaypoint]).sqrMagnitude < endDistToUse)
+            if (currentWaypoint == (path.Count - 1) && (pathfindingPosition - path[currentWaypoint]).sqrMagnitude < float.Epsilon)
             {
                 currentWaypoint++;
             }
@@ -143,10 +142,10 @@ public class NPCControls : MonoBehaviour
 
             if (followTarget != null)
             {
-                Vector3 topGroupDiff = (followTarget.position - transform.position);
-                topGroupDiff.y = 0;
+                Vector3 toFollowTarget = (followTarget.position - transform.position);
+                toFollowTarget.y = 0;
 
-                if (topGroupDiff.sqrMagnitude < endFollowDistance * endFollowDistance)
+                if (toFollowTarget.sqrMagnitude < endFollowDistance * endFollowDistance)
                 {
                     // Being inside endFollowDistance ends the path at once, and the path-end
                     // branch then fires the callback.
@@ -167,9 +166,9 @@ public class NPCControls : MonoBehaviour
             else 
             {
                 Vector3 diff = path[currentWaypoint] - pathfindingPosition;
-                Vector3 topPathDiff = path[path.Count - 1] - pathfindingPosition;
+                Vector3 toPathEnd = path[path.Count - 1] - pathfindingPosition;
                 diff.y = 0;
-                topPathDiff.y = 0;
+                toPathEnd.y = 0;
 
                 var slowDownD = isSlowDown ? slowdownDistance : 0;
 
@@ -183,7 +182,7 @@ public class NPCControls : MonoBehaviour
                     // With slowdownDistance 0.6, 0.45 m left gives 0.75 and 0.3 m or less gives
                     // 0.5. With alwaysWalk the divisor is halved, and the cap below limits the
                     // result to 0.5 anyway.
-                    speed = Mathf.Clamp(topPathDiff.magnitude 
+                    speed = Mathf.Clamp(toPathEnd.magnitude 
                         / 
                         (alwaysWalk ? 
                             slowdownDistance / 2 
