@@ -16,7 +16,7 @@ namespace SelveFen
         public float volume = 1f;
         public float pitch = 1f;
         public bool isFade = true;
-        public float fadeTime = 1f;
+        public float fadeTime = AudioSystem.DEFAULT_FADE_TIME;
 
         public override string GetName()
         {

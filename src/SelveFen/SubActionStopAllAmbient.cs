@@ -10,7 +10,7 @@ namespace SelveFen
     public class SubActionStopAllAmbient : SubAction
     {
         public bool isFade = true;
-        public float fadeTime = 1f;
+        public float fadeTime = AudioSystem.DEFAULT_FADE_TIME;
 
         public override string GetName()
         {
