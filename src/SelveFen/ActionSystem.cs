@@ -13,7 +13,7 @@ namespace SelveFen
 	{
 		private List<ActionMain> currentActions = new List<ActionMain>();
 		private List<int> currentSubActionsIndex = new List<int>();
-		private List<int> currentIdents = new List<int>();
+		private List<int> currentIndents = new List<int>();
 		/// <summary>
 		/// Steps started so far. Each gets Update every frame until it reports ended.
 		/// </summary>
@@ -36,7 +36,7 @@ namespace SelveFen
 			currentSubActions.Add(subActions);
 			currentActions.Add(action);
 			currentSubActionsIndex.Add(0);
-			currentIdents.Add(0);
+			currentIndents.Add(0);
 			if (subActions.Count > 0)
 			{
 				subActions[0].Execute();
@@ -53,7 +53,7 @@ namespace SelveFen
 				currentSubActions.Add(subActions);
 				currentActions.Add(action);
 				currentSubActionsIndex.Add(0);
-				currentIdents.Add(0);
+				currentIndents.Add(0);
 				if (subActions.Count > 0)
 				{
 					subActions[0].Execute();
@@ -73,7 +73,7 @@ namespace SelveFen
 				currentSubActions.Add(subActions);
 				currentActions.Add(action);
 				currentSubActionsIndex.Add(0);
-				currentIdents.Add(0);
+				currentIndents.Add(0);
 				if (subActions.Count > 0)
 				{
 					subActions[0].Execute();
@@ -109,7 +109,7 @@ namespace SelveFen
 					currentSubActions.Add(subActions);
 					currentActions.Add(action);
 					currentSubActionsIndex.Add(0);
-					currentIdents.Add(0);
+					currentIndents.Add(0);
 					if (subActions.Count > 0)
 					{
 						subActions[0].Execute();
@@ -137,7 +137,7 @@ namespace SelveFen
 					}
 					currentActions.RemoveAt(i);
 					currentSubActionsIndex.RemoveAt(i);
-					currentIdents.RemoveAt(i);
+					currentIndents.RemoveAt(i);
 					currentSubActions.RemoveAt(i);
 					i--;
 				}
@@ -151,19 +151,19 @@ namespace SelveFen
 						if (subAction as SubActionIf != null)
 						{
 							// Entering an If raises the depth even when the condition is false.
-							currentIdents[i]++;
+							currentIndents[i]++;
 							if (!(subAction as SubActionIf).GetResult())
 							{
-								int identStack = 0;
+								int indentStack = 0;
 								// For a false If, skips forward to the matching Else or EndIf.
-								// identStack counts nested Ifs so their inner Else and EndIf are
+								// indentStack counts nested Ifs so their inner Else and EndIf are
 								// passed over. Example: If(false) A If B EndIf Else C EndIf stops
 								// on the outer Else, and C runs next.
-								while (identStack > 0 || (subAction as SubActionElse) == null && (subAction as SubActionEndIf) == null)
+								while (indentStack > 0 || (subAction as SubActionElse) == null && (subAction as SubActionEndIf) == null)
 								{
-									if (identStack > 0 && ((subAction as SubActionEndIf)) != null)
+									if (indentStack > 0 && ((subAction as SubActionEndIf)) != null)
 									{
-										identStack = Mathf.Max(0, identStack - 1);
+										indentStack = Mathf.Max(0, indentStack - 1);
 									}
 									currentSubActionsIndex[i] = ++index;
 									if (index >= currentSubActions[i].Count)
@@ -173,7 +173,7 @@ namespace SelveFen
 									subAction = currentSubActions[i][index];
 									if (subAction as SubActionIf != null)
 									{
-										identStack++;
+										indentStack++;
 									}
 								}
 								// Running off the end with no EndIf stops for this frame; the next
@@ -185,7 +185,7 @@ namespace SelveFen
 								// Landing on EndIf closes the level the If opened.
 								if (subAction as SubActionEndIf != null)
 								{
-									currentIdents[i]--;
+									currentIndents[i]--;
 								}
 							}
 						}
@@ -193,20 +193,20 @@ namespace SelveFen
 						{
 							// An EndIf reached by running through a branch closes one level, never
 							// going below 0.
-							currentIdents[i] = Mathf.Max(0, currentIdents[i] - 1);
+							currentIndents[i] = Mathf.Max(0, currentIndents[i] - 1);
 						}
 						else if (subAction as SubActionElse != null)
 						{
 							// An Else reached from a true branch skips to its matching EndIf and
 							// closes the level. At depth 0 the Else is simply passed.
-							if (currentIdents[i] > 0)
+							if (currentIndents[i] > 0)
 							{
-								int identStack2 = 0;
-								while (identStack2 > 0 || subAction as SubActionEndIf == null)
+								int indentStack = 0;
+								while (indentStack > 0 || subAction as SubActionEndIf == null)
 								{
-									if (identStack2 > 0 && ((subAction as SubActionEndIf)) != null)
+									if (indentStack > 0 && ((subAction as SubActionEndIf)) != null)
 									{
-										identStack2 = Mathf.Max(0, identStack2 - 1);
+										indentStack = Mathf.Max(0, indentStack - 1);
 									}
 									currentSubActionsIndex[i] = ++index;
 									if (index >= currentSubActions[i].Count)
@@ -216,14 +216,14 @@ namespace SelveFen
 									subAction = currentSubActions[i][index];
 									if (subAction as SubActionIf != null)
 									{
-										identStack2++;
+										indentStack++;
 									}
 								}
 								if (index >= currentSubActions[i].Count)
 								{
 									break;
 								}
-								currentIdents[i]--;
+								currentIndents[i]--;
 							}
 						}
 
